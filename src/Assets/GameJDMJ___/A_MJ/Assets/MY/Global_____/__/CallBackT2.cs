@@ -1,0 +1,1 @@
+public delegate void CallBackT2(HeadRead hr);

@@ -1,0 +1,8 @@
+public enum DZState
+{
+  waiting,
+  jiaofen,
+  playIng,
+  singleResult,
+  dissolving,
+}

@@ -1,0 +1,7 @@
+public enum EnemySize
+{
+  xiao,
+  zhong,
+  da,
+  boss,
+}

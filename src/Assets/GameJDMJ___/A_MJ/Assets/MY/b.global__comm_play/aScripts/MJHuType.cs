@@ -1,0 +1,10 @@
+public enum MJHuType
+{
+  none,
+  pengpenghu,
+  qingyishe,
+  fengyishe,
+  jiangyishe,
+  longqidui,
+  tianhu,
+}

@@ -1,0 +1,9 @@
+public enum MJState
+{
+  waiting,
+  dingque,
+  playIng,
+  singleResult,
+  dissolving,
+  dissolved,
+}

@@ -1,0 +1,6 @@
+public enum ChatType
+{
+  str,
+  face,
+  sound,
+}

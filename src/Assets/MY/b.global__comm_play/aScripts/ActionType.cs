@@ -1,0 +1,10 @@
+public enum ActionType
+{
+  gengpai,
+  bugengpai,
+  buyao,
+  chupai,
+  tishi,
+  zhijiekaishi,
+  yaobuqi,
+}

@@ -1,0 +1,6 @@
+public enum Mark
+{
+  all,
+  ch,
+  shz,
+}

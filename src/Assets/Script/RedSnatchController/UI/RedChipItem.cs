@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class RedChipItem : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+public class MyPrint 
+{
+    public static void print()
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+public class PF_FriendInfo : UserShowInfo
+{
+    public long frienduid;
+    public string lastActiveTime;
+    public string lastLogTime;
+    public int notRedCount;
+}

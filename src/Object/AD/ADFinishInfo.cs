@@ -1,0 +1,6 @@
+public class ADFinishInfo
+{
+    public int type;
+    public int gameType;
+    public int prize;
+}

@@ -1,0 +1,7 @@
+public class PlayerLikeInfo
+{
+    public long uid;
+    public long tuid;
+    public int roomNum;
+    public string nickName;
+}

@@ -1,0 +1,8 @@
+public class TrainGroupSendInfo
+{
+    public int clubid;
+    public bool containTeacher;
+    public bool containStudent;
+    public string title;
+    public string content;
+}

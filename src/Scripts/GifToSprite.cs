@@ -1,0 +1,5 @@
+using LitJson;
+using UnityEngine;
+
+public class GifToSprite : MonoBehaviour {
+}

@@ -1,0 +1,5 @@
+public class SHZRecordInfo {
+	public string time;
+	public double bet;
+	public double win;
+}

@@ -103,7 +103,7 @@ public class NMJCard : MJCardBase, IPointerDownHandler, IPointerClickHandler, IB
     }
 
     //lai, true:显示癞子
-	public void SetCard(int CardId, MJPlayer player, bool lai = false)
+	public void SetCard(int CardId, MJPlayer player = null, bool lai = false)
     {
         Init();
 

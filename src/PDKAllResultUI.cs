@@ -1,4 +1,3 @@
-using LitJson;
 using MY;
 using UnityEngine;
 using UnityEngine.UI;

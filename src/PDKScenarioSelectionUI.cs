@@ -1,5 +1,3 @@
-using Blue.Config;
-using LitJson;
 using MY;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using LitJson;
 using MY;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using LitJson;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using LitJson;
 using Newtonsoft.Json;
 using System;
 using System.Collections;
@@ -19,7 +18,7 @@ using Thread = System.Threading.Thread;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
 
-public class MyTool
+public static class Tool
 {
     public static string IntToTime(int rTime)
     {
@@ -397,7 +396,7 @@ public class MyTool
 
     #region 移动相关
 
-    public static IEnumerator LocalMoveTo(Transform transform, Vector3 to, float duration, Action back = null)
+    public static IEnumerator WaitLocalMoveTo(Transform transform, Vector3 to, float duration, Action back = null)
     {
         if (transform == null) yield break;
         Vector3 from = transform.localPosition;
@@ -742,4 +741,99 @@ public class MyTool
     #endregion
 
     #endregion
+
+    #region 查找与按钮
+
+    //按路径查找子节点，找不到时打印路径
+    public static Transform FindFormatLocal(Transform parent, string path)
+    {
+        Transform t = parent.Find(path);
+        if (t == null)
+        {
+            Debug.LogError("找不到节点 " + parent.name + "/" + path);
+        }
+        return t;
+    }
+
+    public static Transform FindFormat(Transform parent, string path)
+    {
+        return FindFormatLocal(parent, path);
+    }
+
+    //给Button（没有时给MyToggle）添加点击事件，sound为点击音效
+    public static void AddOnClick(Component target, Action call, bool sound = false)
+    {
+        UnityAction act = () => { if (sound) SoundManager.PlayClick(); call(); };
+        MyToggle toggle = target as MyToggle;
+        Button b = toggle == null ? target.GetComponent<Button>() : null;
+        if (b != null)
+        {
+            b.onClick.AddListener(act);
+        }
+        else
+        {
+            (toggle ?? target.GetComponent<MyToggle>()).AddOnClickListener(act);
+        }
+    }
+
+    public static void AddOnClick<T>(Component target, Action<T> call, T para, bool sound = false)
+    {
+        AddOnClick(target, () => call(para), sound);
+    }
+
+    //MyToggle选中时的事件
+    public static void AddOnChoose(Component target, Action call, bool sound = false)
+    {
+        (target as MyToggle ?? target.GetComponent<MyToggle>()).AddOnChooseListener(() => { if (sound) SoundManager.PlayClick(); call(); });
+    }
+
+    public static void AddOnChoose<T>(Component target, Action<T> call, T para, bool sound = false)
+    {
+        AddOnChoose(target, () => call(para), sound);
+    }
+
+    public static void LocalMoveTo(Transform transform, Vector3 to, float duration, Action back = null)
+    {
+        StartCoroutine(WaitLocalMoveTo(transform, to, duration, back));
+    }
+    #endregion
+
+    #region 列表与字符串
+    //"1,2,3" 转 List<int>，格式错误返回 null
+    public static List<int> StringToList(string str)
+    {
+        List<int> list = new List<int>();
+        foreach (string s in str.Replace("，", ",").Split(','))
+        {
+            int v;
+            if (!int.TryParse(s.Trim(), out v)) return null;
+            list.Add(v);
+        }
+        return list;
+    }
+
+    public static string ToListString<T>(List<T> list)
+    {
+        return string.Join(",", list);
+    }
+
+    public static List<T> ToList<T>(T[,] array)
+    {
+        List<T> list = new List<T>();
+        foreach (T t in array) list.Add(t);
+        return list;
+    }
+    #endregion
+
+    #region 富文本颜色（同 MyText）
+    public static string SetBlue(this string str) { return MyText.SetBlue(str); }
+    public static string SetRed(this string str) { return MyText.SetRed(str); }
+    public static string SetGreen(this string str) { return MyText.SetGreen(str); }
+    public static string SetOrange(this string str) { return MyText.SetOrange(str); }
+    #endregion
+
+    public static void AddOnClickListener<T>(this Button b, Action<T> call, T para)
+    {
+        CommonController.AddOnClickListener(b, new UnityAction<T>(call), para);
+    }
 }

@@ -274,7 +274,7 @@ public class MJPlayer : PlayerBase
 		ready.gameObject.SetActive(isready == 1);
 	}
 
-	public void GetCard(int cardId, bool down = false, bool CanPlay = false)
+	public void GetCard(int cardId, bool addCardOnDesk = false, bool flag = false)
 	{
 		if (cardsIndex >= handPoss.Count)
 		{
@@ -312,11 +312,11 @@ public class MJPlayer : PlayerBase
 		handCards.Add(cardIns);
 		cardIns.Choose = false;
 		cardsIndex++;
-		if (down)
+		if (addCardOnDesk)
 		{
 			cardIns.Down(true);
 		}
-		if (CanPlay)
+		if (flag)
 		{
 			SetLeftTime(true, info.uid);
 			if (info.uid != GameManager.user.uid)
@@ -326,7 +326,7 @@ public class MJPlayer : PlayerBase
 			peng = false;
 			GetDic();
 		}
-		if (down)
+		if (addCardOnDesk)
 		{
 			ZidongPlay();
 		}
@@ -1020,14 +1020,14 @@ public class MJPlayer : PlayerBase
 		}
 	}
 
-	public void SetWait(bool bo)
+	public void SetWait(bool state)
 	{
-		wait.gameObject.SetActive(bo);
+		wait.gameObject.SetActive(state);
 	}
 
-	public void SetZhuang(bool z)
+	public void SetZhuang(bool state)
 	{
-		if (z)
+		if (state)
 		{
 			zhuang.gameObject.SetActive(true);
 		}

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using LitJson;
 using Newtonsoft.Json;
 public class FirstAwardUI : WindowBase
 {

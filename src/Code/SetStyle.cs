@@ -1,5 +1,4 @@
 using UnityEngine;
-using LitJson;
 using Newtonsoft.Json;
 using UnityEngine.UI;
 public class SetStyle : MonoBehaviour

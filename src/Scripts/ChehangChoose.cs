@@ -65,6 +65,12 @@ public class ChehangChoose : MonoBehaviour
         items[index].SetChoose();
     }
 
+    // 控制结果：标出受控的下注区（同 Gzch/Ppc 的 ResKongzhi）
+    public void ShowKongZhi(int index)
+    {
+        ShowChoose(index);
+    }
+
     public void Xiazhu(long uid, int choumaindex, int index)
     {
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BestHTTP.SocketIO;
 
 //麻将发牌
 public class SCMJGetCardInfo

@@ -1,4 +1,3 @@
-using LitJson;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

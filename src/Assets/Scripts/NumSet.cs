@@ -46,7 +46,7 @@ public class NumSet : MonoBehaviour
         }
     }
 
-    public void Set(string fuhao,long value,bool endW,string path = null)
+    public void Set(string fuhao,long value,bool endW = false,string path = null)
     {
 
 

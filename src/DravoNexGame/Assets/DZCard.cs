@@ -154,7 +154,7 @@ public class DZCard : MonoBehaviour, IPointerEnterHandler, IPointerDownHandler, 
         RecordCards.ins.SetLiang();
     }
 
-    public void SetCard(int card, DZPlayer player)
+    public void SetCard(int card, DZPlayer player = null)
     {
         if (hua1 == null)
         {

@@ -31,6 +31,7 @@ public class DZPlayActions : MonoBehaviour
         yifen,
         liangfen,
         sanfen,
+        buko = bujiao, //不叫
     }
 
     public void Init()

@@ -20,7 +20,7 @@ public abstract class PlayerBase : MonoBehaviour
 	
     public HeadTanCore headtc;
     double nowgoldORingot;
-    public void UpdateGoldOrScore(double gold, double score, double ingot)
+    public void UpdateGoldOrScore(double gold, double score = 0, double ingot = 0)
     {
         info.gold =gold;
         info.ingot = ingot;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CHGameCore;
 using UnityEngine.UI;
 
 public class FreeGoldUI : WindowBase

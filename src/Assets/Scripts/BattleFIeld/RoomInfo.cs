@@ -29,6 +29,7 @@ public class RoomInfo
     public static int status = 0;
     public static int laizi = -2;
     public static int nowRound = 0;
+    public static int nowplayNum = 0; //当前出牌次数
     public static int tzgame = 0;
     public static int cansplitbomb = 1;
     public static int nnplayMethod;

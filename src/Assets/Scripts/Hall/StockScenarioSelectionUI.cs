@@ -351,7 +351,7 @@ public class StockScenarioSelectionUI : WindowBase
 		vip.gameObject.SetActive(GameManager.user.isVIP == 1);
 	}
 
-	private void ReqInGame()
+	public static void ReqInGame()
 	{
 		CommonController.ShowLog(true);
 		JSONObject json = new JSONObject();

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
 using UnityEngine.Networking;
-using LitJson;
 using System;
 
 public class StockCore

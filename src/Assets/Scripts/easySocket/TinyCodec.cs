@@ -223,6 +223,16 @@ namespace DraveRia
             return ret_len;
         }
 
+        // 直接压入收到的原始字节，由Poll解码
+        public int PushRawData(byte[] data)
+        {
+            if (pending_stream == null) return -ERR_FAIL;
+            pending_stream.Seek(0, SeekOrigin.End);
+            pending_stream.Write(data, 0, data.Length);
+            pending_stream.Flush();
+            return data.Length;
+        }
+
         private int _checkTop()
         {
             int i = 0;
@@ -652,6 +662,24 @@ namespace DraveRia
             return ERR_OK;
         }
 
+        // 占位元素 = |dummy_type|0|
+        public int addDummyToList()
+        {
+            if (encode_stack.Count < 1 || encode_stack.Peek().state_type != StateType.PST_LIST)
+            {
+                throw new Exception("Invalid Encoding status!");
+            }
+            TinyHeader header = new TinyHeader();
+            header.type = TT_DUMMY;
+
+            byte[] temp = Utils.StructToBytes(header);
+            PackState temp_state = encode_stack.Peek();
+            temp_state.out_data.Write(temp, 0, temp.Length);
+            temp_state._size++;
+
+            return ERR_OK;
+        }
+
         public int addListToList()
         {
             if (encode_stack.Count < 1 || encode_stack.Peek().state_type != StateType.PST_LIST)
@@ -781,6 +809,26 @@ namespace DraveRia
             byte[] temp = Utils.StructToBytes(header);
             ps.out_data.Write(temp, 0, temp.Length);
             ps.out_data.Write(pStr, 0, pStr.Length);
+
+            ps._size++;
+
+            return ERR_OK;
+        }
+
+        public int addDummyToMap(DataKey k)
+        {
+            if (encode_stack.Count < 1 || encode_stack.Peek().state_type != StateType.PST_DICT)
+            {
+                throw new Exception("Invalid Encoding status!");
+            }
+            PackState ps = encode_stack.Peek();
+            _pack_map_key(k, ps);
+
+            TinyHeader header = new TinyHeader();
+            header.type = TT_DUMMY;
+
+            byte[] temp = Utils.StructToBytes(header);
+            ps.out_data.Write(temp, 0, temp.Length);
 
             ps._size++;
 

@@ -1,9 +1,4 @@
 using UnityEngine;
-public enum MusicType
-{
-    sound,
-    music,
-}
 public class SoundEnabled : MonoBehaviour {
     public string enSoundName = "";
     public string disSoundName = "";

@@ -114,7 +114,7 @@ public class NNPlayer : PlayerBase
         if (url.Length >= 5)
         {
             url = url.Replace("\"", "");
-            MY.HeadManager.ins.GetHead(head, info.headUrl);
+            HeadManager.ins.GetHead(head, info.headUrl);
         }
         else
         {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CHGameCore;
 using System;
 using UnityEngine.UI;
 

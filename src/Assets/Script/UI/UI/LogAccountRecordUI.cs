@@ -1,5 +1,4 @@
 using BestHTTP;
-using LitJson;
 using MY;
 using Newtonsoft.Json;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using BestHTTP;
 using System;
-using LitJson;
 using Newtonsoft.Json;
 using System.Security.Cryptography;
 using UnityEngine.Networking;

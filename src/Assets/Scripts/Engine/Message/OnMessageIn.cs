@@ -931,14 +931,14 @@ public class OnMessageIn : MonoBehaviour
 		if (data.GetInt("code") == 0) { CommonController.ShowMessage ("房间号不存在", 2.0f); if (JoinController.UI != null)JoinController.UI.OnEnable(); return; }
 
 		int gameType = data.GetInt("gameType");
-		switch (gameType)
+		switch ((GameType)gameType)
 		{
 		case GameType.NIUNIU:
 				WindowsManager.HallToNN();
 				NNGameController.UI.GetRoomInfo(data);
 				break;
 
-		case 3:
+		case (GameType)3:
 				WindowsManager.HallToSHZ();
 				SHZGameController.UI.GetRoomInfo(data);
 				break;
@@ -987,7 +987,7 @@ public class OnMessageIn : MonoBehaviour
 			break;
 
             case GameType.CheHang:
-            case 4:
+            case (GameType)4:
                 break;
 
             default:
@@ -1014,7 +1014,7 @@ public class OnMessageIn : MonoBehaviour
 
         if (code == 1)
         {
-            switch (RoomInfo.type)
+            switch ((GameType)RoomInfo.type)
             {
 			case GameType.CheHang:
 				CHGameController.UI.ResReturn(data);
@@ -1032,11 +1032,11 @@ public class OnMessageIn : MonoBehaviour
                 NNGameController.UI.ResLeaveRoom(data);
 					break;
 
-				case 3:
+				case (GameType)3:
 					WindowsManager.ToHall();
 					break;
 
-				case 4:
+				case (GameType)4:
 					WindowsManager.ToHall();
 					break;
 
@@ -1082,7 +1082,7 @@ public class OnMessageIn : MonoBehaviour
     void ResTaskInfo(JSONObject data)
     {
         TaskController.GetTasks(data);
-        switch (RoomInfo.type)
+        switch ((GameType)RoomInfo.type)
         {
             case 0:
                 if (TaskController.UI != null)
@@ -1123,7 +1123,7 @@ public class OnMessageIn : MonoBehaviour
     //发送表情语音
     private void Speak(JSONObject data)
     {
-        switch (RoomInfo.type)
+        switch ((GameType)RoomInfo.type)
         {         
             case GameType.PDK:
                 PDKGameController.UI.Speak(data);

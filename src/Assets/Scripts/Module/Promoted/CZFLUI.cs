@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using LitJson;
 using MY;
 
 public class CZFLUI : WindowBase

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using MY;
 using System;
-using LitJson;
 
 public class ZhanjiUI:WindowBase {
     public Transform dizhu;

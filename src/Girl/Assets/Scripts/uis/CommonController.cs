@@ -124,7 +124,7 @@ public class CommonController : MonoBehaviour
         UI.ShowUrl(url);
     }
 
-    public static void ShowPopUp(string str, DelegatePopUpChose sure, DelegatePopUpChose close)
+    public static void ShowPopUp(string str, DelegatePopUpChose sure, DelegatePopUpChose close = null)
     {
         ShowView();
         CommonController.ShowLog(false,false);

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class EmailController  {
 	public static EmailUI UI;
-    public static void ShowView(bool showEffert)
+    public static void ShowView(bool showEffert = false)
     {
         
         if(UI!=null&&UI.gameObject.activeSelf)

@@ -4,7 +4,7 @@ using UnityEngine;
 public class GetPrizeController {
 	public static GetPrizeUI UI ;
 
-	public static void ShowView(bool showEffert)
+	public static void ShowView(bool showEffert = false)
 	{
 		
 		if(UI!=null&&UI.gameObject.activeSelf)

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DraveRia;
-using DG.Tweening;
-using LitJson;
 using MY;
 using Newtonsoft.Json;
 using UnityEngine;
@@ -295,11 +293,11 @@ public class MJGameUI : GameUIBase
 					FindPlayerByID(huPlayer.info.uid).HuIndex(huPlayer.info.hus[0].huRound + 1, huPlayer.info.uid, huPlayer.info.hus[0].dianpaouid);
 				}
 			}
-			SetHuiFang(state: false);
+			SetHuiFang(false);
 			break;
 		case MJState.singleResult:
 			UnityEngine.Debug.Log("小结算阶段");
-			SetHuiFang(state: false);
+			SetHuiFang(false);
 			jiesan.gameObject.SetActive(false);
 			invite.gameObject.SetActive(false);
 			tuichu.gameObject.SetActive(false);
@@ -454,7 +452,7 @@ public class MJGameUI : GameUIBase
 	{
 		mjstart.gameObject.SetActive(value: false);
 		flag.gameObject.SetActive(value: false);
-		SetHuiFang(state: false);
+		SetHuiFang(false);
 		laizi.gameObject.SetActive(value: false);
 		foreach (MJPlayer player in players)
 		{
@@ -475,7 +473,7 @@ public class MJGameUI : GameUIBase
 		if (FindPlayerByID(playerReadyInfo.uid) == null)
 		{
 			UnityEngine.Debug.LogError("没找到玩家");
-			GameManager.ins.SetZiDong(state: false);
+			GameManager.ins.SetZiDong(false);
 			return;
 		}
 		FindPlayerByID(playerReadyInfo.uid).SetReady(playerReadyInfo.isReady);
@@ -518,7 +516,7 @@ public class MJGameUI : GameUIBase
 
 	public void SetDelayTime(int delay)
 	{
-		reducetime.SetChange("", delay, openYiChupaiTime: false, "NumBers/clockNum");
+		reducetime.SetChange("", delay, false, "NumBers/clockNum");
 	}
 
 	public void Shaertofriend()
@@ -897,7 +895,7 @@ public class MJGameUI : GameUIBase
 		if (player == null)
 		{
 			UnityEngine.Debug.LogError("没找到玩家");
-			GameManager.ins.SetZiDong(state: false);
+			GameManager.ins.SetZiDong(false);
 		}
 		else
 		{
@@ -955,7 +953,7 @@ public class MJGameUI : GameUIBase
 	{
 		if (isHuifang)
 		{
-			SetHuiFang(state: false);
+			SetHuiFang(false);
 			Time.timeScale = 1f;
 			WindowsManager.ToHall();
 		}
@@ -1079,7 +1077,7 @@ public class MJGameUI : GameUIBase
 		{
 			return;
 		}
-		FindPlayerByID(GameManager.user.uid).SetLeftTime(need: true, GameManager.user.uid);
+		FindPlayerByID(GameManager.user.uid).SetLeftTime(true, GameManager.user.uid);
 		canAction = true;
 		int canChi = needAction.canActs.Contains(1) ? 1 : 0;
 		int canPeng = needAction.canActs.Contains(2) ? 1 : 0;

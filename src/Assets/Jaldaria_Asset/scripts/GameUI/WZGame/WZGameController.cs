@@ -1,6 +1,4 @@
 using UnityEngine;
-using cn.sharesdk.unity3d;
-using LitJson;
 
 public class WZGameController {
     public static WZGameUI UI;

@@ -42,7 +42,7 @@ public class ApplyDissolveUI : WindowBase
         DissolveInfo info= data.DeserializeObject<DissolveInfo>();
         leftTime = info.leftTime;
         allTime = info.allTime;
-        foreach (MY.PlayerBaseInfo item in info.infos)
+        foreach (PlayerBaseInfo item in info.infos)
         {
             if(item.applyDissolve == 2)
             {

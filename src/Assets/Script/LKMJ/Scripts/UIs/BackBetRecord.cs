@@ -1,4 +1,3 @@
-using Game.Common;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

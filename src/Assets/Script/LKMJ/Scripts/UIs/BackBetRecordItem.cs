@@ -1,4 +1,3 @@
-using Game.Common;
 using UnityEngine;
 using UnityEngine.UI;
 

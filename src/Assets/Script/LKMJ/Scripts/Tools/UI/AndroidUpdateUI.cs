@@ -1,5 +1,3 @@
-using Game.KWXQ;
-using LitJson;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Networking;

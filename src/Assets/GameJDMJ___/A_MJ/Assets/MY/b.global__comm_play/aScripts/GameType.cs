@@ -33,4 +33,23 @@ public enum GameType
   club = 100, // 0x00000064
   agent = 101, // 0x00000065
   train = 102, // 0x00000066
+  // 大写名字：房间类型（RoomInfo.type / gameType，与 WindowsManager.HallToXxx 相同）
+  Hall = 0,
+  CheHang = 1,
+  NIUNIU = 2,
+  PDK = 5,
+  DDZ = 6,
+  JJDDZ = 6,
+  GushGame = 7,
+  MJ = 7, // ShopUI 中 MJ 分支操作 StockGameController
+  SCMJ = 8,
+  Fish = 9,
+  PPC = 11,
+  GZCH = 12,
+  Wang_Zha = 50,
+  Red = 99,
+  // 红包排行类型（RedRankUI 页签顺序）
+  Gold = 0,
+  Ingot = 1,
+  Free = 2,
 }

@@ -9,4 +9,7 @@ public enum MJActionType
   biangang = 12, // 0x0000000C
   angang = 13, // 0x0000000D
   zimo = 14, // 0x0000000E
+  Hu = 4,
+  MAT_Hu = 4,
+  MAT_Peng = 2,
 }

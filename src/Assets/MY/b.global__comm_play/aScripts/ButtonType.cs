@@ -1,0 +1,7 @@
+//抢红包界面按钮
+public enum ButtonType
+{
+  toRankUI,
+  toHelpUI,
+  quit,
+}

@@ -1,0 +1,56 @@
+// Stand-in for Unity's Input, Touch and LocationService (see README): keys come from the device
+// (Input.PressKey); there is no mouse, no touch screen and no location service.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        static readonly Dictionary<KeyCode, int> pressed = new Dictionary<KeyCode, int>(); // 键 -> 按下时的帧号
+
+        /// <summary>设备按下一个键：GetKeyDown/GetKey 为 true，直到下一帧结束。</summary>
+        public static void PressKey(KeyCode key) { lock (pressed) pressed[key] = Time.frameCount; }
+        internal static void EndFrame()
+        {
+            Application.mainThread = Environment.CurrentManagedThreadId;
+            lock (pressed) foreach (var k in pressed.Where(p => p.Value != Time.frameCount).Select(p => p.Key).ToList()) pressed.Remove(k);
+        }
+
+        public static bool GetKeyDown(KeyCode key) { lock (pressed) return pressed.ContainsKey(key); }
+        public static bool GetKey(KeyCode key) => GetKeyDown(key);
+
+        // 没有鼠标和触屏
+        public static Vector3 mousePosition => Vector3.zero;
+        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButtonDown(int button) => false;
+        public static bool GetMouseButtonUp(int button) => false;
+        public static int touchCount => 0;
+        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
+
+        public static LocationService location { get; } = new LocationService();
+    }
+
+    public struct Touch
+    {
+        public Vector2 position { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public struct LocationInfo
+    {
+        public float latitude { get; set; }
+        public float longitude { get; set; }
+    }
+
+    // 本机没有定位：用户未开启，Start 之后立即失败
+    public class LocationService
+    {
+        public bool isEnabledByUser => false;
+        public LocationServiceStatus status { get; private set; } = LocationServiceStatus.Stopped;
+        public LocationInfo lastData => default;
+        public void Start(float desiredAccuracyInMeters, float updateDistanceInMeters) => status = LocationServiceStatus.Failed;
+        public void Stop() => status = LocationServiceStatus.Stopped;
+    }
+}

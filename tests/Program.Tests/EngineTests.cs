@@ -1,0 +1,23 @@
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    public class EngineTests
+    {
+        [Fact]
+        public void LogInWindowTakesTypedAccountAndClick()
+        {
+            using var game = new Game();
+            Assert.True(game.Shows("服务器连接成功"));
+            Device.Type("GameManager/Windows/LogUI(Clone)/accountPwdLog/accountInputField", "10001");
+            Device.Type("GameManager/Windows/LogUI(Clone)/accountPwdLog/pwdInputField", "");
+            Device.Click("GameManager/Windows/LogUI(Clone)/accountPwdLog/Button");
+            PlayerLoop.RunFrames(2);
+            string screen = Device.Screen();
+            Assert.True(screen.Contains("accountInputField [input] \"10001\""), screen);
+            Assert.Contains("请输入密码", screen);
+            Assert.Equal(10001, PlayerPrefs.GetInt("account"));
+        }
+    }
+}

@@ -1,0 +1,49 @@
+extern alias server;
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Program.Tests
+{
+    /// <summary>The start's own scene against the server stand-in on free ports.</summary>
+    public sealed class Game : IDisposable
+    {
+        public readonly server::GameServer.Server Server;
+        public readonly GameObject Root;
+
+        public Game(string script = "{}", string www = null, bool start = true)
+        {
+            PlayerLoop.Reset();
+            Application.persistentDataPath = Directory.CreateTempSubdirectory("program-tests").FullName;
+            Server = new server::GameServer.Server(script, www) { Log = TextWriter.Null };
+            Server.Start(0, 0, 0);
+            MyClient.Port = Server.TcpPort;
+            MyClient.webSocketPort = Server.WsPort;
+            if (!start) return;
+            Root = MainScene.Build();
+            // what GetStartInfo reads from the start argument {"ip":"127.0.0.1"}
+            Root.GetComponent<GameManager>().startInfo = new JSONObject("{\"ip\":\"127.0.0.1\"}");
+            MyClient.IP = "127.0.0.1";
+        }
+
+        public bool Until(Func<bool> done, float seconds = 10) => PlayerLoop.RunUntil(done, seconds);
+        public bool Shows(string text, float seconds = 10) => Until(() => Device.Screen().Contains(text), seconds);
+        /// <summary>waits until the server received a message of this act; returns its JSON</summary>
+        public string Received(MsgEnum act, float seconds = 10)
+        {
+            string found = null;
+            Until(() => (found = Server.Received.FirstOrDefault(m => new JSONObject(m).GetInt("act") == (int)act)) != null, seconds);
+            return found;
+        }
+
+        public void Dispose()
+        {
+            PlayerLoop.Reset();
+            Server.Stop();
+        }
+    }
+}

@@ -182,6 +182,9 @@ namespace DraveRia
                     case TT_SYNC:
                         ret = _parseHeartBeat(pending_data);
                         break;
+                    case TT_DUMMY:
+                        ret = _parseDummy();
+                        break;
                     default:
                         ret = -1;
                         break;
@@ -308,6 +311,11 @@ namespace DraveRia
                         case TT_FLOAT:
                             m_decoder.addFloatToMap(temp_key, temp_d_header.f_val);
 
+                            index += TINY_HEADER_SIZE;
+                            temp_state_ptr.curr_len += index;
+                            break;
+                        case TT_DUMMY:
+                            m_decoder.addDummyToMap(temp_key);
                             index += TINY_HEADER_SIZE;
                             temp_state_ptr.curr_len += index;
                             break;
@@ -458,6 +466,11 @@ namespace DraveRia
                             index += TINY_HEADER_SIZE;
                             temp_state_ptr.curr_len += index;
                             break;
+                        case TT_DUMMY:
+                            m_decoder.addDummyToMap(temp_key);
+                            index += TINY_HEADER_SIZE;
+                            temp_state_ptr.curr_len += index;
+                            break;
                         case TT_STRING:
                             if (temp_val_header.i_len < 0)
                             {
@@ -574,6 +587,15 @@ namespace DraveRia
             decode_stack.Push(temp_state);
 
             return TINY_TANK_SIZE;
+        }
+
+        // 列表里的占位元素（map里的占位随键一起解析）
+        private int _parseDummy()
+        {
+            if (decode_stack.Count == 0 || decode_stack.Peek().state_type != StateType.PST_LIST) return -1;
+            m_decoder.addDummyToList();
+            decode_stack.Peek().curr_len += TINY_HEADER_SIZE;
+            return TINY_HEADER_SIZE;
         }
 
         /// <summary>

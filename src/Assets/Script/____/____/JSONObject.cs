@@ -102,7 +102,7 @@ public class JSONObject
     public string GetString(string key)
     {
         JToken t = Get(key);
-        if (t == null || t.Type == JTokenType.Null) return null;
+        if (t == null) return null;
         return t.Type == JTokenType.String ? (string)t : t.ToString(Formatting.None);
     }
 

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public class DownFile : MonoBehaviour
 {
-    string url = "http://game.example:85/AssetBundles/dagong.apk";
+    public string url = "http://game.example:85/AssetBundles/dagong.apk";
 
 
     //下载显示提示
@@ -40,7 +40,7 @@ public class DownFile : MonoBehaviour
         else
         {
             CommonController.ShowMessage("创建", 2f);
-            File.Create(TempFilePath);
+            File.Create(TempFilePath).Close();
         }
         while (true)
         {

@@ -638,7 +638,7 @@ public class PokerCore : MonoBehaviour
 		{
 			if (compare)
 			{
-                if (PlayCards[0] < 105 && PlayCards[1] < 105)
+                if (PlayCards[0] < 106 && PlayCards[1] < 106)
                 {
                     canplay.Add(cards);
                 }

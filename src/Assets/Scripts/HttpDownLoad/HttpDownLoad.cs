@@ -30,7 +30,7 @@ namespace DownLoadHttp
         //完整路径
         string CompleteFilePath="";
 
-        string url = "http://dldir1.qq.com/qqfile/qq/QQ8.9.4/21593/QQ8.9.4.exe";
+        public string url = "http://dldir1.qq.com/qqfile/qq/QQ8.9.4/21593/QQ8.9.4.exe";
         void StartThread()
         {
             Thread t = new Thread(new ThreadStart(GoThread));
@@ -96,8 +96,9 @@ namespace DownLoadHttp
             {
                 HttpWebRequest myRequest = (HttpWebRequest)HttpWebRequest.Create(url);
                 HttpWebResponse httpWebResponse = (HttpWebResponse)myRequest.GetResponse();
+                long length = httpWebResponse.ContentLength;//关闭前取长度
                 httpWebResponse.Close();
-                return httpWebResponse.ContentLength;
+                return length;
             }
             catch (Exception ex)
             {

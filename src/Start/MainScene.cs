@@ -7,18 +7,20 @@ public static class MainScene
 {
     /// <summary>
     /// 构建主场景：根对象上挂 GameManager、WindowsManager、UpdateAsset、DebugInfo、CanvasScaler
+    /// update：更新根地址（如 http://127.0.0.1:6690/AssetBundles）；给出时关闭 useLocal，先检测版本、读取服务器配置
     /// </summary>
-    public static GameObject Build()
+    public static GameObject Build(string update = null)
     {
         if (!PlayerLoop.GameAssemblies.Contains(typeof(GameManager).Assembly))
             PlayerLoop.GameAssemblies.Add(typeof(GameManager).Assembly);
         GameObject root = new GameObject("GameManager");
         root.AddComponent<CanvasScaler>();
         WindowsManager windows = root.AddComponent<WindowsManager>();
-        windows.useLocal = true;
+        windows.useLocal = update == null;
         windows.windowRoot = new GameObject("Windows");
         windows.windowRoot.transform.SetParent(root.transform);
-        root.AddComponent<UpdateAsset>();
+        UpdateAsset asset = root.AddComponent<UpdateAsset>();
+        if (update != null) asset.SVpath1 = asset.SVpath2 = update;
         root.AddComponent<DebugInfo>().enabled = false;
         root.AddComponent<GameManager>();
         return root;
@@ -26,7 +28,7 @@ public static class MainScene
 
     static int Main(string[] args)
     {
-        Build();
+        Build(args.Length > 1 ? args[1] : null);
         return Device.RunInteractive(Console.In, Console.Out);
     }
 }

@@ -47,6 +47,7 @@ namespace UnityEngine
         internal int frame;     // the frame it yielded in
         internal double until;  // for WaitForSeconds
         internal bool done;
+        internal bool failed;   // ended by an exception: a routine waiting on it never resumes (as in Unity)
     }
 
     public static class Time

@@ -163,7 +163,7 @@ namespace UnityEngine
                 var e = c.stack.Peek();
                 bool more = false;
                 try { more = e.MoveNext(); }
-                catch (Exception x) { Debug.LogException(x); c.done = true; }
+                catch (Exception x) { Debug.LogException(x); c.done = c.failed = true; }
                 if (!c.done && !more) { c.stack.Pop(); if (c.stack.Count > 0) continue; c.done = true; }
                 if (c.done) { routines.Remove(c); return; }
                 if (e.Current is IEnumerator n) { c.stack.Push(n); continue; }
@@ -184,7 +184,7 @@ namespace UnityEngine
             WaitForEndOfFrame => phase == 2,
             _ when phase != 1 || c.frame >= Time.frameCount => false,
             WaitForSeconds => Time.now >= c.until - 1e-9,
-            Coroutine o => o.done,
+            Coroutine o => o.done && !o.failed,
             AsyncOperation a => a.isDone,
             _ => true,
         };

@@ -25,6 +25,7 @@ namespace UnityEngine.UI
         public int constraintCount = 2;
     }
 
+    [RequireComponent(typeof(Canvas))]
     public class CanvasScaler : UIBehaviour
     {
         public float matchWidthOrHeight;

@@ -11,11 +11,11 @@ public class UpdateAsset : MonoBehaviour
     /// <summary>
     /// 根路径1
     /// </summary>
-    string SVpath1 = "https://update.example:6690/AssetBundles";
+    public string SVpath1 = "https://update.example:6690/AssetBundles";
     /// <summary>
     /// 根路径2
     /// </summary>
-    string SVpath2 = "https://update.example:6690/AssetBundles";
+    public string SVpath2 = "https://update.example:6690/AssetBundles";
 
 
     [Header("SV为当前路径")]

@@ -17,6 +17,8 @@
 //   hide PATH                  SetActive(false)
 //   add PATH TYPE              AddComponent by class name (the game's, else UnityEngine's)
 //   set PATH TYPE.MEMBER VALUE...  sets a field or property of the TYPE component on PATH (added if missing)
+//   call PATH TYPE.METHOD [VALUE...]  an inspector call: PATH's Button.onClick calls METHOD(VALUE...) of the nearest
+//                              TYPE component on PATH or its parents
 // PATH is a '/' path of child names below the prefab root, '.' the root itself; missing objects on it are made.
 // VALUE is a number, true/false, an enum name, text (a string takes the rest of the line), or @PATH for the object
 // at PATH (for a component member: that object's component of the member's type). An array or List member takes
@@ -239,7 +241,8 @@ namespace UnityEngine
                     var n = (IList)Activator.CreateInstance(v.GetType());
                     foreach (var x in l) n.Add(Copy(x, map, depth));
                     return n;
-                case ICloneable c when v.GetType().Assembly == Engine: return c.Clone(); // UnityEvent: without run-time listeners
+                case Events.UnityEventBase e: return e.Clone(o => map.GetValueOrDefault(o, o)); // without run-time listeners
+                case ICloneable c when v.GetType().Assembly == Engine: return c.Clone();
             }
             var t = v.GetType();
             if (t.IsValueType || depth > 8 || !(t.Assembly == Engine || Marked(t))) return v;
@@ -356,6 +359,14 @@ namespace UnityEngine
                     }
                     else v = Value(ft, vals[0], At);
                     if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+                    break;
+                case "call":
+                    int d = w[2].LastIndexOf('.');
+                    Component target = null;
+                    for (var t = At(w[1]); !target && t; t = t.parent) target = t.go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == w[2].Substring(0, d));
+                    var m = target.GetType().GetMethod(w[2].Substring(d + 1), All);
+                    var args = m.GetParameters().Select((q, i) => Value(q.ParameterType, w[3 + i], At)).ToArray();
+                    At(w[1]).go.GetComponent<UI.Button>().onClick.persistent.Add((target, m, args));
                     break;
                 default: throw new ArgumentException("unknown command");
             }

@@ -65,7 +65,7 @@ public class LogUI : WindowBase
     {
         if (!MyClient.ins.isConnect) return;
         Debug.Log("包含 " + PlayerPrefs.HasKey("accountRecords"));
-        if (GameManager.ins.startInfo != null)
+        if (GameManager.ins.startInfo != null && GameManager.ins.startInfo.ContainsKey("account"))
         {
             var startInfo = GameManager.ins.startInfo;
             string account = startInfo.GetString("account");

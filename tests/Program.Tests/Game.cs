@@ -18,6 +18,9 @@ namespace Program.Tests
         public Game(string script = "{}", string www = null, bool start = true)
         {
             PlayerLoop.Reset();
+            // as in a new process, the statics that a log-in sets start again
+            RoomInfo.type = -1;
+            LogUI.lastAccount = LogUI.lastpwd = "";
             Application.persistentDataPath = Directory.CreateTempSubdirectory("program-tests").FullName;
             Server = new server::GameServer.Server(script, www) { Log = TextWriter.Null };
             Server.Start(0, 0, 0);

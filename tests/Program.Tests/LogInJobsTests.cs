@@ -5,7 +5,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>Jobs A4-A9: log in (account, start argument, guest, phone), remembered accounts, agreement, log out.</summary>
-    public class LogInJobsTests : IDisposable
+    public class LogInJobsTests
     {
         const string Log = "GameManager/Windows/LogUI(Clone)/", Phone = "GameManager/Windows/PhoneLogUI(Clone)/";
         const string Script = @"{
@@ -15,10 +15,6 @@ namespace Program.Tests
   'PhoneLog': {'act': 'WXlog', 'msg': {'uid': 10003, 'wxid': '10003', 'nickName': '手机用户', 'headUrl': '3', 'gold': 100}},
   'GetNewEmailCount': {'act': 'GetNewEmailCount', 'msg': {'count': 0}},
   'ClubGetClubListByUID': {'act': 'ClubGetClubListByUID', 'msg': []} }";
-
-        public LogInJobsTests() => Dispose();
-        // as in a new process, the statics that a log-in sets start again (also for the tests that follow)
-        public void Dispose() { RoomInfo.type = -1; LogUI.lastAccount = LogUI.lastpwd = ""; }
 
         static Game New() => new Game(Script.Replace('\'', '"'));
 
@@ -124,7 +120,6 @@ namespace Program.Tests
                 Assert.True(first.Shows("ID：10001"));
                 data = Application.persistentDataPath;
             }
-            Dispose();
             using var game = New();
             Application.persistentDataPath = data;
             Assert.True(game.Shows("服务器连接成功"));

@@ -28,7 +28,10 @@ public static class MainScene
 
     static int Main(string[] args)
     {
-        Build(args.Length > 1 ? args[1] : null);
+        GameObject root = Build(args.Length > 1 ? args[1] : null);
+        // 主场景检视面板上的 netType：启动参数 {"net":"websocket"} 选 websocket
+        if (args.Length > 0 && args[0].StartsWith("{") && new JSONObject(args[0]).GetString("net") == "websocket")
+            root.GetComponent<GameManager>().netType = GameManager.NetType.websocket;
         return Device.RunInteractive(Console.In, Console.Out);
     }
 }

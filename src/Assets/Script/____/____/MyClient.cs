@@ -19,7 +19,7 @@ public class MyClient : MonoBehaviour
     private float delayConnect = 0.3f;
     public OnMessageIn msgIn;
     private int connectCount;
-    private Queue<JSONObject> datas = new Queue<JSONObject>();
+    private System.Collections.Concurrent.ConcurrentQueue<JSONObject> datas = new System.Collections.Concurrent.ConcurrentQueue<JSONObject>(); //接收线程写入，Update读取
     private float lastRecordTime; //上次记录时间
     private float nowTime;
     private float lastHeartTime; //上次发送时间
@@ -276,9 +276,8 @@ public class MyClient : MonoBehaviour
 
 
         //目前发送消息比较多,改为别的方式处理
-        while (datas.Count > 0)
+        while (datas.TryDequeue(out JSONObject temp))
         {
-            JSONObject temp = datas.Dequeue();
             try
             {
                 msgIn.OnMessage(temp);
@@ -454,6 +453,6 @@ public class AsyncSend
     }
     void ThreadSend()
     {
-        this.client.Send(nowBytes);
+        try { this.client.Send(nowBytes); } catch (Exception e) { Debug.LogError("发送失败    " + e.Message); } //连接已关闭时发送失败
     }
 }

@@ -63,6 +63,7 @@ public class BestWebsocket
     /// <summary> 关闭协议触发 </summary>
     void OnClosed (WebSocket ws, UInt16 code, string message) {
         Debug.Log("close " + message);
+        if (myClient.isConnect) myClient.Close(); //连接断开：交给MyClient重连
         this.antiInit ();
     }
 
@@ -70,6 +71,7 @@ public class BestWebsocket
     void OnError (WebSocket webSocket, string reason) {
         string errorReason = string.Empty;
         Debug.Log(string.Format("error reason",reason));
+        if (myClient.isConnect) myClient.Close(); //连接断开：交给MyClient重连
         this.antiInit ();
         Debug.Log("error " + reason);
     }

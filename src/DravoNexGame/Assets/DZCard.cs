@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 public class DZCard : MonoBehaviour, IPointerEnterHandler, IPointerDownHandler, IPointerExitHandler

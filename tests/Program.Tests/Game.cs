@@ -33,7 +33,17 @@ namespace Program.Tests
             MyClient.IP = "127.0.0.1";
         }
 
-        public bool Until(Func<bool> done, float seconds = 10) => PlayerLoop.RunUntil(done, seconds);
+        /// <summary>runs frames until done, at most this many game seconds; each frame lets the sockets' threads run (1 ms)</summary>
+        public bool Until(Func<bool> done, float seconds = 10)
+        {
+            for (int n = (int)(seconds * 60); !done(); n--)
+            {
+                if (n <= 0) return false;
+                PlayerLoop.Frame();
+                System.Threading.Thread.Sleep(1);
+            }
+            return true;
+        }
         public bool Shows(string text, float seconds = 10) => Until(() => Device.Screen().Contains(text), seconds);
         /// <summary>waits until the server received a message of this act; returns its JSON</summary>
         public string Received(MsgEnum act, float seconds = 10)

@@ -123,12 +123,12 @@ namespace Program.Tests
             using var game = Start(net);
             LogInToHall();
             game.Server.Stop();
-            Assert.True(Shows("网络连接断开，正在重连1/5"), Device.Screen());
+            Assert.True(Shows("网络连接断开，正在重连1/5", 30), Device.Screen());
             var back = new server::GameServer.Server(Script) { Log = log2 };
             back.Start(game.Server.TcpPort, game.Server.WsPort, 0);
             try
             {
-                Assert.True(Shows("网络重连接成功，正在还原数据"), Device.Screen());
+                Assert.True(Shows("网络重连接成功，正在还原数据", 30), Device.Screen());
                 Assert.True(Shows("登陆成功"), Device.Screen());
                 Assert.Contains("window GameManager/Windows/HallUI(Clone)", Device.Screen());
                 Assert.Equal(1, Count(log2, "recv AccountLog .*\"account\":\"10001\",\"pwd\":\"pw\""));

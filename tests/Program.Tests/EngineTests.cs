@@ -9,7 +9,7 @@ namespace Program.Tests
         public void LogInWindowTakesTypedAccountAndClick()
         {
             using var game = new Game();
-            Assert.True(game.Shows("服务器连接成功"));
+            Assert.True(Game.Shows("服务器连接成功"));
             Device.Type("GameManager/Windows/LogUI(Clone)/accountPwdLog/accountInputField", "10001");
             Device.Type("GameManager/Windows/LogUI(Clone)/accountPwdLog/pwdInputField", "");
             Device.Click("GameManager/Windows/LogUI(Clone)/accountPwdLog/Button");

@@ -34,7 +34,7 @@ namespace Program.Tests
         }
 
         /// <summary>runs frames until done, at most this many game seconds; each frame lets the sockets' threads run (1 ms)</summary>
-        public bool Until(Func<bool> done, float seconds = 10)
+        public static bool Until(Func<bool> done, float seconds = 10)
         {
             for (int n = (int)(seconds * 60); !done(); n--)
             {
@@ -44,7 +44,7 @@ namespace Program.Tests
             }
             return true;
         }
-        public bool Shows(string text, float seconds = 10) => Until(() => Device.Screen().Contains(text), seconds);
+        public static bool Shows(string text, float seconds = 10) => Until(() => Device.Screen().Contains(text), seconds);
         /// <summary>waits until the server received a message of this act; returns its JSON</summary>
         public string Received(MsgEnum act, float seconds = 10)
         {

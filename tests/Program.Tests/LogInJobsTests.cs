@@ -22,7 +22,7 @@ namespace Program.Tests
         {
             var game = New();
             if (startInfo != null) game.Root.GetComponent<GameManager>().startInfo = new JSONObject(startInfo);
-            Assert.True(game.Shows("服务器连接成功"));
+            Assert.True(Game.Shows("服务器连接成功"));
             return game;
         }
 
@@ -41,7 +41,7 @@ namespace Program.Tests
         {
             using var game = Start();
             AccountLog("10001", "123");
-            Assert.True(game.Shows("ID：10001"), Device.Screen());
+            Assert.True(Game.Shows("ID：10001"), Device.Screen());
             string screen = Device.Screen();
             Assert.Contains("HallUI(Clone)/top/User/name \"小明\"", screen);
             Assert.Contains("HallUI(Clone)/top/User/gold/Text \"5000\"", screen);
@@ -60,7 +60,7 @@ namespace Program.Tests
             Assert.Contains("pwdInputField [input] \"123\"", screen);
             Assert.Null(game.Received(MsgEnum.AccountLog, 1));
             Device.Click(Log + "accountPwdLog/Button");
-            Assert.True(game.Shows("ID：10001"));
+            Assert.True(Game.Shows("ID：10001"));
         }
 
         // ---- A5 ----
@@ -71,7 +71,7 @@ namespace Program.Tests
             LogController.UI.youkelog.SetActive(true); // LogUI.Awake hides the guest panel on every platform
             Device.Type(Log + "youkelog/InputField", "3");
             Device.Click(Log + "youkelog/youkelog");
-            Assert.True(game.Shows("ID：10002"), Device.Screen());
+            Assert.True(Game.Shows("ID：10002"), Device.Screen());
             Assert.Contains("name \"游客3\"", Device.Screen());
             var sent = Json(game.Received(MsgEnum.WXlog));
             Assert.Equal(("3", "清风徐来", 1), (sent.GetString("wxid"), sent.GetString("nickname"), sent.GetInt("lastLogType")));
@@ -86,11 +86,11 @@ namespace Program.Tests
             Device.Click(Log + "phoneLog");
             Device.Type(Phone + "phoneNumInput", "13800138000");
             Device.Click(Phone + "shortYanzheng");
-            Assert.True(game.Shows("首次登录注册账号：<color=#7878FFFF>10003</color>"), Device.Screen());
+            Assert.True(Game.Shows("首次登录注册账号：<color=#7878FFFF>10003</color>"), Device.Screen());
             Assert.Equal(2, Json(game.Received(MsgEnum.GetPhoneCode)).GetInt("type"));
             Device.Type(Phone + "codeInput", "1234");
             Device.Click(Phone + "log");
-            Assert.True(game.Shows("ID：10003"));
+            Assert.True(Game.Shows("ID：10003"));
             Assert.Equal("1234", Json(game.Received(MsgEnum.PhoneLog)).GetString("code"));
         }
 
@@ -102,10 +102,10 @@ namespace Program.Tests
             Device.Click(Log + "phoneLog");
             Device.Type(Phone + "phoneNumInput", "1380013800");
             Device.Click(Phone + "soundYanzheng");
-            Assert.True(game.Shows("请输入十一位有效电话号码"));
+            Assert.True(Game.Shows("请输入十一位有效电话号码"));
             Device.Type(Phone + "codeInput", "123");
             Device.Click(Phone + "log");
-            Assert.True(game.Shows("请输入正确的验证码格式"));
+            Assert.True(Game.Shows("请输入正确的验证码格式"));
             Assert.DoesNotContain(game.Server.Received, m => Json(m).GetInt("act") != (int)MsgEnum.heart);
         }
 
@@ -117,12 +117,12 @@ namespace Program.Tests
             using (var first = Start())
             {
                 AccountLog("10001", "123");
-                Assert.True(first.Shows("ID：10001"));
+                Assert.True(Game.Shows("ID：10001"));
                 data = Application.persistentDataPath;
             }
             using var game = New();
             Application.persistentDataPath = data;
-            Assert.True(game.Shows("服务器连接成功"));
+            Assert.True(Game.Shows("服务器连接成功"));
             Assert.Contains("accountInputField [input] \"10001\"", Device.Screen());
             Device.Type(Log + "accountPwdLog/accountInputField", "");
             Device.Click(Log + "accountPwdLog/accountInputField/moreAccount");
@@ -138,11 +138,11 @@ namespace Program.Tests
         {
             using var game = Start();
             Device.Click(Log + "phoneLog");
-            Assert.True(game.Shows("请先同意用户协议"));
+            Assert.True(Game.Shows("请先同意用户协议"));
             Assert.DoesNotContain("PhoneLogUI", Device.Screen());
             Device.Click(Log + "agree/Image");
             Device.Click("GameManager/Windows/agreeui(Clone)/Button");
-            Assert.True(game.Until(() => !Device.Screen().Contains("agreeui")));
+            Assert.True(Game.Until(() => !Device.Screen().Contains("agreeui")));
             Assert.Contains(Log + "agree [on]", Device.Screen());
             Assert.Equal(1, PlayerPrefs.GetInt("Agree"));
             Device.Click(Log + "phoneLog");
@@ -155,10 +155,10 @@ namespace Program.Tests
         {
             using var game = Start();
             AccountLog("10001", "123");
-            Assert.True(game.Shows("ID：10001"));
+            Assert.True(Game.Shows("ID：10001"));
             Device.Click("GameManager/Windows/HallUI(Clone)/top/top/set/set");
             Device.Click("GameManager/Windows/SetUI(Clone)/grid/system/system/zhuxiao");
-            Assert.True(game.Shows("服务器连接成功"));
+            Assert.True(Game.Shows("服务器连接成功"));
             Assert.DoesNotContain("HallUI", Device.Screen());
             Assert.Contains("accountInputField [input] \"10001\"", Device.Screen());
         }
@@ -168,11 +168,11 @@ namespace Program.Tests
         {
             using var game = Start();
             AccountLog("10001", "123");
-            Assert.True(game.Shows("ID：10001"));
+            Assert.True(Game.Shows("ID：10001"));
             game.Server.Push("{\"act\":\"byLostOut\"}");
-            Assert.True(game.Shows("你的账号在其它地方登陆！"));
+            Assert.True(Game.Shows("你的账号在其它地方登陆！"));
             Assert.DoesNotContain("HallUI", Device.Screen());
-            Assert.True(game.Shows("服务器连接成功"));
+            Assert.True(Game.Shows("服务器连接成功"));
             PlayerLoop.RunFor(1);
             Assert.Single(game.Server.Received, m => Json(m).GetInt("act") == (int)MsgEnum.AccountLog);
         }
@@ -183,7 +183,7 @@ namespace Program.Tests
         {
             using var game = Start();
             AccountLog("", "123");
-            Assert.True(game.Shows("请输入账号"));
+            Assert.True(Game.Shows("请输入账号"));
             Assert.Null(game.Received(MsgEnum.AccountLog, 1));
         }
 
@@ -194,7 +194,7 @@ namespace Program.Tests
             var manager = game.Root.GetComponent<GameManager>();
             manager.startInfo = new JSONObject("{\"ip\":\"127.0.0.1\",\"account\":\"10001\",\"pwd\":\"123\"}");
             manager.zidong = true;
-            Assert.True(game.Shows("ID：10001"));
+            Assert.True(Game.Shows("ID：10001"));
         }
     }
 }

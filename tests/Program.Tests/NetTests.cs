@@ -25,27 +25,15 @@ namespace Program.Tests
             return game;
         }
 
-        // frames paced a little (about 15 times real time), so that real sockets keep up with game time
-        static bool Until(Func<bool> done, float seconds)
-        {
-            for (int n = (int)(seconds * 60); !done(); n--)
-            {
-                if (n <= 0) return false;
-                PlayerLoop.Frame();
-                Thread.Sleep(1);
-            }
-            return true;
-        }
-        static bool Shows(string text, float seconds = 10) => Until(() => Device.Screen().Contains(text), seconds);
         static int Count(StringWriter w, string line) { lock (w) return Regex.Matches(w.ToString(), "^" + line, RegexOptions.Multiline).Count; }
 
         static void LogInToHall()
         {
-            Assert.True(Shows("服务器连接成功"), Device.Screen());
+            Assert.True(Game.Shows("服务器连接成功"), Device.Screen());
             Device.Type(LogIn + "accountInputField", "10001");
             Device.Type(LogIn + "pwdInputField", "pw");
             Device.Click(LogIn + "Button");
-            Assert.True(Shows("登陆成功"), Device.Screen());
+            Assert.True(Game.Shows("登陆成功"), Device.Screen());
         }
 
         [Fact]
@@ -53,7 +41,7 @@ namespace Program.Tests
         {
             using var game = Start(GameManager.NetType.socket);
             LogInToHall();
-            Assert.False(Shows("重连", 20)); // four unanswered hearts in the hall would close it
+            Assert.False(Game.Shows("重连", 20)); // four unanswered hearts in the hall would close it
             Assert.True(Count(log, "recv heart") >= 5, log.ToString());
             Assert.Equal(1, Count(log, "connect tcp"));
         }
@@ -62,8 +50,8 @@ namespace Program.Tests
         public void A3_WebsocketConnectsThroughBestWebsocketAndAMessageGoesEachWay()
         {
             using var game = Start(GameManager.NetType.websocket);
-            Assert.True(Shows("服务器连接成功"), Device.Screen()); // content came in over the websocket
-            Assert.True(Until(() => Count(log, "recv heart") > 0, 5), log.ToString());
+            Assert.True(Game.Shows("服务器连接成功"), Device.Screen()); // content came in over the websocket
+            Assert.True(Game.Until(() => Count(log, "recv heart") > 0, 5), log.ToString());
             Assert.Equal(1, Count(log, "connect websocket"));
             Assert.Equal(0, Count(log, "connect tcp"));
         }
@@ -99,18 +87,18 @@ namespace Program.Tests
         {
             using var game = Start(GameManager.NetType.socket);
             game.Server.Stop(); // no server at the start: the log-in button tries again
-            Assert.True(Shows("window GameManager/Windows/LogUI(Clone)", 1));
+            Assert.True(Game.Shows("window GameManager/Windows/LogUI(Clone)", 1));
             Device.Type(LogIn + "accountInputField", "10001");
             Device.Type(LogIn + "pwdInputField", "pw");
             Device.Click(LogIn + "Button");
-            Assert.True(Shows("未连接服务器，正在重新连接", 1));
+            Assert.True(Game.Shows("未连接服务器，正在重新连接", 1));
             var back = new server::GameServer.Server(Script) { Log = log2 };
             back.Start(game.Server.TcpPort, game.Server.WsPort, 0);
             Device.Click(LogIn + "Button");
-            Assert.True(Shows("服务器连接成功"), Device.Screen());
+            Assert.True(Game.Shows("服务器连接成功"), Device.Screen());
             back.Stop(); // the server goes away for good
-            for (int i = 1; i <= 5; i++) Assert.True(Shows("网络连接断开，正在重连" + i + "/5"), Device.Screen());
-            Assert.True(Shows("重连失败，请检查手机网络"), Device.Screen());
+            for (int i = 1; i <= 5; i++) Assert.True(Game.Shows("网络连接断开，正在重连" + i + "/5"), Device.Screen());
+            Assert.True(Game.Shows("重连失败，请检查手机网络"), Device.Screen());
             Assert.Contains("window GameManager/Windows/LogUI(Clone)", Device.Screen());
             Assert.Equal(1, Count(log2, "connect tcp"));
         }
@@ -123,13 +111,13 @@ namespace Program.Tests
             using var game = Start(net);
             LogInToHall();
             game.Server.Stop();
-            Assert.True(Shows("网络连接断开，正在重连1/5", 30), Device.Screen());
+            Assert.True(Game.Shows("网络连接断开，正在重连1/5", 30), Device.Screen());
             var back = new server::GameServer.Server(Script) { Log = log2 };
             back.Start(game.Server.TcpPort, game.Server.WsPort, 0);
             try
             {
-                Assert.True(Shows("网络重连接成功，正在还原数据", 30), Device.Screen());
-                Assert.True(Shows("登陆成功"), Device.Screen());
+                Assert.True(Game.Shows("网络重连接成功，正在还原数据", 30), Device.Screen());
+                Assert.True(Game.Shows("登陆成功"), Device.Screen());
                 Assert.Contains("window GameManager/Windows/HallUI(Clone)", Device.Screen());
                 Assert.Equal(1, Count(log2, "recv AccountLog .*\"account\":\"10001\",\"pwd\":\"pw\""));
             }
@@ -140,11 +128,11 @@ namespace Program.Tests
         public void ABurstOfSocketMessagesKeepsTheConnection()
         {
             using var game = Start(GameManager.NetType.socket);
-            Assert.True(Shows("服务器连接成功"), Device.Screen());
+            Assert.True(Game.Shows("服务器连接成功"), Device.Screen());
             var pushes = new Thread(() => { for (int i = 0; i < 8000; i++) game.Server.Push("{\"act\": \"heart\", \"msg\": {\"now\": \"0\"}}"); });
             pushes.Start();
             while (pushes.IsAlive) PlayerLoop.Frame(); // the receive thread queues while Update takes them
-            Until(() => false, 2);
+            Game.Until(() => false, 2);
             Assert.Equal(1, Count(log, "connect tcp")); // no message lost or broken on the way to Update
         }
     }

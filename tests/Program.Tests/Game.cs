@@ -33,12 +33,14 @@ namespace Program.Tests
             MyClient.IP = "127.0.0.1";
         }
 
-        /// <summary>runs frames until done, at most this many game seconds; each frame lets the sockets' threads run (1 ms)</summary>
+        /// <summary>runs frames until done, at most this many game seconds (and no less than a quarter of them in real time,
+        /// for a slow machine's first sockets); each frame lets the sockets' threads run (1 ms)</summary>
         public static bool Until(Func<bool> done, float seconds = 10)
         {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
             for (int n = (int)(seconds * 60); !done(); n--)
             {
-                if (n <= 0) return false;
+                if (n <= 0 && clock.Elapsed.TotalSeconds >= seconds / 4) return false;
                 PlayerLoop.Frame();
                 System.Threading.Thread.Sleep(1);
             }

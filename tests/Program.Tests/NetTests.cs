@@ -116,8 +116,8 @@ namespace Program.Tests
             back.Start(game.Server.TcpPort, game.Server.WsPort, 0);
             try
             {
-                Assert.True(Game.Shows("网络重连接成功，正在还原数据", 30), Device.Screen());
-                Assert.True(Game.Shows("登陆成功"), Device.Screen());
+                // "网络重连接成功" and the log-in reply may come in one frame: the reply's "登陆成功" is what stays
+                Assert.True(Game.Shows("登陆成功", 30), Device.Screen());
                 Assert.Contains("window GameManager/Windows/HallUI(Clone)", Device.Screen());
                 Assert.Equal(1, Count(log2, "recv AccountLog .*\"account\":\"10001\",\"pwd\":\"pw\""));
             }

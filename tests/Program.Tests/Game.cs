@@ -47,6 +47,13 @@ namespace Program.Tests
             return true;
         }
         public static bool Shows(string text, float seconds = 10) => Until(() => Device.Screen().Contains(text), seconds);
+        /// <summary>runs frames 5 ms apart in real time until done, at most ms: for work on threads (HTTP downloads)
+        /// that the game waits for a fixed number of frames</summary>
+        public static bool Paced(Func<bool> done, int ms)
+        {
+            for (var w = System.Diagnostics.Stopwatch.StartNew(); !done(); System.Threading.Thread.Sleep(5)) { if (w.ElapsedMilliseconds > ms) return false; PlayerLoop.Frame(); }
+            return true;
+        }
         /// <summary>waits until the server received a message of this act; returns its JSON</summary>
         public string Received(MsgEnum act, float seconds = 10)
         {

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -164,11 +162,7 @@ namespace Program.Tests
         }
         static string Url(Game game, string file = "app.apk") => "http://127.0.0.1:" + game.Server.HttpPort + "/" + file;
         // the downloaders run on threads: frames go on in real time
-        static bool Wait(Func<bool> done, int ms = 15000)
-        {
-            for (var w = Stopwatch.StartNew(); !done(); Thread.Sleep(5)) { if (w.ElapsedMilliseconds > ms) return false; PlayerLoop.Frame(); }
-            return true;
-        }
+        static bool Wait(Func<bool> done) => Game.Paced(done, 15000);
 
         sealed class Downloads
         {

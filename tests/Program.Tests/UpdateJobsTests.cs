@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -31,11 +29,7 @@ namespace Program.Tests
 
         static string Text(StringWriter log) { lock (log) return log.ToString(); }
         // UpdateAsset gives up on configer.txt after 250/500 fixed steps: frames go on in real time here
-        static bool Paced(Func<bool> done)
-        {
-            for (var w = Stopwatch.StartNew(); !done(); Thread.Sleep(5)) { if (w.ElapsedMilliseconds > 10000) return false; PlayerLoop.Frame(); }
-            return true;
-        }
+        static bool Paced(Func<bool> done) => Game.Paced(done, 10000);
 
         [Fact]
         public void A1_ConfigerNamesTheServerAndTheLogInWindowOpens()

@@ -28,10 +28,10 @@ public static class MainScene
 
     static int Main(string[] args)
     {
-        GameObject root = Build(args.Length > 1 ? args[1] : null);
-        // 主场景检视面板上的 netType：启动参数 {"net":"websocket"} 选 websocket
-        if (args.Length > 0 && args[0].StartsWith("{") && new JSONObject(args[0]).GetString("net") == "websocket")
-            root.GetComponent<GameManager>().netType = GameManager.NetType.websocket;
+        GameManager manager = Build(args.Length > 1 ? args[1] : null).GetComponent<GameManager>();
+        // 主场景检视面板上的 netType：启动参数（GetStartInfo 已读入 startInfo）{"net":"websocket"} 选 websocket
+        if (manager.startInfo != null && manager.startInfo.GetString("net") == "websocket")
+            manager.netType = GameManager.NetType.websocket;
         return Device.RunInteractive(Console.In, Console.Out);
     }
 }

@@ -54,11 +54,6 @@ namespace UnityEngine
         public static void RunFrames(int n) { for (int i = 0; i < n; i++) Frame(); }
         static int Frames(float seconds) => (int)Math.Ceiling(seconds / Time.Step - 1e-6);
         public static void RunFor(float seconds) => RunFrames(Frames(seconds));
-        public static bool RunUntil(Func<bool> done, float maxSeconds)
-        {
-            for (int i = 0, n = Frames(maxSeconds); !done(); i++) { if (i >= n) return false; Frame(); }
-            return true;
-        }
 
         // destroys everything (also DontDestroyOnLoad objects) and starts time again; for tests
         public static void Reset()

@@ -15,7 +15,6 @@ namespace UnityEngine.Events
         protected void Add(Delegate call) { if (call != null) calls.Add(call); }
         protected void Remove(Delegate call) { calls.Remove(call); }
         protected Delegate[] Calls => calls.ToArray();
-        public void RemoveAllListeners() { calls.Clear(); }
         public object Clone() { var c = (UnityEventBase)MemberwiseClone(); c.calls = new List<Delegate>(); return c; }
         // Calls set in the inspector (a prefab's view file): kept by a copy, their targets mapped to the copy's objects
         internal List<(Object target, MethodInfo method, object[] args)> persistent = new List<(Object, MethodInfo, object[])>();

@@ -44,7 +44,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
         public static bool HasKey(string key) { lock (gate) return Prefs.ContainsKey(key); }
         public static void DeleteKey(string key) { lock (gate) if (Prefs.Remove(key)) Save(); }
-        public static void DeleteAll() { lock (gate) { Prefs.Clear(); Save(); } }
         public static void Save() { lock (gate) File.WriteAllText(FilePath, JsonSerializer.Serialize(Prefs)); }
     }
 }

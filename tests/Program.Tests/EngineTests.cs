@@ -10,9 +10,7 @@ namespace Program.Tests
         {
             using var game = new Game();
             Assert.True(Game.Shows("服务器连接成功"));
-            Device.Type("GameManager/Windows/LogUI(Clone)/accountPwdLog/accountInputField", "10001");
-            Device.Type("GameManager/Windows/LogUI(Clone)/accountPwdLog/pwdInputField", "");
-            Device.Click("GameManager/Windows/LogUI(Clone)/accountPwdLog/Button");
+            Game.AccountLog("10001", "");
             PlayerLoop.RunFrames(2);
             string screen = Device.Screen();
             Assert.True(screen.Contains("accountInputField [input] \"10001\""), screen);

@@ -54,6 +54,14 @@ namespace Program.Tests
             for (var w = System.Diagnostics.Stopwatch.StartNew(); !done(); System.Threading.Thread.Sleep(5)) { if (w.ElapsedMilliseconds > ms) return false; PlayerLoop.Frame(); }
             return true;
         }
+        /// <summary>types the account and password into the log-in window and clicks its button</summary>
+        public static void AccountLog(string account, string pwd)
+        {
+            const string log = "GameManager/Windows/LogUI(Clone)/accountPwdLog/";
+            Device.Type(log + "accountInputField", account);
+            Device.Type(log + "pwdInputField", pwd);
+            Device.Click(log + "Button");
+        }
         /// <summary>waits until the server received a message of this act; returns its JSON</summary>
         public string Received(MsgEnum act, float seconds = 10)
         {

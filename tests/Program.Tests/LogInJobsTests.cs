@@ -26,13 +26,6 @@ namespace Program.Tests
             return game;
         }
 
-        static void AccountLog(string account, string pwd)
-        {
-            Device.Type(Log + "accountPwdLog/accountInputField", account);
-            Device.Type(Log + "accountPwdLog/pwdInputField", pwd);
-            Device.Click(Log + "accountPwdLog/Button");
-        }
-
         static JSONObject Json(string message) => new JSONObject(message);
 
         // ---- A4 ----
@@ -40,7 +33,7 @@ namespace Program.Tests
         public void TypedAccountLogsInToHallWithRepliedUser()
         {
             using var game = Start();
-            AccountLog("10001", "123");
+            Game.AccountLog("10001", "123");
             Assert.True(Game.Shows("ID：10001"), Device.Screen());
             string screen = Device.Screen();
             Assert.Contains("HallUI(Clone)/top/User/name \"小明\"", screen);
@@ -116,7 +109,7 @@ namespace Program.Tests
             string data;
             using (var first = Start())
             {
-                AccountLog("10001", "123");
+                Game.AccountLog("10001", "123");
                 Assert.True(Game.Shows("ID：10001"));
                 data = Application.persistentDataPath;
             }
@@ -154,7 +147,7 @@ namespace Program.Tests
         public void LogOutReturnsToLogInAndReconnects()
         {
             using var game = Start();
-            AccountLog("10001", "123");
+            Game.AccountLog("10001", "123");
             Assert.True(Game.Shows("ID：10001"));
             Device.Click("GameManager/Windows/HallUI(Clone)/top/top/set/set");
             Device.Click("GameManager/Windows/SetUI(Clone)/grid/system/system/zhuxiao");
@@ -167,7 +160,7 @@ namespace Program.Tests
         public void PushedOutShowsNoticeAndDoesNotLogInAgain()
         {
             using var game = Start();
-            AccountLog("10001", "123");
+            Game.AccountLog("10001", "123");
             Assert.True(Game.Shows("ID：10001"));
             game.Server.Push("{\"act\":\"byLostOut\"}");
             Assert.True(Game.Shows("你的账号在其它地方登陆！"));
@@ -182,7 +175,7 @@ namespace Program.Tests
         public void EmptyAccountIsNotSent()
         {
             using var game = Start();
-            AccountLog("", "123");
+            Game.AccountLog("", "123");
             Assert.True(Game.Shows("请输入账号"));
             Assert.Null(game.Received(MsgEnum.AccountLog, 1));
         }

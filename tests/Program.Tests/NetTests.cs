@@ -30,9 +30,7 @@ namespace Program.Tests
         static void LogInToHall()
         {
             Assert.True(Game.Shows("服务器连接成功"), Device.Screen());
-            Device.Type(LogIn + "accountInputField", "10001");
-            Device.Type(LogIn + "pwdInputField", "pw");
-            Device.Click(LogIn + "Button");
+            Game.AccountLog("10001", "pw");
             Assert.True(Game.Shows("登陆成功"), Device.Screen());
         }
 
@@ -88,9 +86,7 @@ namespace Program.Tests
             using var game = Start(GameManager.NetType.socket);
             game.Server.Stop(); // no server at the start: the log-in button tries again
             Assert.True(Game.Shows("window GameManager/Windows/LogUI(Clone)", 1));
-            Device.Type(LogIn + "accountInputField", "10001");
-            Device.Type(LogIn + "pwdInputField", "pw");
-            Device.Click(LogIn + "Button");
+            Game.AccountLog("10001", "pw");
             Assert.True(Game.Shows("未连接服务器，正在重新连接", 1));
             var back = new server::GameServer.Server(Script) { Log = log2 };
             back.Start(game.Server.TcpPort, game.Server.WsPort, 0);

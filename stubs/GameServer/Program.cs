@@ -1,5 +1,6 @@
 // The stand-in game server's command line:
-//   dotnet run --project stubs/GameServer -- [--tcp PORT] [--ws PORT] [--http PORT] [--www FOLDER] [SCRIPT.json]
+//   dotnet run --project stubs/GameServer -- [--tcp PORT] [--ws PORT] [--http PORT] [--www FOLDER] [SCRIPT.json ...]
+// Several scripts are read as one (Server.ReadScripts).
 // Each line typed on standard input is a message {"act": name or number, "msg": {...}} pushed to every client.
 using System;
 using System.IO;
@@ -12,7 +13,8 @@ namespace GameServer
         public static void Main(string[] args)
         {
             int tcp = 6688, ws = 6684, http = 6690;
-            string www = null, script = null;
+            string www = null;
+            var scripts = new System.Collections.Generic.List<string>();
             for (int i = 0; i < args.Length; i++)
                 switch (args[i])
                 {
@@ -20,12 +22,12 @@ namespace GameServer
                     case "--ws": ws = int.Parse(args[++i]); break;
                     case "--http": http = int.Parse(args[++i]); break;
                     case "--www": www = args[++i]; break;
-                    default: script = args[i]; break;
+                    default: scripts.Add(args[i]); break;
                 }
-            var server = new Server(script == null ? null : File.ReadAllText(script), www);
+            var server = new Server(scripts.Count == 0 ? null : Server.ReadScripts(scripts), www);
             server.Start(tcp, ws, http);
             Console.WriteLine($"listening on 127.0.0.1: tcp {server.TcpPort}, websocket {server.WsPort}/WebClient, http {server.HttpPort}" +
-                (www == null ? "" : " serving " + Path.GetFullPath(www)) + (script == null ? "" : ", replies from " + script));
+                (www == null ? "" : " serving " + Path.GetFullPath(www)) + (scripts.Count == 0 ? "" : ", replies from " + string.Join(" ", scripts)));
             string line;
             while ((line = Console.ReadLine()) != null)
             {

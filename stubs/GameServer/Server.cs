@@ -44,6 +44,15 @@ namespace GameServer
             this.www = www;
         }
 
+        /// <summary>Reads several script files as one script: a later file's reply to an act replaces an earlier one's.</summary>
+        public static string ReadScripts(IEnumerable<string> files)
+        {
+            var all = new JObject();
+            foreach (var file in files)
+                foreach (var p in JObject.Parse(File.ReadAllText(file)).Properties()) all[p.Name] = p.Value;
+            return all.ToString();
+        }
+
         /// <summary>Replaces the reply script.</summary>
         public void Load(string script)
         {

@@ -62,6 +62,22 @@ namespace Program.Tests
             Device.Type(log + "pwdInputField", pwd);
             Device.Click(log + "Button");
         }
+        /// <summary>the server stand-in's scripts under stubs/GameServer read as one, as its command line reads them</summary>
+        public static string Scripts(params string[] names)
+        {
+            var dir = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!File.Exists(Path.Combine(dir.FullName, "Program.sln"))) dir = dir.Parent;
+            return server::GameServer.Server.ReadScripts(names.Select(name => Path.Combine(dir.FullName, "stubs/GameServer", name)));
+        }
+        /// <summary>starts with login.json and these area scripts, logs in as 10001 and waits for the hall</summary>
+        public static Game InHall(params string[] scripts)
+        {
+            var game = new Game(Scripts(new[] { "login.json" }.Concat(scripts).ToArray()));
+            Assert.True(Shows("服务器连接成功"), Device.Screen());
+            AccountLog("10001", "123");
+            Assert.True(Shows("ID：10001"), Device.Screen());
+            return game;
+        }
         /// <summary>waits until the server received a message of this act; returns its JSON</summary>
         public string Received(MsgEnum act, float seconds = 10)
         {

@@ -4,6 +4,13 @@ public class ShopController
 
 	public static void ShowView(bool showEffert = false)
 	{
+		if (UI != null && UI.gameObject.activeSelf)
+		{
+			showEffert = false;
+		}
+
+		UI = WindowsManager.OpenWindow<ShopUI>("Hall/ShopUI");
+		UI.ShowEffert(showEffert);
 	}
 
 	public static void CloseView()

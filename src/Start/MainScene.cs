@@ -7,7 +7,8 @@ public static class MainScene
 {
     /// <summary>
     /// 构建主场景：根对象上挂 GameManager、WindowsManager、UpdateAsset、DebugInfo、CanvasScaler
-    /// update：更新根地址（如 http://127.0.0.1:6690/AssetBundles）；给出时关闭 useLocal，先检测版本、读取服务器配置
+    /// update：更新根地址（如 http://127.0.0.1:6690/AssetBundles）；给出时关闭 useLocal，先检测版本、读取服务器配置，
+    /// 强制更新的安装包也从该服务器下载
     /// </summary>
     public static GameObject Build(string update = null)
     {
@@ -20,7 +21,11 @@ public static class MainScene
         windows.windowRoot = new GameObject("Windows");
         windows.windowRoot.transform.SetParent(root.transform);
         UpdateAsset asset = root.AddComponent<UpdateAsset>();
-        if (update != null) asset.SVpath1 = asset.SVpath2 = update;
+        if (update != null)
+        {
+            asset.SVpath1 = asset.SVpath2 = update;
+            AndroidUpdateUI.updateAddress = new Uri(update).GetLeftPart(UriPartial.Authority); // 安装包在同一更新服务器的 /game/ 下
+        }
         root.AddComponent<DebugInfo>().enabled = false;
         root.AddComponent<GameManager>();
         return root;

@@ -8,10 +8,10 @@ namespace Program.Tests
     /// <summary>A1/A2: the start given the update address (useLocal off) reads configer.txt from the stand-in's HTTP folder.</summary>
     public class UpdateJobsTests
     {
-        const string Configer = "IP:127.0.0.1\nPost:PORT\ndate:-1\nVersionUpInfo:x\nAddress:127.0.0.1/AppDown/index.aspx?\nversion:VERSION\nContent:发现新版本|请更新\n";
+        const string Configer = "IP:127.0.0.1\nPost:PORT\ndate:DATE\nVersionUpInfo:x\nAddress:127.0.0.1/AppDown/index.aspx?\nversion:VERSION\nContent:发现新版本|请更新\n";
 
         /// <summary>the start with '{"ip":"127.0.0.1"}' and the update address; configer.txt (if given) at AssetBundles/Android/</summary>
-        static Game Start(string version, out StringWriter log)
+        static Game Start(string version, out StringWriter log, string date = "-1", string apk = null)
         {
             string www = Directory.CreateTempSubdirectory("program-www").FullName;
             var game = new Game(www: www, start: false);
@@ -19,8 +19,9 @@ namespace Program.Tests
             if (version != null)
             {
                 Directory.CreateDirectory(www + "/AssetBundles/Android");
-                File.WriteAllText(www + "/AssetBundles/Android/configer.txt", Configer.Replace("PORT", game.Server.TcpPort.ToString()).Replace("VERSION", version));
+                File.WriteAllText(www + "/AssetBundles/Android/configer.txt", Configer.Replace("PORT", game.Server.TcpPort.ToString()).Replace("VERSION", version).Replace("DATE", date));
             }
+            if (apk != null) File.WriteAllText(Directory.CreateDirectory(www + "/game").FullName + "/Program" + date + ".apk", apk);
             MyClient.Port = 1; // only configer.txt's Post leads to the stand-in
             MainScene.Build("http://127.0.0.1:" + game.Server.HttpPort + "/AssetBundles").GetComponent<GameManager>().startInfo = new JSONObject("{\"ip\":\"127.0.0.1\"}");
             MyClient.IP = "127.0.0.1";
@@ -51,6 +52,34 @@ namespace Program.Tests
             Assert.DoesNotContain("AndroidUpdateUI", Device.Screen());
             Assert.DoesNotContain("LogUI", Device.Screen());
         }
+
+        /// <summary>the platform that the engine stand-in reports (UNITY_PLATFORM) is Android while this runs</summary>
+        static void OnAndroid(Action run)
+        {
+            Environment.SetEnvironmentVariable("UNITY_PLATFORM", "Android");
+            try { run(); } finally { Environment.SetEnvironmentVariable("UNITY_PLATFORM", null); }
+        }
+
+        [Fact]
+        public void A2_OnAndroidHigherVersionOpensTheUpdateWindowThatDownloadsTheApk() => OnAndroid(() =>
+        {
+            using var game = Start("9.0", out var log, "2", apk: "made-up apk");
+            Assert.True(Paced(() => Device.Screen().Contains("下载完成")), Device.Screen());
+            string screen = Device.Screen();
+            Assert.Contains("AndroidUpdateUI(Clone)/upinfo \"发现新版本\\n请更新\"", screen);
+            Assert.Contains("AndroidUpdateUI(Clone)/protressText \"100%\"", screen);
+            Assert.DoesNotContain("LogUI", screen);
+            Assert.Contains("http GET /game/Program2.apk", Text(log));
+            Assert.Equal("made-up apk", File.ReadAllText(Application.persistentDataPath + "/game/Program2.apk"));
+        });
+
+        [Fact]
+        public void A2_OnAndroidAMissingApkIsReported() => OnAndroid(() =>
+        {
+            using var game = Start("9.0", out var log, "2");
+            Assert.True(Paced(() => Device.Screen().Contains("下载失败，下载资源不存在")), Device.Screen());
+            Assert.DoesNotContain("protressText", Device.Screen());
+        });
 
         [Fact]
         public void MissingConfigerIsAskedTwiceThenTheStartGoesOnWithoutIt()

@@ -1,5 +1,5 @@
-// Stand-in for Unity's Application, Screen and Debug (see README): a Linux player with a 1280x720 screen,
-// logging to standard error.
+// Stand-in for Unity's Application, Screen and Debug (see README): a Linux player (or the platform that the environment
+// setting UNITY_PLATFORM names, e.g. Android) with a 1280x720 screen, logging to standard error.
 using System;
 using System.IO;
 
@@ -10,7 +10,8 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
 
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform =>
+            Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_PLATFORM"), out RuntimePlatform p) ? p : RuntimePlatform.LinuxPlayer;
         public static bool isPlaying => true;
         public static string productName { get; set; } = "Program";
         public static string version { get; set; } = "1.0";

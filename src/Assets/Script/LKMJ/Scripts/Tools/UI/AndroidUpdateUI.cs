@@ -15,13 +15,13 @@ public class AndroidUpdateUI : WindowBase
     Downloader http;
     string savePath;
     string downUrl = "";
-    string updateAddress = "";
+    public static string updateAddress = "https://update.example:6690"; // 安装包所在的更新服务器（启动时设置）
     float lastRecordprogress=0;
     float lastRecordTime=0;
     public Text loadSpeed;
     void Start()
     {
-        downUrl = "https://update.example:6690/game/" + Application.productName + GameManager.ins.date + ".apk";
+        downUrl = updateAddress + "/game/" + Application.productName + GameManager.ins.date + ".apk";
         savePath = Application.persistentDataPath + "/game";
         Debug.Log("下载地址：" + downUrl + "\n 保存地址：" + savePath);
         if (GameManager.ins.date == "-1") return;

@@ -1,0 +1,77 @@
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>Jobs C1-C11: create and join rooms, gold/ingot rooms, leave/dissolve, in-room chat, player card, GPS, club, replay.</summary>
+    public class RoomJobsTests
+    {
+        const string Hall = "GameManager/Windows/HallUI(Clone)/", Join = "GameManager/Windows/JoinUI(Clone)/", Create = "GameManager/Windows/CreateUI(Clone)/";
+
+        static JSONObject Json(string message) => new JSONObject(message);
+
+        /// <summary>the hall's scripts with one act's reply replaced</summary>
+        static void Reply(Game game, string act, string reply)
+        {
+            var script = new JSONObject(Game.Scripts("login.json", "rooms.json"));
+            script.SetField(act, new JSONObject(reply));
+            game.Server.Load(script.ToString());
+        }
+
+        static void JoinNumber(string digits)
+        {
+            foreach (char c in digits) Device.Click(Join + "numgrid/" + (c == '<' ? "del" : c.ToString()));
+        }
+
+        // ---- C1 ----
+        [Fact]
+        public void CreatedPdkRoomIsJoinedAndShowsItsNumberAndRounds()
+        {
+            using var game = Game.InHall("rooms.json");
+            Device.Click(Hall + "games/normal");
+            Device.Click(Hall + "normal/create");
+            const string pdk = Create + "gamegrid/createpdk/grid/";
+            Device.Click(pdk + "jushu/bg/12");
+            Device.Click(pdk + "fangka/bg/each");
+            Assert.True(Game.Shows("\"消耗 × 1\""), Device.Screen()); // 3 diamonds × 12/8 rounds, shared by 3
+            Device.Click(Create + "button");
+            var sent = Json(game.Received(MsgEnum.CreateRoom));
+            Assert.Equal((5, 12, 1), (sent.GetInt("gameType"), sent.GetInt("maxRound"), sent.GetInt("isEachGive")));
+            Assert.True(Game.Shows("房号：123456"), Device.Screen());
+            Assert.Contains("局数：0/12", Device.Screen());
+            Assert.Equal(123456, Json(game.Received(MsgEnum.JoinRoom)).GetInt("roomNum"));
+        }
+
+        // ---- C2 ----
+        [Fact]
+        public void SixDigitsJoinTheRoomOfTheRepliedGame()
+        {
+            using var game = Game.InHall("rooms.json");
+            Device.Click(Hall + "games/normal");
+            Device.Click(Hall + "normal/join");
+            JoinNumber("129<");
+            Assert.Contains("\"2\"", Device.Screen());
+            Assert.DoesNotContain("\"9\"", Device.Screen());
+            JoinNumber("3456");
+            Assert.Equal("123456", Json(game.Received(MsgEnum.JoinRoom)).GetString("roomNum"));
+            Assert.True(Game.Shows("PDKGameUI(Clone)/fangjian/fanghao \"房号：123456\""), Device.Screen());
+            // a DZ room pushed opens the DZ window instead
+            game.Server.Push("{\"act\":\"JoinRoom\",\"msg\":{\"code\":1,\"gameType\":6,\"roomNum\":234567,\"roomType\":1,\"maxRound\":8,\"nowRound\":1,\"difen\":2,\"players\":[{\"uid\":10001,\"nickName\":\"小明\",\"headUrl\":\"1\",\"seatNum\":0}]}}");
+            Assert.True(Game.Shows("DZGameUI(Clone)/Menue/GameObject/bgDown/roomnum/roomNum \"房号:234567\""), Device.Screen());
+            Assert.DoesNotContain("PDKGameUI", Device.Screen());
+        }
+
+        [Fact]
+        public void UnknownRoomNumberSaysSoAndEmptiesThePad()
+        {
+            using var game = Game.InHall("rooms.json");
+            Reply(game, "JoinRoom", "{\"act\":\"JoinRoom\",\"msg\":{\"code\":0}}");
+            Device.Click(Hall + "games/normal");
+            Device.Click(Hall + "normal/join");
+            JoinNumber("999999");
+            Assert.True(Game.Shows("房间号不存在"), Device.Screen());
+            Assert.DoesNotContain("\"9\"", Device.Screen());
+            Assert.Contains("window GameManager/Windows/HallUI(Clone)", Device.Screen());
+        }
+    }
+}

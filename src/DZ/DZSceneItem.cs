@@ -50,7 +50,9 @@ public class DZSceneItem : MonoBehaviour {
 
     }
 
+    //比赛场报名：同跑得快、牛牛的比赛场
     public void OnClickApply() {
+        CommonController.ShowMessage(MyText.SetYellow("敬请期待……"), 2);
     }
 
     public void UpdateUI() {

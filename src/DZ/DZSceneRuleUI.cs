@@ -44,10 +44,12 @@ public class DZSceneRuleUI : WindowBase {
         }
     }
 
+    //领取话费、兑换红包：同比赛场报名
     public void OnClickHuafei() {
+        CommonController.ShowMessage(MyText.SetYellow("敬请期待……"), 2);
     }
 
     public void OnClickRed() {
-        
+        CommonController.ShowMessage(MyText.SetYellow("敬请期待……"), 2);
     }
 }

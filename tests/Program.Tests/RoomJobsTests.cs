@@ -73,5 +73,31 @@ namespace Program.Tests
             Assert.DoesNotContain("\"9\"", Device.Screen());
             Assert.Contains("window GameManager/Windows/HallUI(Clone)", Device.Screen());
         }
+
+        // ---- C3 ----
+        [Fact]
+        public void GoldAndIngotRoomListsJoinTheChosenRoom()
+        {
+            using var game = Game.InHall("rooms.json");
+            Device.Click(Hall + "games/pdk");
+            Device.Click("GameManager/Windows/PDKScenarioSelectionUI(Clone)/scene/gold");
+            const string pdk = "GameManager/Windows/PDKGoldRoomJoinUI(Clone)/grid/";
+            Assert.True(Game.Shows("grid/item(Clone)/title \"中级场\""), Device.Screen());
+            Assert.Contains("grid/item/use \"入场金额：1000\"", Device.Screen());
+            Device.Click(pdk + "item(Clone)");
+            var sent = Json(game.Received(MsgEnum.PDKJoinGoldRoom));
+            Assert.Equal((0, 500), (sent.GetInt("roomType"), sent.GetInt("difen")));
+            Assert.True(Game.Shows("PDKGameUI(Clone)/fangjian/moshi \"金币场\""), Device.Screen());
+            Assert.Contains("底分：500", Device.Screen());
+
+            WindowsManager.ToHall();
+            Device.Click(Hall + "games/nn");
+            Device.Click("GameManager/Windows/NNScenarioSelectionUI(Clone)/intog");
+            Assert.True(Game.Shows("grid/item/title \"高级场\""), Device.Screen());
+            Device.Click("GameManager/Windows/NNGoldRoomJoinUI(Clone)/grid/item");
+            sent = Json(game.Received(MsgEnum.NNIngotRoomJoin));
+            Assert.Equal((2, 2000), (sent.GetInt("roomType"), sent.GetInt("difen")));
+            Assert.True(Game.Shows("window GameManager/Windows/NNGameUI(Clone)"), Device.Screen());
+        }
     }
 }

@@ -17,8 +17,8 @@
 //   hide PATH                  SetActive(false)
 //   add PATH TYPE              AddComponent by class name (the game's, else UnityEngine's)
 //   set PATH TYPE.MEMBER VALUE...  sets a field or property of the TYPE component on PATH (added if missing)
-//   call PATH TYPE.METHOD [VALUE...]  an inspector call: PATH's Button.onClick calls METHOD(VALUE...) of the nearest
-//                              TYPE component on PATH or its parents
+//   call PATH TYPE.METHOD [VALUE...]  an inspector call: PATH's Button.onClick (or the UnityEvent onClick of a game
+//                              component on PATH) calls METHOD(VALUE...) of the nearest TYPE component on PATH or its parents
 // PATH is a '/' path of child names below the prefab root, '.' the root itself; missing objects on it are made.
 // VALUE is a number, true/false, an enum name, text (a string takes the rest of the line), or @PATH for the object
 // at PATH (for a component member: that object's component of the member's type). An array or List member takes
@@ -366,7 +366,9 @@ namespace UnityEngine
                     for (var t = At(w[1]); !target && t; t = t.parent) target = t.go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == w[2].Substring(0, d));
                     var m = target.GetType().GetMethod(w[2].Substring(d + 1), All);
                     var args = m.GetParameters().Select((q, i) => Value(q.ParameterType, w[3 + i], At)).ToArray();
-                    At(w[1]).go.GetComponent<UI.Button>().onClick.persistent.Add((target, m, args));
+                    // a game's own clickable (e.g. a custom toggle) keeps its UnityEvent onClick; else the Button's
+                    var own = At(w[1]).go.GetComponents<MonoBehaviour>().Select(x => x.GetType().GetField("onClick")?.GetValue(x)).OfType<Events.UnityEventBase>().FirstOrDefault();
+                    (own ?? At(w[1]).go.GetComponent<UI.Button>().onClick).persistent.Add((target, m, args));
                     break;
                 default: throw new ArgumentException("unknown command");
             }

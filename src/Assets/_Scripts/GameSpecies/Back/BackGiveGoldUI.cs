@@ -69,7 +69,7 @@ public class BackGiveGoldUI : MonoBehaviour {
             CommonController.ShowMessage("玩家只支持转卡功能");
             return;
         }
-        isGold = type;
+        isGold = type == 1 ? 0 : 1;//按钮：0金币 1卡（isGold：0卡 1金币）
         kaorgoldtext_t.text = type == 1 ? "转卡" : "转金币";
     }
 

@@ -1,0 +1,152 @@
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>Jobs F1-F10: the manager's backstage windows (BackUI), from the hall's backstage button.</summary>
+    public class BackstageJobsTests
+    {
+        const string Back = "GameManager/Windows/BackUI(Clone)/", Sure = "GameManager/CommonUI(Clone)/popUP/button/sure";
+
+        static JSONObject Json(string message) => new JSONObject(message);
+
+        /// <summary>logs in as a manager (backstage.json: isManager 9) and opens the backstage on this tab</summary>
+        static Game Backstage(string tab)
+        {
+            var game = Game.InHall("backstage.json");
+            Device.Click("GameManager/Windows/HallUI(Clone)/top/top/background");
+            Assert.True(Game.Shows("BackUI(Clone)/scroll/grid/players [on]"), Device.Screen());
+            Device.Click(Back + "scroll/grid/" + tab);
+            return game;
+        }
+
+        // ---- F1 ----
+        [Fact]
+        public void CreatesASubAccountAndChangesAPassword()
+        {
+            using var game = Backstage("create");
+            Device.Type(Back + "create/pwd", "111");
+            Device.Click(Back + "create/createButton");
+            Assert.True(Game.Shows("账号不能为空"), Device.Screen());
+            Device.Type(Back + "create/userName", "20001");
+            Device.Click(Back + "create/createButton");
+            Device.Click(Sure);
+            Assert.Equal("20001", Json(game.Received(MsgEnum.register)).GetString("account"));
+            Assert.True(Game.Shows("注册账号成功"), Device.Screen());
+
+            Device.Type(Back + "create/changepwd/accountInputField", "20001");
+            Device.Type(Back + "create/changepwd/pwdInputField", "333");
+            Device.Click(Back + "create/changepwd/sureChangePwd");
+            Device.Click(Sure);
+            Assert.Equal("333", Json(game.Received(MsgEnum.ChangePWD)).GetString("pwd"));
+        }
+
+        // ---- F2 ----
+        [Fact]
+        public void ListsPlayersSetsALevelAndDeletes()
+        {
+            using var game = Backstage("players");
+            Assert.True(Game.Shows("item(Clone)/ip \"10.0.0.5\\n广东 深圳\""), Device.Screen());
+            Assert.Contains("item(Clone)/lastLogTime \"尚未登录\"", Device.Screen());
+            Device.Click(Back + "playerList/grid/item(Clone)");
+            Device.Click(Back + "playerList/set/staff");
+            Device.Click(Sure);
+            Assert.Equal(6, Json(game.Received(MsgEnum.SetPos)).GetInt("pos"));
+            Assert.True(Game.Shows("item(Clone)/zhanzhang \"务\""), Device.Screen());
+            Device.Click(Back + "playerList/grid/item(Clone)");
+            Device.Click(Back + "playerList/set/delete");
+            Device.Click(Sure);
+            Assert.True(Game.Shows("删除成功"), Device.Screen());
+        }
+
+        // ---- F3 ----
+        [Fact]
+        public void RechargesAPlayerAndShowsTheRecords()
+        {
+            using var game = Backstage("cz");
+            Device.Type(Back + "cz/uidInput", "20001");
+            Device.Click(Back + "cz/czButton");
+            Assert.True(Game.Shows("充值数量不能为空"), Device.Screen());
+            Device.Type(Back + "cz/count", "10");
+            Device.Click(Back + "cz/czButton");
+            Device.Click(Sure);
+            Assert.Equal(110000000, Json(game.Received(MsgEnum.Chongzhi)).GetInt64("goldCount"));
+            Assert.True(Game.Shows("充值成功"), Device.Screen());
+            Device.Click(Back + "scroll/grid/czRecord");
+            Assert.True(Game.Shows("czRecord/allInfo \"总充值：30卡   总条数 2\""), Device.Screen());
+            Assert.Contains("item(Clone)/type \"代理币\"", Device.Screen());
+        }
+
+        // ---- F4 ----
+        [Fact]
+        public void GivesGoldAndShowsTheGiveRecords()
+        {
+            using var game = Backstage("give");
+            Assert.True(Game.Shows("giveGoldui/sumText \"总转出条数：1 总计：2卡 总被转入条数：1 总计：1卡\""), Device.Screen());
+            Device.Type(Back + "giveGoldui/center/from/fromInputField", "20001");
+            Device.Type(Back + "giveGoldui/center/to/toInputField", "20001");
+            Device.Type(Back + "giveGoldui/center/count/countInputField", "500");
+            Device.Click(Back + "giveGoldui/center/sureGive");
+            Assert.True(Game.Shows("付款人和收款人不能是同一个"), Device.Screen());
+            // chosen "转金币": the count goes as gold, not as cards
+            Device.Click(Back + "giveGoldui/center/kaorgold");
+            Device.Click(Back + "giveGoldui/center/kaorgold/kaorgoldbg/gold");
+            Device.Type(Back + "giveGoldui/center/to/toInputField", "20002");
+            Device.Click(Back + "giveGoldui/center/sureGive");
+            Device.Click(Sure);
+            Assert.Equal(500, Json(game.Received(MsgEnum.GiveGold)).GetInt64("count"));
+            Assert.True(Game.Shows("转账成功"), Device.Screen());
+        }
+
+        // ---- F5 ----
+        [Fact]
+        public void ShowsBetAndPlayRecords()
+        {
+            using var game = Backstage("betRecord");
+            Assert.True(Game.Shows("betRecord/allInfo \"总下注：3000 总输赢  1800  总扣税 90  总条数 2\""), Device.Screen());
+            Device.Click(Back + "scroll/grid/playRecord");
+            Device.Click(Back + "gamesepcies/games/nn");
+            Assert.True(Game.Shows("gamesepcies/grid/item(Clone)/time \"12-09 10:05\""), Device.Screen());
+            Assert.Contains(game.Server.Received, m => m.Contains("\"gameType\":2"));
+        }
+
+        // ---- F6 ----
+        [Fact]
+        public void ShowsPrizeDrawAndRankPrizeRecords()
+        {
+            using var game = Backstage("openPrize");
+            Assert.True(Game.Shows("openPrizeui/grid/item(Clone)/prizeIndex \"7\""), Device.Screen());
+            Device.Click(Back + "openPrizeui/gamesepcies/sh");
+            Assert.True(Game.Shows("待开放"), Device.Screen());
+            Device.Click(Back + "scroll/grid/GetRankPrizeRecord");
+            Assert.True(Game.Shows("rankPrizeUI/grid/item(Clone)/remark \"周榜第二\""), Device.Screen());
+        }
+
+        // ---- F7 ----
+        [Fact]
+        public void ReadsAndSavesEachGamesSettings()
+        {
+            using var game = Backstage("set");
+            var games = new[] { ("public", "publicset", "hallnotice [input] \"欢迎\"", MsgEnum.ChangePublicSet),
+                ("ch", "chehang", "xiazhu [input] \"1,10,50,100,500,1000\"", MsgEnum.ChangeCHSet),
+                ("nn", "nn", "maxrobotplayer [input] \"199\"", MsgEnum.ChangeNNSet),
+                ("shz", "shuihu", "difens [input] \"1,5,10,\"", MsgEnum.ChangeSHZSet),
+                ("jh", "jianghu", "winrate [input] \"45\"", MsgEnum.ChangeJHSet),
+                ("ppc", "ppc", "shangzhuanggold [input] \"60000\"", MsgEnum.PPC_ChangeSet),
+                ("gzch", "gzch", "targetpool [input] \"120000\"", MsgEnum.CH_GZ_ChangeSet),
+                ("fish", "fish", "shootScoreList [input] \"10,20,50\"", MsgEnum.Fish_ChangeSet) };
+            foreach (var (tab, panel, shown, save) in games)
+            {
+                Device.Click(Back + "gameset/tabs/" + tab);
+                Assert.True(Game.Shows(panel + "/" + shown), Device.Screen());
+                if (tab == "ppc") { Device.Type(Back + "gameset/ppc/maxhold", "5"); Device.Type(Back + "gameset/ppc/revenue", "4"); }
+                Device.Click(Back + "gameset/" + panel + "/save");
+                Assert.NotNull(game.Received(save));
+            }
+            Device.Click(Back + "gameset/tabs/ch");
+            Device.Type(Back + "gameset/chehang/xiazhu", "1,10,50,100,500");
+            Device.Click(Back + "gameset/chehang/save");
+            Assert.True(Game.Shows("设置下注金额数量不对"), Device.Screen());
+        }
+    }
+}

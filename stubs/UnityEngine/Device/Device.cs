@@ -1,7 +1,7 @@
 // Stand-in for the player's hands and eyes on a Unity screen: the device (see README, DESIGN "The device").
 // PATH: object names separated by '/'. The first name is a root object's (PlayerLoop.RootObjects()); when no root
 // has that name, it may name any object anywhere (first in hierarchy order); the rest are child names below it.
-// At each step active objects are preferred to inactive ones of the same name. Finding never makes objects.
+// An active object is preferred to an inactive one on a path of the same names. Finding never makes objects.
 // Pointer events go, like Unity's event system, to the nearest object from the target upwards that handles them.
 // A window is an active copy of a prefab placed under a scene object, or an active object carrying a game
 // MonoBehaviour (not UnityEngine's) whose class derives from a class named WindowBase. Screen() lists windows in hierarchy order, and under each its active elements, each by its path
@@ -40,14 +40,16 @@ namespace UnityEngine
             var parts = path.Trim('/').Split('/');
             var first = ActiveFirst(Roots, parts[0]).ToList();
             if (first.Count == 0) first = ActiveFirst(Roots.SelectMany(All), parts[0]).ToList();
-            foreach (var t in first) { var r = Below(t, parts, 1); if (r) return r.gameObject; }
-            return null;
+            Transform found = null;
+            foreach (var t in first) { var r = Below(t, parts, 1); if (r && r.gameObject.activeInHierarchy) return r.gameObject; found = found ? found : r; }
+            return found ? found.gameObject : null;
         }
         static Transform Below(Transform t, string[] parts, int i)
         {
             if (i == parts.Length) return t;
-            foreach (var c in ActiveFirst(Children(t), parts[i])) { var r = Below(c, parts, i + 1); if (r) return r; }
-            return null;
+            Transform found = null;
+            foreach (var c in ActiveFirst(Children(t), parts[i])) { var r = Below(c, parts, i + 1); if (r && r.gameObject.activeInHierarchy) return r; found = found ? found : r; }
+            return found;
         }
         static GameObject Usable(string path)
         {

@@ -467,7 +467,7 @@ public class OnMessageIn : MonoBehaviour
 					ClubController.UI.member.ResLimitPlay(msg);
 				break;
 			case MsgEnum.GetCanBuyFirstAndEveryDay:
-				
+				ResFristAwards(msg);
 				break;
 				
 			case MsgEnum.getChild:

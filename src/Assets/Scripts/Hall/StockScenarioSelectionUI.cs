@@ -60,6 +60,7 @@ public class StockScenarioSelectionUI : WindowBase
 	public Button shareButton;
 	public Button helpButton;
 	public Button signButton;
+	public Button fuliButton;
 
 	public bool IsShan = true;
 	public int type; //0闪光到关卡，1闪光到单人，2闪光到金币，3闪光到对战，4闪光到股票排行
@@ -171,6 +172,8 @@ public class StockScenarioSelectionUI : WindowBase
 		helpButton.onClick.AddListener(OnClickHelp);
 		signButton = transform.Find("top").Find("botton").Find("sign").GetComponent<Button>();
 		signButton.onClick.AddListener(OnClickSign);
+		fuliButton = transform.Find("top").Find("botton").Find("fuli").GetComponent<Button>();
+		fuliButton.onClick.AddListener(OnClickFuli);
 
 		rankplayers.Add(rank.transform.Find("player").GetComponent<StockRankPlayer>());
 		rankplayers.Add(rank.transform.Find("player1").GetComponent<StockRankPlayer>());

@@ -99,5 +99,64 @@ namespace Program.Tests
             Assert.Equal((2, 2000), (sent.GetInt("roomType"), sent.GetInt("difen")));
             Assert.True(Game.Shows("window GameManager/Windows/NNGameUI(Clone)"), Device.Screen());
         }
+
+        // ---- C4 ----
+        const string Sure = "GameManager/CommonUI(Clone)/popUP/button/sure";
+
+        [Fact]
+        public void LeavingAGameInProgressAsksToDissolveAndTheVoteEndsInTheTotalResult()
+        {
+            using var game = Game.InHall("rooms.json");
+            game.Server.Push("{'act':'JoinRoom','msg':{'code':1,'gameType':5,'roomNum':123456,'roomType':1,'maxRound':8,'nowRound':2,'nowState':1,'difen':1,'players':[{'uid':10001,'nickName':'小明','headUrl':'1','seatNum':0,'isHouseOwner':1},{'uid':10002,'nickName':'小红','headUrl':'2','seatNum':1}]}}".Replace('\'', '"'));
+            Assert.True(Game.Shows("局数：2/8"), Device.Screen());
+            Device.Click("GameManager/Windows/PDKGameUI(Clone)/button/leave");
+            Assert.True(Game.Shows("是否申请离开房间"), Device.Screen());
+            Device.Click(Sure);
+            Assert.Equal(1, Json(game.Received(MsgEnum.ApplyDissolveRoom)).GetInt("apply"));
+            Assert.True(Game.Shows("ApplyDissolveUI(Clone)/jiesan/name \"小明\""), Device.Screen());
+            // another player applies; I have not voted yet, so I may agree
+            game.Server.Received.Clear();
+            game.Server.Push("{'act':'ApplyDissolveRoom','msg':{'gameType':5,'leftTime':50,'allTime':60,'infos':[{'uid':10002,'nickName':'小红','headUrl':'2','applyDissolve':2},{'uid':10001,'nickName':'小明','headUrl':'1','applyDissolve':-1}]}}".Replace('\'', '"'));
+            Assert.True(Game.Shows("jiesan/name \"小红\""), Device.Screen());
+            Device.Click("GameManager/Windows/ApplyDissolveUI(Clone)/jiesan/Choose/agree");
+            Assert.Equal(1, Json(game.Received(MsgEnum.ApplyDissolveRoom)).GetInt("apply"));
+            game.Server.Push("{'act':'PDKAllResult','msg':{'difen':1,'bombCount':3,'maxRound':8,'roomNum':123456,'players':[{'uid':10001,'nickName':'小明','headUrl':'1','isHouseOwner':1,'allScore':12},{'uid':10002,'nickName':'小红','headUrl':'2','allScore':-12}]}}".Replace('\'', '"'));
+            Assert.True(Game.Shows("PDKAllResultUI(Clone)/fangzhutext \"小明\""), Device.Screen());
+            Assert.True(Game.Until(() => !Device.Screen().Contains("ApplyDissolveUI")), Device.Screen());
+
+            // a room not yet started is left at once
+            game.Server.Push("{'act':'JoinRoom','msg':{'code':1,'gameType':6,'roomNum':234567,'roomType':1,'maxRound':8,'nowState':0,'players':[{'uid':10001,'nickName':'小明','headUrl':'1','seatNum':0}]}}".Replace('\'', '"'));
+            Assert.True(Game.Shows("房号:234567"), Device.Screen());
+            Device.Click("GameManager/Windows/DZGameUI(Clone)/Menue/inviteandjiesan/tuichufangjian");
+            Assert.Equal(234567, Json(game.Received(MsgEnum.LeaveRoom)).GetInt("roomNum"));
+            Assert.True(Game.Shows("您已离开房间"), Device.Screen());
+            Assert.Contains("window GameManager/Windows/HallUI(Clone)", Device.Screen());
+        }
+
+        [Fact]
+        public void NiuNiuDissolvesByItsOwnVoteOnlyOnceStarted()
+        {
+            using var game = Game.InHall("rooms.json");
+            const string room = "{'act':'JoinRoom','msg':{'code':1,'gameType':2,'roomNum':222333,'roomType':1,'maxRound':10,'nowRound':3,'state':STATE,'players':[{'uid':10001,'nickName':'小明','headUrl':'1','seatNum':0,'handCards':[]}]}}";
+            game.Server.Push(room.Replace("STATE", "0").Replace('\'', '"'));
+            Assert.True(Game.Shows("NNGameUI(Clone)/jushu \"局数：3\""), Device.Screen());
+            Device.Click("GameManager/Windows/NNGameUI(Clone)/dissolve");
+            Assert.True(Game.Shows("房间尚未开始，不能申请解散"), Device.Screen());
+            Assert.Null(game.Received(MsgEnum.NNApplyDissolveRoom, 0.5f));
+
+            game.Server.Push(room.Replace("STATE", "1").Replace('\'', '"'));
+            Assert.True(Game.Until(() => RoomInfo.status == 1), Device.Screen());
+            Device.Click("GameManager/Windows/NNGameUI(Clone)/dissolve");
+            Device.Click(Sure);
+            Assert.Equal(1, Json(game.Received(MsgEnum.NNApplyDissolveRoom)).GetInt("apply"));
+            Assert.True(Game.Shows("申请解散房间，正在等待其它玩家选择"), Device.Screen());
+            Assert.Contains("grid/item(Clone)/nickName \"小红\"", Device.Screen());
+            game.Server.Push("{\"act\":\"NNApplyDissolveRoomResult\",\"msg\":{\"dissolve\":1}}");
+            game.Server.Push("{'act':'NNAllResultUI','msg':{'roomNum':222333,'nowRound':3,'maxRound':10,'players':[{'uid':10001,'nickname':'小明','allScore':30},{'uid':10002,'nickname':'小红','allScore':-30}]}}".Replace('\'', '"'));
+            Assert.True(Game.Shows("房间已被解散，可以查看结算信息"), Device.Screen());
+            Device.Click("GameManager/Windows/ApplyDissolveRoomUI(Clone)/allResult");
+            Assert.True(Game.Shows("NNAllResultUI(Clone)/jushu \"局数：3/10\""), Device.Screen());
+            Assert.Contains("score \"-30\"", Device.Screen());
+        }
     }
 }

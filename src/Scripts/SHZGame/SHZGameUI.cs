@@ -66,6 +66,7 @@ public class SHZGameUI : WindowBase {
 		StartCoroutine(WaitRoll(0.02f));
 	}
 	private void UpdateZDCount() {
+		leftZDCountText.text = leftZDCount.ToString();
 	}
 	public static int difenIndex = 0;
 
@@ -140,6 +141,8 @@ public class SHZGameUI : WindowBase {
 
 	}
 	public void OnClickStop() {
+		stopButton.interactable = false;
+		allRoll.OnClickStop();
 	}
 
 	public void OnClickChat() {

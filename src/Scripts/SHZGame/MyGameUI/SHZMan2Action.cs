@@ -30,6 +30,13 @@ public class SHZMan2Action : MonoBehaviour {
 	}
 
 	public void PlayAction(Status status) {
+		this.status = status;
+		switch (status) {
+		case Status.win: PlayWin(); break;
+		case Status.fail: PlayFail(); break;
+		case Status.ready: PlayReady(); break;
+		default: PlayIdle(); break;
+		}
 	}
 	void PlayIdle() {
 		pt.enabled = false;

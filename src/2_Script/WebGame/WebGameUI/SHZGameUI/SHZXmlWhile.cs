@@ -100,6 +100,7 @@ public class SHZXmlWhile : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
+        Init();
     }
 
     void OnEnable()

@@ -148,5 +148,89 @@ namespace Program.Tests
             Device.Click(Back + "gameset/chehang/save");
             Assert.True(Game.Shows("设置下注金额数量不对"), Device.Screen());
         }
+    
+
+        // ---- F8 ----
+        [Fact]
+        public void ReadsAndSavesRankPrizes()
+        {
+            using var game = Backstage("rank");
+            Assert.True(Game.Shows("rankset/grid/item(Clone)/constPrize [input] \"200\""), Device.Screen());
+            Device.Click(Back + "rankset/add");
+            Device.Type(Back + "rankset/grid/item(Clone)/prizeLV", "5");
+            Device.Click(Back + "rankset/save");
+            var infos = Json(game.Received(MsgEnum.ChangeRankPrizeSet)).GetField("infos");
+            Assert.Equal(3, infos.Count);
+            Assert.Equal(5, infos[1].GetInt64("lv"));
+            for (int i = 0; i < 3; i++) Device.Click(Back + "rankset/reduce");
+            Assert.True(Game.Shows("最低保持一条数据"), Device.Screen());
+        }
+
+        // ---- F9 ----
+        [Fact]
+        public void AddsToAndRemovesFromTheBlackRankBlackAndWhiteLists()
+        {
+            using var game = Backstage("hmd");
+            Assert.True(Game.Shows("backlist/grid/item/lastLogTime \"12-09 10:00\""), Device.Screen());
+            Device.Type(Back + "backlist/uidsInput", "20003,2000x");
+            Device.Click(Back + "backlist/add");
+            Assert.True(Game.Shows("输入格式不对"), Device.Screen());
+            Device.Type(Back + "backlist/uidsInput", "20003，20004");
+            Device.Click(Back + "backlist/add");
+            Device.Click(Sure);
+            Assert.Equal(2, Json(game.Received(MsgEnum.ChangeBackList)).GetField("uids").Count);
+            Assert.True(Game.Shows("操作成功"), Device.Screen());
+
+            Device.Click(Back + "scroll/grid/rankhmd");
+            Assert.True(Game.Shows("rankBackUI/grid/item(Clone)/allCZ \"2\""), Device.Screen());
+            Device.Click(Back + "rankBackUI/grid/item(Clone)/remove");
+            Assert.Equal(0, Json(game.Received(MsgEnum.ChangeRankBackList)).GetInt("type"));
+
+            Device.Click(Back + "scroll/grid/bmd");
+            Assert.True(Game.Shows("whiteList/grid/item(Clone)/percent \"40\""), Device.Screen());
+            Device.Type(Back + "whiteList/uidsInput", "20006");
+            Device.Click(Back + "whiteList/add");
+            Assert.True(Game.Shows("请输入内容"), Device.Screen());
+            Device.Type(Back + "whiteList/valueInput", "70");
+            Device.Click(Back + "whiteList/add");
+            Assert.Equal(70, Json(game.Received(MsgEnum.AddWhiteUserInfo)).GetInt("winPercent"));
+            Device.Click(Back + "whiteList/grid/item(Clone)/remove");
+            Assert.NotNull(game.Received(MsgEnum.RemoveWhieUserInfo));
+        }
+
+        // ---- F10 ----
+        [Fact]
+        public void ApprovesClubCreationRequests()
+        {
+            using var game = Backstage("checkClub");
+            Assert.True(Game.Shows("checkClub/grid/item(Clone)/clubname \"牛友团\""), Device.Screen());
+            Device.Click(Back + "checkClub/grid/item(Clone)/pass");
+            Assert.Equal(1, Json(game.Received(MsgEnum.ClubCheckCreate)).GetInt("applyid"));
+            Assert.True(Game.Until(() => !Device.Screen().Contains("龙虎会")), Device.Screen());
+            game.Server.Push("{\"act\":\"ClubCheckCreate\",\"msg\":{\"applyid\":2,\"state\":2}}");
+            Assert.True(Game.Until(() => !Device.Screen().Contains("牛友团")), Device.Screen());
+        }
+    
+
+        // ---- the tabs by level: an agent (backstage-agent.json: isManager 1) ----
+        [Fact]
+        public void AnAgentSeesOnlyRechargeAndItsRecordsAndPaysFromItsCards()
+        {
+            using var game = Game.InHall("backstage.json", "backstage-agent.json");
+            Device.Click("GameManager/Windows/HallUI(Clone)/top/top/background");
+            Assert.True(Game.Shows("cz/info \"剩余代理卡：30\""), Device.Screen());
+            var screen = Device.Screen();
+            Assert.Contains("scroll/grid/cz [on]", screen);
+            Assert.Contains("scroll/grid/czRecord [off]", screen);
+            foreach (var hidden in new[] { "players", "create", "give", "set", "hmd", "bmd", "betRecord" })
+                Assert.DoesNotContain("scroll/grid/" + hidden + " ", screen);
+            Device.Click(Back + "cz/center/kaorgold");
+            Assert.True(Game.Shows("仅支持充卡功能"), Device.Screen());
+            Device.Type(Back + "cz/uidInput", "20001");
+            Device.Type(Back + "cz/count", "10");
+            Device.Click(Back + "cz/czButton");
+            Device.Click(Sure);
+            Assert.True(Game.Shows("cz/info \"剩余代理卡：20\""), Device.Screen());
+        }
     }
 }

@@ -20,10 +20,11 @@
 //   call PATH TYPE.METHOD [VALUE...]  an inspector call: PATH's Button.onClick (or the UnityEvent onClick of a game
 //                              component on PATH) calls METHOD(VALUE...) of the nearest TYPE component on PATH or its parents
 // PATH is a '/' path of child names below the prefab root, '.' the root itself; missing objects on it are made.
-// VALUE is a number, true/false, an enum name, text (a string takes the rest of the line), or @PATH for the object
-// at PATH (for a component member: that object's component of the member's type). An array or List member takes
-// each VALUE as one element. "Double quotes" keep a word with spaces together. Only serialized fields (and the
-// state of UnityEngine's components) are copied by Instantiate, as in Unity.
+// VALUE is a number, true/false, an enum name, text (a string takes the rest of the line), @PATH for the object
+// at PATH (for a component member: that object's component of the member's type), or an art asset's name (a blank
+// Sprite, Texture ... of that name). An array or List member takes each VALUE as one element. "Double quotes" keep
+// a word with spaces together. Only serialized fields (and the state of UnityEngine's components) are copied by
+// Instantiate, as in Unity.
 //
 // A stand-in AssetBundle file is text: its AssetBundleManifest has one line per bundle, "name dependency...";
 // a TextAsset in it is the whole file; a GameObject in it is a placeholder prefab as above.
@@ -376,6 +377,7 @@ namespace UnityEngine
         static object Value(Type t, string s, Func<string, Transform> at)
         {
             if (s.StartsWith("@")) { var o = at(s.Substring(1)); return t == typeof(GameObject) ? o.go : o.go.GetComponent(t); }
+            if (typeof(Object).IsAssignableFrom(t)) return Asset(s, t);   // art (a Sprite, a Texture ...): a blank asset of that name
             return t.IsEnum ? Enum.Parse(t, s, true) : Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
     }

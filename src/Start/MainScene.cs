@@ -37,6 +37,8 @@ public static class MainScene
         // 主场景检视面板上的 netType：启动参数（GetStartInfo 已读入 startInfo）{"net":"websocket"} 选 websocket
         if (manager.startInfo != null && manager.startInfo.GetString("net") == "websocket")
             manager.netType = GameManager.NetType.websocket;
+        // 检视面板上的 containChat（是否启用聊天）：启动参数 {"chat":"on"} 打开车行、水浒里的世界聊天
+        manager.containChat = manager.startInfo != null && manager.startInfo.GetString("chat") == "on";
         return Device.RunInteractive(Console.In, Console.Out);
     }
 }

@@ -104,9 +104,9 @@ public class CHBanker : MonoBehaviour {
         {
             temp = new CHbankerInfo();
             temp.index = i;
-            temp.name = list[i].GetField("nickName").ToString();
-            temp.gold = long.Parse(list[i].GetField("gold").ToString());
-            temp.uid = long.Parse(list[i].GetField("uid").ToString());
+            temp.name = list[i].GetString("nickName");
+            temp.gold = list[i].GetInt64("gold");
+            temp.uid = list[i].GetInt64("uid");
             infos.Add(temp);
         }
         ShowBankerItem();

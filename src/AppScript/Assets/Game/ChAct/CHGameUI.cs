@@ -128,8 +128,14 @@ public class CHGameUI : WindowBase
         PlayerPrefs.SetInt("chBetterBet", betterBet.isOn ? 1 : 0);
     }
 
+    //每隔 ranTime 秒把一条中奖公告交给全局公告
     private void Update()
     {
+        if (CHQueue.queue.Count > 0 && Time.time - delayTime > ranTime)
+        {
+            delayTime = Time.time;
+            CommonController.GetGlobalNotice(CHQueue.queue.Dequeue());
+        }
     }
 
     public void SetSound()
@@ -777,7 +783,7 @@ public class CHGameUI : WindowBase
         xiazhus.Xiazhu(uid, choumaindex, index);
     }
 
-    private void ReqBankerList()
+    public void ReqBankerList()
     {
         JSONObject reqData = new JSONObject();
         reqData.AddField("roomType", CHGameController.UI.roomType);
@@ -806,6 +812,7 @@ public class CHGameUI : WindowBase
 
     public void OnClickCZ()
     {
+        ShopController.ShowView(true);//充值：打开商城
     }
 
     public void OnClickReturn()

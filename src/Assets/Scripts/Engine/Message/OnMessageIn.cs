@@ -101,8 +101,8 @@ public class OnMessageIn : MonoBehaviour
 				CHGameController.UI.ResKongzhi(msg);
 				break;
 			case MsgEnum.CH_ZB_BeBanker:
-				break;
 			case MsgEnum.CH_ZB_CancelBeBanker:
+				CHGameController.UI.ReqBankerList();//申请或取消店长后重取店长列表
 				break;
 			case MsgEnum.CH_ZB_EndBet:
                 if (CHGameController.UI == null) WindowsManager.HallToChehang();

@@ -151,6 +151,7 @@ public class CHChatUI : MonoBehaviour
     //发送消息
     public void SendSpeak()
     {
+        SendChat();
     }
 
     /// <summary>

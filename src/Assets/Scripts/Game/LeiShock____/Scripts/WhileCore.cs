@@ -41,6 +41,7 @@ public class WhileCore : MonoBehaviour
 
     void Awake()
     {
+        Init();
     }
 
     private void Init()
@@ -257,6 +258,13 @@ public class WhileCore : MonoBehaviour
 
     public void ReStart()
     {
+        pos.transform.position = transform.GetChild(0).position;
+        if (shan)
+        {
+            return;
+        }
+        shan = true;
+        StartCoroutine(ShowShan());
     }
 
     IEnumerator ShowShan()

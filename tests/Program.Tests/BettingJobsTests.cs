@@ -1,0 +1,111 @@
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>Jobs E1-E5: the betting games CH, JH, PPC, GZCH and the red-envelope rain, from the hall over their rounds.</summary>
+    public class BettingJobsTests
+    {
+        // ---- E1 车行 ----
+        const string CH = "GameManager/Windows/CHGameUI(Clone)/";
+        static string CHStart(int round, long gold) => "{'act':'CH_ZB_StartBet','msg':{'betListConfiger':[100,500,1000,5000,10000,50000],'UserCurrentMoney':'" + gold
+            + "','ingot':20,'nowAllRound':" + round + ",'BankerMoney':'900000','nowBankerUID':20001,'BankerName':'老王','nowBankerRound':2,'roomType':0,'WinnerLog':'1,3,5','LeftTime':25}}";
+        static string CHEnd(int item, long bet, long win, long banker) => "{'act':'CH_ZB_EndBet','msg':{'WinnerItem':" + item + ",'BankerWinnerMoney':'" + banker
+            + "','TotalCathecticMoney':'" + bet + "','TotalWinnerMoney':'" + win + "','reallyWin':'" + (win - bet) + "','nowAllRound':9,'roomType':0,'LeftTime':'15'}}";
+        static void Push(Game game, string json) => game.Server.Push(json.Replace('\'', '"'));
+
+        static Game CHRoom(bool chat = false)
+        {
+            var game = Game.InHall("ch.json");
+            GameManager.ins.containChat = chat;
+            Device.Click("GameManager/Windows/HallUI(Clone)/games/ch");
+            Device.Click("GameManager/Windows/CHScenarioSelectionUI(Clone)/putong");
+            Assert.Contains("\"gameType\":1", game.Received(MsgEnum.JoinRoom));
+            Push(game, CHStart(7, 5000));
+            Assert.True(Game.Shows("下注时间"), Device.Screen());
+            Assert.True(Game.Until(() => CHGameController.UI.chchoose.items.Count == 8));   // its Start has run
+            return game;
+        }
+
+        [Fact]
+        public void CHTwoRoundsBetOthersBetWheelResultReBetAndLeave()
+        {
+            using var game = CHRoom();
+            Device.Click(CH + "chouma/c1");
+            Device.Click(CH + "chchoose/item1");
+            Assert.True(Game.Shows("userCoin \"财富:4900\""), Device.Screen());   // the server's CH_ZB_Bet of 100 on 1
+            Assert.Contains("\"1\":100", game.Received(MsgEnum.CH_ZB_Bet));
+            Push(game, "{'act':'CH_ZB_Bet','msg':{'uid':20002,'2':500,'8':1000}}");
+            Push(game, "{'act':'CH_ZB_MaxWinnner','msg':[{'uid':10001,'NickName':'小明','TotalWinnerMoney':'4000','time':'2026-12-10 20:30:00'}]}");
+            Push(game, CHEnd(1, 100, 4000, -2500));
+            // the wheel stops, then the result: won 4000 on a bet of 100; the banker lost 2500
+            Assert.True(Game.Shows("result/selfGetText \"3900\"", 30), Device.Screen());
+            string screen = Device.Screen();
+            Assert.Contains("userCoin \"财富:8900\"", screen);
+            Assert.Contains("userChengji \"成绩:3900\"", screen);
+            Assert.Contains("bankerGold \"店长财富:897500\"", screen);
+            Assert.Equal(new[] { 0, 2, 4, 0 }, CHGameController.UI.record.records.ToArray());   // the road: 1,3,5 and now 1
+            Assert.True(Game.Shows("恭喜  <color=#7878FFFF>小明(10001)</color>", 30));   // the winners' notice
+            Assert.True(Game.Until(() => CHGameController.UI.state == 0, 30));   // the rest after the result
+
+            Push(game, CHStart(8, 8900));
+            Assert.True(Game.Shows("allround \"8\""), Device.Screen());
+            game.Server.Received.Clear();
+            Device.Click(CH + "rexiazhu");
+            Assert.Contains("\"1\":100", game.Received(MsgEnum.CH_ZB_Bet));   // the last round's bet again
+            Assert.True(Game.Shows("财富:8800"));
+            Device.Click(CH + "return");
+            Assert.True(Game.Shows("您本轮有下注，请等待出奖后再返回"));
+            Push(game, "{'act':'CH_ZB_MaxWinnner','msg':[]}");
+            Push(game, CHEnd(3, 100, 0, 100));
+            Assert.True(Game.Shows("userChengji \"成绩:3800\"", 30), Device.Screen());
+            Assert.True(Game.Until(() => CHGameController.UI.chchoose.nowSelfAllXiazhu == 0, 30));   // the round is over
+            Device.Click(CH + "return");
+            Assert.True(Game.Shows("HallUI(Clone)"), Device.Screen());
+        }
+
+        [Fact]
+        public void CHBankerListStorageAndWorldChat()
+        {
+            using var game = CHRoom(chat: true);
+            // the banker list's numbers come as strings, as the server writes its longs
+            Assert.True(Game.Shows("banker/grid/item/name \"阿花\""), Device.Screen());
+            Assert.Contains("banker/grid/item/gold \"600000\"", Device.Screen());
+            var script = JObject.Parse(Game.Scripts("login.json", "ch.json"));   // from now on the server's list holds 10001 too
+            ((JArray)script["CH_ZB_GetBankerList"]["msg"]["Bankers"]).Add(JObject.Parse("{'uid':'10001','nickName':'小明','gold':'5000'}"));
+            game.Server.Load(script.ToString());
+            Device.Click(CH + "banker/applyIs");
+            Assert.NotNull(game.Received(MsgEnum.CH_ZB_BeBanker));
+            Assert.True(Game.Shows("banker/grid/item/name \"小明\""), Device.Screen());   // the list asked again after applying
+
+            Device.Type(CH + "cun/input", "1000");
+            Device.Click(CH + "cun/save");
+            Assert.True(Game.Shows("存储成功!"));
+            Assert.Contains("财富:4000", Device.Screen());
+            Assert.Equal("1000", CHGameController.UI.cun.yu_e.text);
+
+            Assert.True(Game.Until(() => Time.time > CHChatUI.ins.trumpetLimit));   // one chat a trumpetLimit (GetSpeakCost's chatLimit) seconds
+            Device.Type(CH + "cHChatUI/chatInputField", "大家好");
+            Device.Click(CH + "cHChatUI/send");
+            Assert.Contains("大家好", game.Received(MsgEnum.World_Chat));
+            Assert.True(Game.Shows("content \"小明(10001)：大家好"), Device.Screen());
+        }
+
+        [Fact]
+        public void CHRefusesABetAboveTheGoldAndOutsideTheBettingTime()
+        {
+            using var game = CHRoom();
+            Device.Click(CH + "chouma/c6");   // 50000 with 5000 held
+            Device.Click(CH + "chchoose/item2");
+            Assert.True(Game.Shows("金币不足"));
+            Push(game, "{'act':'CH_ZB_MaxWinnner','msg':[]}");
+            Push(game, CHEnd(2, 0, 0, 0));
+            Assert.True(Game.Shows("开奖时间"));
+            Device.Click(CH + "chouma/c1");
+            Device.Click(CH + "chchoose/item2");
+            Assert.True(Game.Shows("当前不是下注时间"));
+            Assert.Null(game.Received(MsgEnum.CH_ZB_Bet, 1));
+        }
+    }
+}

@@ -81,6 +81,7 @@ namespace UnityEngine
             e.pointerPress = Send<IPointerDownHandler>(go, h => h.OnPointerDown(e)) ?? go;
             Send<IPointerUpHandler>(e.pointerPress, h => h.OnPointerUp(e));
             Send<IPointerClickHandler>(go, h => h.OnPointerClick(e));
+            Input.ReleaseMouse();
         }
 
         public static void Type(string path, string text)

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Input, Touch and LocationService (see README): keys come from the device
-// (Input.PressKey); there is no mouse, no touch screen and no location service.
+// (Input.PressKey); a device click releases the left mouse button (Input.ReleaseMouse); no touch screen, no location.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,14 +18,18 @@ namespace UnityEngine
             lock (pressed) foreach (var k in pressed.Where(p => p.Value != Time.frameCount).Select(p => p.Key).ToList()) pressed.Remove(k);
         }
 
+        static int mouseUpFrame = -2;
+        /// <summary>设备的一次点击松开了左键：GetMouseButtonUp(0) 为 true，直到下一帧结束。</summary>
+        public static void ReleaseMouse() { mouseUpFrame = Time.frameCount; }
+
         public static bool GetKeyDown(KeyCode key) { lock (pressed) return pressed.ContainsKey(key); }
         public static bool GetKey(KeyCode key) => GetKeyDown(key);
 
-        // 没有鼠标和触屏
+        // 没有鼠标位置和触屏
         public static Vector3 mousePosition => Vector3.zero;
         public static bool GetMouseButton(int button) => false;
         public static bool GetMouseButtonDown(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
+        public static bool GetMouseButtonUp(int button) => button == 0 && (uint)(Time.frameCount - mouseUpFrame) <= 1;
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
 

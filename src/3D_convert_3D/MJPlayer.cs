@@ -507,6 +507,11 @@ public class MJPlayer : PlayerBase
 		}
 	}
 
+	public void SetHuInfos(List<Hu> hus)
+	{
+		huInfos = hus;
+	}
+
 	public void SetTingHu(int x)
 	{
 		List<Hu> list = huInfos.FindAll((Hu go) => go.chu == x);

@@ -28,7 +28,10 @@ public class MJAllResultController
 		info = data.DeserializeObject<SCMJAllResultInfo>();
 		if (ApplyDissolveController.UI != null || (RoomInfo.status == 3 && !MJSingleResultController.UI.gameObject.activeSelf))
 		{
-			ApplyDissolveController.UI.HideWindow();
+			if (ApplyDissolveController.UI != null)
+			{
+				ApplyDissolveController.UI.HideWindow();
+			}
 			ShowView();
 			UI.Get();
 		}

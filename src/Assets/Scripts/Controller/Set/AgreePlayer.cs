@@ -1,10 +1,10 @@
 public class AgreePlayer : PlayerBaseInfo
 {
-	public int uid;
+	public new int uid { get { return (int)base.uid; } set { base.uid = value; } }
 
-	public int agree;
+	public int agree { get { return applyDissolve; } set { applyDissolve = value; } }
 
-	public string nickname;
+	public string nickname { get { return nickName; } set { nickName = value; } }
 
-	public string headimage;
+	public string headimage { get { return headUrl; } set { headUrl = value; } }
 }

@@ -851,6 +851,12 @@ public class OnMessageIn : MonoBehaviour
 			case MsgEnum.SCMJPlayerDown:
 				MJGameController.UI.ResPlayerJoin(msg);
 				break;
+			case MsgEnum.SCMJFowardApplyStart://申请提前开始
+				MJGameController.UI.SomeOneApplyStart(DraveRia.DataValue.Map(msg));
+				break;
+			case MsgEnum.SCMJGetTingHuInfo://听牌信息
+				MJGameController.UI.GetTingHuInfo(msg);
+				break;
 			#endregion
 
             //捕鱼机

@@ -438,6 +438,8 @@ public class MJGameUI : GameUIBase
 
 	public void ResDissOnline(JSONObject data)
 	{
+		DissOnlineInfo info = data.DeserializeObject<DissOnlineInfo>();
+		Diaoxian((int)info.uid, (info.isOnline == 1) ? 0 : 1);
 	}
 
 	public void SetGps(Dictionary<DataKey, DataValue> dic)
@@ -465,6 +467,11 @@ public class MJGameUI : GameUIBase
 
 	public void ChooseStart(int choose)
 	{
+		JSONObject json = new JSONObject();
+		json.AddField("uid", GameManager.user.uid);
+		json.AddField("roomNum", RoomInfo.roomNum);
+		json.AddField("choose", choose);
+		MyClient.ins.Send(MsgEnum.SCMJFowardApplyStart, json);
 	}
 
 	public void ResReady(JSONObject data)
@@ -493,6 +500,7 @@ public class MJGameUI : GameUIBase
 
 	public void PlayerReady(int uid, int isReady)
 	{
+		FindPlayerByID(uid).SetReady(isReady);
 	}
 
 	public void CloseAllReady()
@@ -947,6 +955,7 @@ public class MJGameUI : GameUIBase
 
 	public void WaitFor(int id)
 	{
+		SetWait(id);
 	}
 
 	public void OnClickJieshan()
@@ -1021,6 +1030,7 @@ public class MJGameUI : GameUIBase
 
 	public void OnClickSet(int x)
 	{
+		SetController.ShowView();
 	}
 
 	public void ActionRsp(JSONObject data)
@@ -1133,6 +1143,12 @@ public class MJGameUI : GameUIBase
 				action.mygrid.transform.GetChild(0).GetComponent<NChiGangItem>().OnClick();
 			}
 		}
+	}
+
+	public void GetTingHuInfo(JSONObject data)
+	{
+		MJGetTingHuInfo info = data.DeserializeObject<MJGetTingHuInfo>();
+		FindPlayerByID(info.uid).SetHuInfos(info.hus);
 	}
 
 	public void StartGpsReq()

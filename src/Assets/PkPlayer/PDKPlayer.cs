@@ -296,6 +296,11 @@ public class PDKPlayer : PlayerBase
 
 	public void ShowCardNum()
 	{
+		if (cardNum != null)
+		{
+			cardNum.gameObject.SetActive(true);
+			cardNum.Set("", handcards.Count, false, "NumBers/kongNum");
+		}
 	}
 
 	public void OnClink(int num)
@@ -904,7 +909,7 @@ public class PDKPlayer : PlayerBase
 			{
 				Debug.LogError("没找到 " + item);
 			}
-			outone.UpOrDown();
+			outone.UpOrDown(true);
 		}
 		ti++;
 		if (ti >= ts.Count)
@@ -930,7 +935,7 @@ public class PDKPlayer : PlayerBase
 		var re = pdkCore.GetFirstChu.FindFirst(GetCardids(handcards), handlength);
 		foreach (var id in re.cards)
 		{
-			FindCard(id).UpOrDown();
+			FindCard(id).UpOrDown(true);
 		}
 		recordcards.Up();
 	}

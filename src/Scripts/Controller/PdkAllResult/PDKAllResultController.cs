@@ -30,7 +30,10 @@ public class PDKAllResultController
 		info = data.DeserializeObject<PDKAllResultInfo>();
 		if (ApplyDissolveController.UI != null || (RoomInfo.status == 2 && !PDKSingleResultController.UI.gameObject.activeSelf))
 		{
-			ApplyDissolveController.UI.HideWindow();
+			if (ApplyDissolveController.UI != null)
+			{
+				ApplyDissolveController.UI.HideWindow();
+			}
 			ShowView();
 			UI.AllResult();
 		}

@@ -452,6 +452,9 @@ public class PDKGameUI : GameUIBase {
 
     // 玩家退出
     public void ResDissOnline(JSONObject data) {
+        DissOnlineInfo info = data.DeserializeObject<DissOnlineInfo>();
+        FindPlayerByID(info.uid).info.isOnline = info.isOnline;
+        CommonController.ShowMessage("玩家 " + MyText.SetBlue(info.nickName) + (info.isOnline == 1 ? " 已上线" : " 已离线"), 2f);
     }
 
     //解散或退出房间

@@ -105,5 +105,87 @@ namespace Program.Tests
             Assert.Contains("selfitem/rankText \"未上榜\"", Device.Screen());
             Assert.Contains("\"type\":0", game.Received(MsgEnum.GetGoldRankInfo));
         }
+
+        // ---- B17 ----
+        [Fact]
+        public void ShareShootsTheScreenSaysPhoneOnlyAndAsksForTheBinding()
+        {
+            using var game = InHall();
+            Click(Hall + "top/botton/share");
+            Shows("推荐码：10001");
+            Click(W + "shareui(Clone)/grid/WeChatMoments");
+            Assert.True(Game.Until(() => System.IO.File.Exists(Application.persistentDataPath + "/test.jpg")));
+            Click(W + "shareui(Clone)/grid/weichatShare");
+            Shows("分享功能仅在手机上可用");
+            Click(W + "shareui(Clone)/tuijian/Image/bangding");
+            Shows("您还没有绑定推荐人");
+        }
+
+        // ---- B18 ----
+        [Fact]
+        public void CustomerServiceOpensItsAddressAndCopiesTheContact()
+        {
+            using var game = InHall();
+            Click(Hall + "top/top/kefu/kefu");
+            Shows("客服微信：kefu8888");
+            var out_ = new System.IO.StringWriter();
+            var old = Console.Out;
+            Console.SetOut(out_);
+            try { Click(W + "KefuUI(Clone)/web"); } finally { Console.SetOut(old); }
+            Assert.Contains("OpenURL http://game.example:85/kefu/index.aspx", out_.ToString());
+            Click(W + "KefuUI(Clone)/jy/Text/Text/b");
+            Shows("复制成功");
+            Assert.Equal("客服微信：kefu8888", GUIUtility.systemCopyBuffer);
+        }
+
+        // ---- B19 ----
+        const string Sys = W + "SetUI(Clone)/grid/system/system/";
+        [Fact]
+        public void SettingsKeepSoundMusicBackgroundAndResolutionAcrossTwoStarts()
+        {
+            string data;
+            using (var game = InHall())
+            {
+                data = Application.persistentDataPath;
+                Click(Hall + "top/top/set/set");
+                Device.Type(Sys + "yinpin/yinxiao/yinxiaoSlider (1)", "0");
+                Device.Type(Sys + "yinpin/yinyue/yinyueSlider", "0.3");
+                Assert.True(SetController.UI.system.soundguan.activeSelf && SetController.UI.system.musickai.activeSelf);
+                Device.Type(Sys + "yinpin/liang/liangSlider", "0.5");
+                Shows("目前设置亮度功能仅安卓手机可用");
+                Assert.False(Device.Find(Sys + "640/Image").activeInHierarchy); // not a Windows player
+                Device.Toggle(W + "SetUI(Clone)/grid/style");
+                Device.Toggle(W + "SetUI(Clone)/grid/style/style/viewport/grid/2/2");
+                OnWindows(() =>
+                {
+                    Device.Toggle(W + "SetUI(Clone)/grid/system");
+                    Click(Sys + "640/Image");
+                });
+                Assert.Equal(640, Screen.width);
+            }
+            Screen.SetResolution(1280, 720, false);
+            using (var game = new Game(Game.Scripts("login.json", "hall2.json")))
+            {
+                Application.persistentDataPath = data;
+                OnWindows(() => Assert.True(Game.Shows("服务器连接成功")));
+                Assert.Equal(360, Screen.height); // GameManager.SetResuloTion on a Windows player
+                Screen.SetResolution(1280, 720, false);
+                Game.AccountLog("10001", "123");
+                Shows("ID：10001");
+                Click(Hall + "top/top/set/set");
+                Shows("yinxiaoSlider (1) [0]");
+                Assert.Contains("yinyueSlider [0.3]", Device.Screen());
+                Assert.Equal((0f, 0.3f, 2), (SoundManager.Sound, SoundManager.Music, PlayerPrefs.GetInt("gameBG")));
+                Device.Toggle(W + "SetUI(Clone)/grid/style");
+                Shows("viewport/grid/2/2 [on]");
+            }
+        }
+        /// <summary>the platform that the engine stand-in reports is a Windows player while this runs (the log-in's window
+        /// title call needs Windows' user32, so only the settings run so)</summary>
+        static void OnWindows(Action run)
+        {
+            Environment.SetEnvironmentVariable("UNITY_PLATFORM", "WindowsPlayer");
+            try { run(); } finally { Environment.SetEnvironmentVariable("UNITY_PLATFORM", null); }
+        }
     }
 }

@@ -6,7 +6,8 @@
 // A window is an active copy of a prefab placed under a scene object, or an active object carrying a game
 // MonoBehaviour (not UnityEngine's) whose class derives from a class named WindowBase. Screen() lists windows in hierarchy order, and under each its active elements, each by its path
 // from the root: a Text `PATH "text"`, an InputField `PATH [input] "text"` (its own child Texts skipped), a toggle
-// `PATH [on]`/`PATH [off]` (a Toggle, or any game component with a bool isOn). Empty texts are skipped.
+// `PATH [on]`/`PATH [off]` (a Toggle, or any game component with a bool isOn), a Slider `PATH [value]`. Empty texts
+// are skipped.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -84,9 +85,13 @@ namespace UnityEngine
             Input.ReleaseMouse();
         }
 
+        // An InputField gets the text; a Slider (no InputField) is dragged to the typed value.
         public static void Type(string path, string text)
         {
-            var field = First<InputField>(Usable(path), path);
+            var go = Usable(path);
+            var slider = go.GetComponents<Slider>().FirstOrDefault();
+            if (slider && !go.GetComponents<InputField>().Any()) { slider.value = float.Parse(text, CultureInfo.InvariantCulture); return; }
+            var field = First<InputField>(go, path);
             if (!field.interactable) throw new DeviceException("not interactable: " + path);
             field.text = text;
             field.onEndEdit.Invoke(field.text);
@@ -144,7 +149,9 @@ namespace UnityEngine
                 if (!go.activeSelf || IsWindow(go)) continue;
                 var input = go.GetComponents<InputField>().FirstOrDefault();
                 var text = go.GetComponents<Text>().FirstOrDefault(x => x.enabled && x.text != "");
-                var parts = new[] { OnOff(go), input ? "[input] " + Quote(input.text) : text ? Quote(text.text) : null }.Where(p => p != null);
+                var slider = go.GetComponents<Slider>().FirstOrDefault();
+                var parts = new[] { OnOff(go), slider ? "[" + slider.value.ToString(CultureInfo.InvariantCulture) + "]" : null,
+                    input ? "[input] " + Quote(input.text) : text ? Quote(text.text) : null }.Where(p => p != null);
                 if (parts.Any()) sb.Append("  ").Append(PathOf(c)).Append(' ').AppendLine(string.Join(" ", parts));
                 if (!input) Items(c, sb);
             }
@@ -188,7 +195,11 @@ namespace UnityEngine
                 {
                     case "click": Click(arg); break;
                     case "toggle": Toggle(arg); break;
-                    case "type": var a = arg.Split(' ', 2); Type(a[0], a.Length > 1 ? a[1] : ""); break;
+                    case "type": // PATH: the longest words before TEXT that name an object (a name may hold spaces, "Slider (1)")
+                        int s = arg.Length;
+                        while ((s = arg.LastIndexOf(' ', s - 1)) > 0 && Find(arg.Substring(0, s)) == null) { }
+                        if (s < 0) s = arg.IndexOf(' ');
+                        Type(s < 0 ? arg : arg.Substring(0, s), s < 0 ? "" : arg.Substring(s + 1)); break;
                     case "key": Key(arg); break;
                     case "screen": var screen = Screen(); output.Write(screen == "" ? "no window\n" : screen); return 0;
                     case "wait": return now + double.Parse(arg, CultureInfo.InvariantCulture);

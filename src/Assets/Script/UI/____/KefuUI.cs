@@ -33,6 +33,7 @@ public class KefuUI : WindowBase
         try
         {
             CommonController.ShowMessage("开始浏览网页", 2);
+            Application.OpenURL(str);
         }
         catch (Exception)
         {

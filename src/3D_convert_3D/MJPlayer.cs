@@ -1089,6 +1089,7 @@ public class MJPlayer : PlayerBase
 
 	public void SendSpeak(string str, int otherid = 0)
 	{
+		MJGameController.UI.SendSpeak(str, otherid);
 	}
 
 	private NMJCard GetInsCard(int type)

@@ -158,5 +158,58 @@ namespace Program.Tests
             Assert.True(Game.Shows("NNAllResultUI(Clone)/jushu \"局数：3/10\""), Device.Screen());
             Assert.Contains("score \"-30\"", Device.Screen());
         }
+
+        // ---- C5 ----
+        [Fact]
+        public void ChatBubblesPlayerCardFacesAndGpsDistancesInADZRoom()
+        {
+            using var game = Game.InHall("rooms.json");
+            game.Server.Push("{'act':'JoinRoom','msg':{'code':1,'gameType':6,'roomNum':234567,'roomType':1,'maxRound':8,'nowState':0,'players':[{'uid':10001,'nickName':'小明','headUrl':'1','seatNum':0},{'uid':10002,'nickName':'小红','headUrl':'2','seatNum':1},{'uid':10003,'nickName':'小刚','headUrl':'3','seatNum':2}]}}".Replace('\'', '"'));
+            const string dz = "GameManager/Windows/DZGameUI(Clone)/";
+            Assert.True(Game.Shows("房号:234567"), Device.Screen());
+            Device.Click(dz + "top/Image/chat");
+            Device.Click("GameManager/Windows/ChatUI(Clone)/target/grid/item1");
+            Assert.Equal("speak@:不要走，决战到天亮", Json(game.Received(MsgEnum.SendSpeakAndFace)).GetString("content"));
+            Assert.True(Game.Shows("Players/player0/speak/text \"一起来玩吧\""), Device.Screen()); // the server's echo of my speech
+            game.Server.Push("{'act':'SendSpeakAndFace','msg':{'uid':10002,'nickName':'小红','content':'speak@:快点吧'}}".Replace('\'', '"'));
+            Assert.True(Game.Shows("Players/player1/speak/text \"快点吧\""), Device.Screen());
+
+            // the player card of 小红, and a face thrown at her; a second one within ten seconds waits
+            game.Server.Received.Clear();
+            Device.Click(dz + "Players/player1/head");
+            Assert.Equal(10002, Json(game.Received(MsgEnum.GetOtherInfo)).GetInt("uid"));
+            Assert.True(Game.Shows("PlayerSpeakUI(Clone)/Image/ip \"IP：10.0.0.2\""), Device.Screen());
+            Assert.Contains("Image/id \"ID：10002\"", Device.Screen());
+            Device.Click("GameManager/Windows/PlayerSpeakUI(Clone)/Image1/grid/bg");
+            var face = Json(game.Received(MsgEnum.SendSpeakAndFace));
+            Assert.Equal(("face@:pijiu", 10002), (face.GetString("content"), face.GetInt("tUID")));
+            Device.Click(dz + "Players/player1/head");
+            Assert.True(Game.Shows("PlayerSpeakUI(Clone)/Image/ip"), Device.Screen());
+            Device.Click("GameManager/Windows/PlayerSpeakUI(Clone)/Image1/grid/bg1");
+            Assert.True(Game.Shows("秒后可再次发送"), Device.Screen());
+
+            // distances between the seats, from the coordinates the server sent (小刚 is seated third of four by the window)
+            Device.Click(dz + "top/Image/gps");
+            Assert.True(Game.Shows("GpsUI(Clone)/yier"), Device.Screen());
+            string Km(float x1, float y1, float x2, float y2) => ((int)CoreGPS.GetDistance(new Degree(x1, y1), new Degree(x2, y2)) / 1000f) + "公里";
+            string screen = Device.Screen();
+            Assert.Contains("yier \"" + Km(39.909f, 116.397f, 31.230f, 121.473f) + "\"", screen);
+            Assert.Contains("yisi \"" + Km(39.909f, 116.397f, 23.129f, 113.264f) + "\"", screen);
+            Assert.Contains("ersi \"" + Km(31.230f, 121.473f, 23.129f, 113.264f) + "\"", screen);
+            Assert.Contains("yier \"1069.", screen);
+        }
+
+        [Fact]
+        public void MahjongShowsTheSpeakersBubbleOnHisSeat()
+        {
+            using var game = Game.InHall("rooms.json");
+            game.Server.Push("{'act':'JoinRoom','msg':{'code':1,'gameType':8,'roomNum':345678,'roomType':1,'maxRound':8,'nowState':0,'players':[{'uid':10001,'nickName':'小明','headUrl':'1','seatNum':0},{'uid':10002,'nickName':'小红','headUrl':'2','seatNum':1}]}}".Replace('\'', '"'));
+            Assert.True(Game.Shows("房号:345678"), Device.Screen());
+            Device.Click("GameManager/Windows/mjgameui(Clone)/top/chat");
+            Device.Click("GameManager/Windows/ChatUI(Clone)/target/grid/item0");
+            Assert.Equal(8, Json(game.Received(MsgEnum.SendSpeakAndFace)).GetInt("gameType"));
+            game.Server.Push("{'act':'SendSpeakAndFace','msg':{'uid':10002,'nickName':'小红','content':'speak@:快点吧'}}".Replace('\'', '"'));
+            Assert.True(Game.Shows("players/player1/speak/text \"快点吧\""), Device.Screen());
+        }
     }
 }

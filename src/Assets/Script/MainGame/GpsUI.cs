@@ -87,6 +87,7 @@ public class GpsUI : WindowBase
     {
         if (items[1].gameObject.activeSelf)
         {
+            yier.gameObject.SetActive(true);
             if (items[0].info.x != 0 && items[1].info.x != 0)
             {
                 yier.text = ((int)CoreGPS.GetDistance(new Degree(items[0].info.x, items[0].info.y), new Degree(items[1].info.x, items[1].info.y)) / 1000f).ToString()+"公里";
@@ -99,6 +100,7 @@ public class GpsUI : WindowBase
 
         if (items[2].gameObject.activeSelf)
         {
+            yisan.gameObject.SetActive(true);
             if (items[0].info.x != 0 && items[2].info.x != 0)
             {
                 yisan.text = ((int)CoreGPS.GetDistance(new Degree(items[0].info.x, items[0].info.y), new Degree(items[2].info.x, items[2].info.y)) / 1000f).ToString() + "公里";
@@ -111,6 +113,7 @@ public class GpsUI : WindowBase
 
         if (items[3].gameObject.activeSelf)
         {
+            yisi.gameObject.SetActive(true);
             if (items[0].info.x != 0 && items[3].info.x != 0)
             {
                 yisi.text = ((int)CoreGPS.GetDistance(new Degree(items[0].info.x, items[0].info.y), new Degree(items[3].info.x, items[3].info.y)) / 1000f).ToString() + "公里";

@@ -1140,6 +1140,10 @@ public class OnMessageIn : MonoBehaviour
             case GameType.GushGame:
                 StockGameController.UI.Speak(data);
                 break;
+            case GameType.SCMJ:
+                SpeakInfo info = data.DeserializeObject<SpeakInfo>();
+                MJGameController.UI.Speak((int)info.uid, info.content, (int)info.tUID);
+                break;
             default:
                 break;
         }

@@ -190,6 +190,7 @@ public class DZSingleResultUI : WindowBase {
                 break;
             case 4:
                 DZAllResultController.ShowView(false);
+                DZAllResultController.UI.AllResult();
                 HideWindow();
                 break;
             case 5:

@@ -127,7 +127,7 @@ public class DZCard : MonoBehaviour, IPointerEnterHandler, IPointerDownHandler, 
         }
     }
 
-    public void UpOrDown(bool up = false)
+    public void UpOrDown(bool up = true)
     {
         if (up)
         {

@@ -766,6 +766,7 @@ public class DZGameUI : GameUIBase
 
     void  SharetofriendIsWeixin(bool isWeixin)
     {
+        ShareClubToFriends(isWeixin);
     }
 
     void ShareClubToFriends(bool isWeixin)

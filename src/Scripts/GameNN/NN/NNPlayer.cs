@@ -340,7 +340,7 @@ public class NNPlayer : PlayerBase
     #region 完成操作
     public void ShowYiWancheng(bool show)
     {
-
+        wancheng.SetActive(show);
     }
 
 

@@ -313,8 +313,11 @@ public class OnMessageIn : MonoBehaviour
 			case MsgEnum.NNQiangzhuangResult:
 				NNGameController.UI.ResQiangzhuangResult(msg);
 				break;
-			case MsgEnum.NNGetCardS:
+			case MsgEnum.NNStart:
 				NNGameController.UI.ResGetCardS(msg);
+				break;
+			case MsgEnum.NNGetCardS:
+				NNGameController.UI.ResGetLastCard(msg);
 				break;
 			case MsgEnum.NNNeedQiangzhuang:
 				NNGameController.UI.ResNeedQiangzhuang(msg);

@@ -1,0 +1,129 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>Jobs D3 (Dou-Dizhu) and D4 (抢庄牛牛): a whole hand from joining the room to the total result.</summary>
+    public class DzNnJobsTests
+    {
+        const string Dz = "GameManager/Windows/DZGameUI(Clone)/", Me = Dz + "Players/player0/";
+        const string Hand = "[0,13,1,2,3,4,5,18,6,7,8,22,23,11,24,12,65]", Backs = "[-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1]";
+
+        /// <summary>logs in by phone (10003): an account log-in turns the client's own auto-play on (LogUI.ResAccountLog)</summary>
+        static Game ByPhone(params string[] scripts)
+        {
+            var game = new Game(Game.Scripts(new[] { "login.json" }.Concat(scripts).ToArray()));
+            Assert.True(Game.Shows("服务器连接成功"), Device.Screen());
+            const string log = "GameManager/Windows/LogUI(Clone)/", phone = "GameManager/Windows/PhoneLogUI(Clone)/";
+            Device.Toggle(log + "agree");
+            Device.Click(log + "phoneLog");
+            Device.Type(phone + "phoneNumInput", "13800138000");
+            Device.Click(phone + "shortYanzheng");
+            Assert.True(Game.Until(() => Device.Find(phone + "codeInput") != null));
+            Device.Type(phone + "codeInput", "1234");
+            Device.Click(phone + "log");
+            Assert.True(Game.Shows("ID：10003"), Device.Screen());
+            return game;
+        }
+
+        static JSONObject[] Sent(Game game, MsgEnum act) =>
+            game.Server.Received.Select(m => new JSONObject(m)).Where(m => m.GetInt("act") == (int)act).ToArray();
+
+        /// <summary>joins the DZ room as seat 0, two others sit, all get ready, the deal, I bid 3 and take the landlord's cards</summary>
+        static DZPlayer DzLandlord(Game game, long me)
+        {
+            game.Server.Push("{'act':'JoinRoom','msg':{'code':1,'gameType':6,'roomNum':123456,'roomType':1,'maxRound':2,'nowRound':0,'nowState':0,'difen':1,'dzdifen':1,'players':[{'uid':ME,'nickName':'我','headUrl':'3','seatNum':0,'isHouseOwner':1,'isOnline':1}]}}".Replace("ME", me.ToString()).Replace('\'', '"'));
+            Assert.True(Game.Shows("房号:123456"), Device.Screen());
+            game.Server.Push("{\"act\":\"DZPlayerDown\",\"msg\":{\"uid\":10004,\"nickName\":\"小红\",\"headUrl\":\"2\",\"seatNum\":1,\"isOnline\":1}}");
+            game.Server.Push("{\"act\":\"DZPlayerDown\",\"msg\":{\"uid\":10005,\"nickName\":\"小刚\",\"headUrl\":\"3\",\"seatNum\":2,\"isOnline\":1}}");
+            Assert.True(Game.Shows("小刚"), Device.Screen());
+            Device.Click(Me + "p0/kaishi/zhijiekaishi");
+            Assert.Equal(1, new JSONObject(game.Received(MsgEnum.DZReady)).GetInt("isReady"));
+            game.Server.Push("{\"act\":\"DZFapai\",\"msg\":{\"nowRound\":1,\"playerCards\":{\"0\":" + Hand + ",\"1\":" + Backs + ",\"2\":" + Backs + "}}}");
+            var my = DZGameController.UI.players[0];
+            // the deal ends when its cards have flown and the hands are sorted (the deal grid spreads its backs)
+            Assert.True(Game.Until(() => my.handCards.Count == 17 && DZGameController.UI.fapaiController.GetComponent<MY.MyGrideUpdate>().disX == 135f));
+            game.Server.Push("{\"act\":\"DZNeedJiaofen\",\"msg\":{\"uid\":" + me + ",\"leftTime\":15,\"allTime\":15}}");
+            Assert.True(Game.Until(() => Device.Find(Me + "p0/jiaofen/3fen")?.activeInHierarchy == true));
+            return my;
+        }
+
+        // ---- D3 ----
+        [Fact]
+        public void DzHandFromReadyToTotalResult()
+        {
+            using var game = ByPhone("dz.json");
+            var my = DzLandlord(game, 10003);
+            Device.Click(Me + "p0/jiaofen/3fen");
+            Assert.Equal(3, new JSONObject(game.Received(MsgEnum.DZJiaofen)).GetInt("fen"));
+            game.Server.Push("{\"act\":\"DZJiaofenResult\",\"msg\":{\"uid\":10003,\"cards\":[39,40,66],\"laizi\":-1,\"rates\":[2,1,1]}}");
+            Assert.True(Game.Until(() => my.handCards.Count == 20));
+            Assert.True(Game.Shows("dzdifen \"3\""));
+            // the hint (DZFirstChu) picks the straight 3..A, DZCore names it (lianpai, 5)
+            game.Server.Push("{\"act\":\"DZNeedChupai\",\"msg\":{\"uid\":10003,\"isNew\":1,\"leftTime\":15,\"allTime\":15}}");
+            Assert.True(Game.Until(() => Device.Find(Me + "p0/chupai/notice")?.activeInHierarchy == true));
+            Device.Click(Me + "p0/chupai/notice");
+            Device.Click(Me + "p0/chupai/chupai");
+            var play = new JSONObject(game.Received(MsgEnum.DZPlayCards));
+            Assert.Equal((5, "[39,40,2,3,4,18,6,7,8,22,23,11]"), (play.GetInt("type"), play.GetField("cards").ToString()));
+            game.Server.Push("{\"act\":\"DZPlayCards\",\"msg\":{\"uid\":10003,\"type\":5,\"cards\":[39,40,2,3,4,18,6,7,8,22,23,11],\"rcards\":[39,40,2,3,4,18,6,7,8,22,23,11],\"rates\":[2,1,1]}}");
+            Assert.True(Game.Until(() => my.handCards.Count == 8));
+            // another's pair of 2s: I pass
+            game.Server.Push("{\"act\":\"DZPlayCards\",\"msg\":{\"uid\":10004,\"type\":2,\"cards\":[25,38],\"rcards\":[25,38],\"rates\":[2,1,1]}}");
+            game.Server.Push("{\"act\":\"DZPlayCards\",\"msg\":{\"uid\":10005,\"type\":0,\"cards\":[],\"rcards\":[],\"rates\":[2,1,1]}}");
+            game.Server.Push("{\"act\":\"DZNeedChupai\",\"msg\":{\"uid\":10003,\"isNew\":0,\"leftTime\":15,\"allTime\":15}}");
+            Assert.True(Game.Until(() => Device.Find(Me + "p0/chupai/buyao")?.activeInHierarchy == true));
+            Device.Click(Me + "p0/chupai/buyao");
+            Assert.True(Game.Until(() => Sent(game, MsgEnum.DZPlayCards).Length == 2));
+            Assert.Equal(0, Sent(game, MsgEnum.DZPlayCards)[1].GetInt("type"));
+            // the last hand's single result, then the total one from its button
+            game.Server.Push("{\"act\":\"DZSingleResult\",\"msg\":{\"difen\":3,\"nowRound\":2,\"maxRound\":2,\"roomNum\":123456,\"roomType\":1,\"leftTime\":15,\"allTime\":15,\"players\":[{\"uid\":10003,\"nickName\":\"我\",\"headUrl\":\"3\",\"isDizhu\":1,\"nowRate\":2,\"tempScore\":-12,\"allScore\":-12},{\"uid\":10004,\"nickName\":\"小红\",\"headUrl\":\"2\",\"nowRate\":2,\"tempScore\":6,\"allScore\":6},{\"uid\":10005,\"nickName\":\"小刚\",\"headUrl\":\"3\",\"nowRate\":2,\"tempScore\":6,\"allScore\":6}]}}");
+            game.Server.Push("{\"act\":\"DZAllResult\",\"msg\":{\"difen\":3,\"nowRound\":2,\"maxRound\":2,\"roomNum\":123456,\"roomType\":1,\"players\":[{\"uid\":10003,\"nickName\":\"我\",\"headUrl\":\"3\",\"isHouseOwner\":1,\"allScore\":-12},{\"uid\":10004,\"nickName\":\"小红\",\"headUrl\":\"2\",\"allScore\":6},{\"uid\":10005,\"nickName\":\"小刚\",\"headUrl\":\"3\",\"allScore\":6}]}}");
+            Assert.True(Game.Shows("defen/defen \"-12\""), Device.Screen());
+            Device.Click("GameManager/Windows/DZSingleResultUI(Clone)/button/allresult");
+            Assert.True(Game.Shows("DZAllResultUI(Clone)/banker/banker \"我\""), Device.Screen());
+            Assert.Contains("uid \"ID:10005\"", Device.Screen());
+        }
+
+        [Fact]
+        public void DzCardsThatAreNoTypeKeepThePlayButtonDark()
+        {
+            using var game = ByPhone("dz.json");
+            var my = DzLandlord(game, 10003);
+            Device.Click(Me + "p0/jiaofen/3fen");
+            game.Server.Push("{\"act\":\"DZJiaofenResult\",\"msg\":{\"uid\":10003,\"cards\":[39,40,66],\"laizi\":-1,\"rates\":[2,1,1]}}");
+            Assert.True(Game.Until(() => my.handCards.Count == 20));
+            game.Server.Push("{\"act\":\"DZNeedChupai\",\"msg\":{\"uid\":10003,\"isNew\":1,\"leftTime\":15,\"allTime\":15}}");
+            Assert.True(Game.Until(() => Device.Find(Me + "p0/chupai/notice")?.activeInHierarchy == true));
+            Device.Click(Me + "p0/chupai/notice");          // the straight 3..A
+            Device.Click(Me + "handGrid/card(Clone)");     // and the big joker, the first card: no card type
+            Assert.True(Game.Until(() => RecordCards.ins.record.Count == 13));
+            Device.Click(Me + "p0/chupai/chupai");
+            Game.Until(() => false, 0.5f);
+            Assert.Empty(Sent(game, MsgEnum.DZPlayCards));
+            Device.Click(Me + "handGrid/card(Clone)");     // the joker back down: a straight again
+            Assert.True(Game.Until(() => RecordCards.ins.record.Count == 12));
+            Device.Click(Me + "p0/chupai/chupai");
+            Assert.Equal(5, new JSONObject(game.Received(MsgEnum.DZPlayCards)).GetInt("type"));
+        }
+
+        [Fact]
+        public void DzAutoPlayOfAnAccountLogInPlaysTheHintAndTheServersTrusteeshipIsCancelled()
+        {
+            using var game = Game.InHall("dz.json");   // an account log-in: GameManager.zidong
+            var my = DzLandlord(game, 10001);
+            // the client bids by itself, then plays its hint when asked
+            Assert.True(Game.Until(() => game.Received(MsgEnum.DZJiaofen, 0.1f) != null, 10));
+            game.Server.Push("{\"act\":\"DZJiaofenResult\",\"msg\":{\"uid\":10001,\"cards\":[39,40,66],\"laizi\":-1,\"rates\":[2,1,1]}}");
+            Assert.True(Game.Until(() => my.handCards.Count == 20));
+            game.Server.Push("{\"act\":\"DZNeedChupai\",\"msg\":{\"uid\":10001,\"isNew\":1,\"leftTime\":15,\"allTime\":15}}");
+            Assert.Equal(5, new JSONObject(game.Received(MsgEnum.DZPlayCards)).GetInt("type"));
+            // the server's trusteeship shows its button; clicking it asks to end it
+            game.Server.Push("{\"act\":\"DZPlayerIszidong\",\"msg\":{\"uid\":10001,\"iszidong\":1}}");
+            Assert.True(Game.Until(() => Device.Find(Dz + "selftuoguan")?.activeInHierarchy == true));
+            Device.Click(Dz + "selftuoguan");
+            Assert.Equal(0, new JSONObject(game.Received(MsgEnum.DZPlayerIszidong)).GetInt("iszidong"));
+        }
+    }
+}

@@ -125,5 +125,72 @@ namespace Program.Tests
             Device.Click(Dz + "selftuoguan");
             Assert.Equal(0, new JSONObject(game.Received(MsgEnum.DZPlayerIszidong)).GetInt("iszidong"));
         }
+            // ---- D4 ----
+        const string Nn = "GameManager/Windows/NNGameUI(Clone)/";
+        static string Q(string json) => json.Replace('\'', '"');
+
+        /// <summary>watches the NN room, sits, starts, grabs the banker x2 (10004 gets it), bids 2 and gets the fifth card:
+        /// the show panel holds the three cards NNCore found</summary>
+        static void NnToShow(Game game)
+        {
+            game.Server.Push(Q("{'act':'JoinRoom','msg':{'code':1,'gameType':2,'roomNum':654321,'maxRound':2,'nowRound':0,'bankerMethod':1,'playMethod':1,'state':0,'roomType':1,'players':[{'uid':10004,'nickName':'小红','headUrl':'2','seatNum':1,'qiangzhuang':-1,'jiaofen':-1,'handCards':[]},{'uid':10005,'nickName':'小刚','headUrl':'3','seatNum':2,'qiangzhuang':-1,'jiaofen':-1,'handCards':[]}]}}"));
+            Assert.True(Game.Shows("小刚"), Device.Screen());
+            Device.Click(Nn + "pangguan/down");
+            Assert.True(Game.Shows("nickname \"手机用户\""), Device.Screen());
+            game.Server.Push(Q("{'act':'CanStart','msg':{'can':1,'uid':10003}}"));
+            Assert.True(Game.Until(() => Device.Find(Nn + "canStart/start")?.activeInHierarchy == true));
+            Device.Click(Nn + "canStart/start");
+            Assert.NotNull(game.Received(MsgEnum.NNStart));
+            game.Server.Push(Q("{'act':'NNStart','msg':{'nowRound':1,'all':[{'uid':10003,'cards':[3,7,10,25,-1]},{'uid':10004,'cards':[-1,-1,-1,-1,-1]},{'uid':10005,'cards':[-1,-1,-1,-1,-1]}]}}"));
+            Assert.True(Game.Shows("局数：1"));
+            var me = NNGameController.UI.nowFirstPlayer;
+            Assert.True(Game.Until(() => me.handCards[0].cardId == 3));
+            game.Server.Push(Q("{'act':'NNNeedQiangzhuang','msg':{'leftTime':10,'allTime':10}}"));
+            Assert.True(Game.Until(() => Device.Find(Nn + "needQiangzhuang/q2")?.activeInHierarchy == true));
+            Device.Click(Nn + "needQiangzhuang/q2");
+            Assert.Equal(2, new JSONObject(game.Received(MsgEnum.NNQiangzhuang)).GetInt("qiang"));
+            game.Server.Push(Q("{'act':'NNQiangzhuang','msg':{'uid':10004,'qiang':3}}"));
+            game.Server.Push(Q("{'act':'NNQiangzhuangResult','msg':{'zhuangUID':10004,'qiangs':[10003,10004]}}"));
+            game.Server.Push(Q("{'act':'NNDelayNeedJiaofen','msg':{'leftTime':10,'allTime':10}}"));
+            Assert.True(Game.Until(() => Device.Find(Nn + "needJiaofen/f2")?.activeInHierarchy == true));
+            Device.Click(Nn + "needJiaofen/f2");
+            Assert.Equal(2, new JSONObject(game.Received(MsgEnum.NNJiaoFen)).GetInt("fen"));
+            game.Server.Push(Q("{'act':'NNGetCardS','msg':{'all':[{'uid':10003,'cards':[3,7,10,25,8]},{'uid':10004,'cards':[-1,-1,-1,-1,-1]},{'uid':10005,'cards':[-1,-1,-1,-1,-1]}]}}"));
+            // 3+7+10 = 20: the cow is the other two, 10+8 -> 牛8
+            Assert.True(Game.Shows("showNN/t3 \"20\""), Device.Screen());
+            Assert.Equal(8, NNCore.ins.ClickNiu(me.GetHandCards()));
+        }
+
+        [Fact]
+        public void NnHandFromSittingToTotalResult()
+        {
+            using var game = ByPhone("nn.json");
+            NnToShow(game);
+            Device.Click(Nn + "needliangpai/liang");
+            Assert.NotNull(game.Received(MsgEnum.NNLiangpai));
+            game.Server.Push(Q("{'act':'NNSingleResult','msg':{'leftTime':10,'canContinue':1,'items':[{'uid':10003,'isBanker':0,'winScore':4},{'uid':10004,'isBanker':1,'winScore':-2},{'uid':10005,'isBanker':0,'winScore':-2}]}}"));
+            Assert.True(Game.Shows("NNSingleResultUI(Clone)"), Device.Screen());
+            Assert.True(Game.Shows("h/score \"4\""), Device.Screen());
+            Device.Click("GameManager/Windows/NNSingleResultUI(Clone)/next");
+            Assert.Equal(1, new JSONObject(game.Received(MsgEnum.NNReady)).GetInt("ready"));
+            Assert.True(Game.Until(() => !Device.Screen().Contains("NNSingleResultUI(Clone)")));
+            // the last hand: its result offers the total one
+            game.Server.Push(Q("{'act':'NNSingleResult','msg':{'leftTime':10,'canContinue':0,'items':[{'uid':10003,'isBanker':0,'winScore':8},{'uid':10004,'isBanker':1,'winScore':-8}]}}"));
+            game.Server.Push(Q("{'act':'NNAllResultUI','msg':{'roomNum':654321,'nowRound':2,'maxRound':2,'players':[{'uid':10003,'nickname':'手机用户','allScore':12},{'uid':10004,'nickname':'小红','allScore':-12}]}}"));
+            Assert.True(Game.Until(() => Device.Find("GameManager/Windows/NNSingleResultUI(Clone)/showAll")?.activeInHierarchy == true), Device.Screen());
+            Device.Click("GameManager/Windows/NNSingleResultUI(Clone)/showAll");
+            Assert.True(Game.Shows("NNAllResultUI(Clone)/jushu \"局数：2/2\""), Device.Screen());
+            Assert.Contains("score \"-12\"", Device.Screen());
+        }
+
+        [Fact]
+        public void NnAFourthCardForTheCowIsRefused()
+        {
+            using var game = ByPhone("nn.json");
+            NnToShow(game);
+            Device.Click(Nn + "playerGrid/playerItem(Clone)/handGrid/card3");
+            Assert.True(Game.Shows("请选择三张可以凑成牛牛的牌"), Device.Screen());
+            Assert.Contains("showNN/t3 \"20\"", Device.Screen());
+        }
     }
 }

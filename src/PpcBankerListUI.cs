@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -47,8 +48,8 @@ public class PpcBankerListUI : WindowBase
     public void OnClickBankerList()
     {
         JSONObject data = new JSONObject();
-        data.AddField("roomType", CHGameController.UI.roomType);
-        MyClient.ins.Send(MsgEnum.CH_ZB_GetBankerList, data);
+        data.AddField("roomType", PpcGameController.UI.roomType);
+        MyClient.ins.Send(MsgEnum.CH_PPC_GetBankerList, data);
     }
 
     public void OnClickBeBanker()
@@ -82,6 +83,20 @@ public class PpcBankerListUI : WindowBase
 
     public void GetRoomInfo(JSONObject data)
     {
+        //庄家列表：格子里已有的条目复用，不够再复制一个
+        item.gameObject.SetActive(false);
+        for (int i = 0; i < grid.childCount; i++)
+        {
+            grid.GetChild(i).gameObject.SetActive(false);
+        }
+        List<JSONObject> bankers = data.ToArrayJson();
+        for (int i = 0; i < bankers.Count; i++)
+        {
+            PpcBankerListItem it = i < grid.childCount ? grid.GetChild(i).GetComponent<PpcBankerListItem>() : Instantiate(item);
+            it.transform.SetParent(grid);
+            it.transform.localScale = Vector3.one;
+            it.UpdateUI(bankers[i]);
+        }
     }
 
     public void ResBeBanker(JSONObject data)

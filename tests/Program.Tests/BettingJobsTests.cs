@@ -107,5 +107,82 @@ namespace Program.Tests
             Assert.True(Game.Shows("当前不是下注时间"));
             Assert.Null(game.Received(MsgEnum.CH_ZB_Bet, 1));
         }
+
+        // ---- E3 碰碰车 ----
+        const string PPC = "GameManager/Windows/PpcGameUI(Clone)/";
+        static string PpcStart(int round, long gold) => "{'act':'CH_PPC_StartBet','msg':{'UserCurrentMoney':'" + gold + "','ingot':20,'nowAllRound':" + round
+            + ",'BankerMoney':'90000000','nowBankerUID':20001,'BankerName':'老王','nowBankerRound':1,'nowBankerAllWin':'0','roomType':0,'WinnerLog':'2,4','isRobot':0,'LeftTime':25}}";
+        static string PpcEnd(int item, long bet, long win, long banker) => "{'act':'CH_PPC_EndBet','msg':{'WinnerItem':" + item + ",'BankerWinnerMoney':'" + banker
+            + "','TotalCathecticMoney':'" + bet + "','TotalWinnerMoney':'" + win + "','reallyWin':'" + (win - bet) + "','roomType':0,'LeftTime':15}}";
+
+        static Game PpcRoom()
+        {
+            var game = Game.InHall("ppc.json");
+            Push(game, "{'act':'JoinRoom','msg':{'code':1,'gameType':11,'roomType':0}}");
+            Push(game, PpcStart(3, 2000000));
+            Assert.True(Game.Shows("PpcGameUI(Clone)/startNotice \"下注时间"), Device.Screen());
+            return game;
+        }
+
+        [Fact]
+        public void PpcTwoRoundsBetResultReBetAndReturn()
+        {
+            using var game = PpcRoom();
+            Device.Click(PPC + "choumas/c2");   // 100000
+            Device.Click(PPC + "ppcChoose/item2");
+            Assert.True(Game.Shows("userxiazhu \"下注:100000\""), Device.Screen());
+            Assert.Contains("userCoin \"银子:1900000\"", Device.Screen());
+            Device.Click(PPC + "choumas/c6");   // 50000000 with 1900000 held
+            Device.Click(PPC + "ppcChoose/item3");
+            Assert.True(Game.Shows("金币不足"));
+            Push(game, "{'act':'CH_PPC_MaxWinnner','msg':[]}");
+            Push(game, PpcEnd(2, 100000, 500000, -400000));
+            Assert.True(Game.Shows("result/selfGetText \"500000\"", 30), Device.Screen());
+            string screen = Device.Screen();
+            Assert.Contains("userCoin \"银子:2400000\"", screen);
+            Assert.Contains("userChengji \"成绩:400000\"", screen);
+            Assert.Contains("bankerXiazhu \"成绩:-400000\"", screen);
+            Assert.Equal(new[] { 1, 3, 1 }, PpcGameController.UI.record.records.ToArray());
+            Assert.True(Game.Shows("休息时间", 30));
+
+            Push(game, PpcStart(4, 2400000));
+            Assert.True(Game.Shows("下注时间"));
+            game.Server.Received.Clear();
+            Device.Click(PPC + "rexiazhu");
+            Assert.Contains("\"2\":100000", game.Received(MsgEnum.CH_PPC_Bet));
+            Push(game, "{'act':'CH_PPC_MaxWinnner','msg':[]}");
+            Push(game, PpcEnd(5, 100000, 0, 100000));
+            Assert.True(Game.Shows("userChengji \"成绩:300000\"", 30), Device.Screen());
+            Assert.True(Game.Shows("休息时间", 30));
+            Device.Click(PPC + "return");
+            Assert.Contains("\"roomType\":0", game.Received(MsgEnum.leaveCH));
+            Assert.True(Game.Shows("HallUI(Clone)"), Device.Screen());
+        }
+
+        [Fact]
+        public void PpcBankerListPlayersAndChat()
+        {
+            using var game = PpcRoom();
+            Device.Click(PPC + "bankerList/refresh");
+            Assert.Contains("\"roomType\":0", game.Received(MsgEnum.CH_PPC_GetBankerList));
+            Assert.True(Game.Shows("bankerList/grid/item(Clone)/user \"阿花\""), Device.Screen());
+            Assert.Contains("bankerList/grid/item(Clone)/coin \"60000000\"", Device.Screen());
+            Device.Click(PPC + "bankerList/applyIs");
+            Assert.True(Game.Shows("{\"code\":1}"));   // the server's answer, shown as it came
+            Assert.NotNull(game.Received(MsgEnum.CH_PPC_BeBanker));
+
+            Push(game, "{'act':'CH_PPC_GetPlayersList','msg':{'players':[{'uid':10001,'nickName':'小明','headUrl':'1'},{'uid':20002,'nickName':'阿花','headUrl':'3'}]}}");
+            Assert.True(Game.Shows("playercountText \"2人正在游戏中...\""));
+            Push(game, "{'act':'CH_PPC_JoinOrLeave','msg':{'nowCount':3,'type':1,'user':{'uid':20003,'nickName':'小李','headUrl':'4'}}}");
+            Assert.True(Game.Shows("小李加入了游戏"));
+            Assert.Contains("3人正在游戏中...", Device.Screen());
+            Push(game, "{'act':'CH_PPC_JoinOrLeave','msg':{'nowCount':2,'type':0,'user':{'uid':20003,'nickName':'小李','headUrl':'4'}}}");
+            Assert.True(Game.Shows("小李退出了游戏"));
+
+            Device.Type(PPC + "gamechat/chatinput", "加油");
+            Device.Click(PPC + "gamechat/send");
+            Assert.Contains("加油", game.Received(MsgEnum.CH_PPC_Speak));
+            Assert.True(Game.Shows("所有人说：</color>加油"), Device.Screen());
+        }
     }
 }

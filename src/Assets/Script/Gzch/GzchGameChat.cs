@@ -146,6 +146,7 @@ public class GzchGameChat : MonoBehaviour
 
     public void ShowPlayerCount()
     {
+        playercountText.text = nowplayerCount.ToString() + "人正在游戏中...";
     }
 
     GzchGamePlayerItem GetPlayerItem()

@@ -351,6 +351,7 @@ public class PpcGameChat : MonoBehaviour
         info.targetName = chatname;
         info.content = chatinput.text;
         info.type = 0;
+        MyClient.ins.Send(MsgEnum.CH_PPC_Speak, info);
 
         chatinput.text = "";
     }

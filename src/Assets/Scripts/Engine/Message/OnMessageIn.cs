@@ -69,6 +69,7 @@ public class OnMessageIn : MonoBehaviour
 				JoinRoom(msg);
 				break;
 			case MsgEnum.LeaveRoom:
+			case MsgEnum.leaveCH://碰碰车、贵州车行的返回
 				LeaveRoom(msg);
 				break;
 			case MsgEnum.JudgeInRoom:
@@ -162,6 +163,21 @@ public class OnMessageIn : MonoBehaviour
 			case MsgEnum.CH_PPC_GetPlayersList:
 				PpcGameController.UI.ResPlayerList(msg);
 				break;
+			case MsgEnum.CH_PPC_BeBanker:
+				PpcGameController.UI.bankerList.ResBeBanker(msg);
+				break;
+			case MsgEnum.CH_PPC_CancelBeBanker:
+				PpcGameController.UI.bankerList.ResCancelBanker(msg);
+				break;
+			case MsgEnum.CH_PPC_JoinOrLeave:
+				PpcGameController.UI.ResPlayerJoinOrLeave(msg);
+				break;
+			case MsgEnum.CH_PPC_Speak:
+				PpcGameController.UI.ResSpeak(msg);
+				break;
+			case MsgEnum.CH_PPC_ControllerPrize:
+				PpcGameController.UI.ResKongzhi(msg);
+				break;
 
 			case MsgEnum.CH_GZ_StartBet:
 				if (GzchGameController.UI == null)
@@ -187,6 +203,16 @@ public class OnMessageIn : MonoBehaviour
 				}
 				break;
 			case MsgEnum.CH_GZ_PlayerJoinOrLeave:
+				GzchGameController.UI.ResPlayerJoinOrLeave(msg);
+				break;
+			case MsgEnum.CH_GZ_BeBanker:
+				GzchGameController.UI.banker.ResBeBanker(msg);
+				break;
+			case MsgEnum.CH_GZ_CancelBeBanker:
+				GzchGameController.UI.banker.ResCancelBanker(msg);
+				break;
+			case MsgEnum.CH_GZ_ControllerPrize:
+				GzchGameController.UI.ResKongzhi(msg);
 				break;
 			case MsgEnum.CH_GZ_GetPlayersList:
 				GzchGameController.UI.ResPlayerList(msg);

@@ -746,7 +746,7 @@ public class GzchGameUI : WindowBase
 
         data.AddField("roomType", roomType);
 
-       MyClient.ins.Send(MsgEnum.CH_PPC_GetBankerList, data);
+       MyClient.ins.Send(MsgEnum.CH_GZ_GetBankerList, data);
 
     }
 
@@ -775,7 +775,7 @@ public class GzchGameUI : WindowBase
         }
 
         JSONObject data = new JSONObject();
-        data.AddField("roomType", CHGameController.UI.roomType);
+        data.AddField("roomType", roomType);
         MyClient.ins.Send(MsgEnum.leaveCH, data);
     }
     public void ResReturn(JSONObject data)

@@ -642,7 +642,7 @@ public class PpcGameUI : WindowBase
             return;
         }
         JSONObject data = new JSONObject();
-        data.AddField("roomType", CHGameController.UI.roomType);
+        data.AddField("roomType", roomType);
         MyClient.ins.Send(MsgEnum.leaveCH, data);
     }
 

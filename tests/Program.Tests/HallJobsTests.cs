@@ -38,6 +38,9 @@ namespace Program.Tests
         public void OwnInfoFromTheServerShowsInTheHallWhichAsksWhetherStillInARoom()
         {
             using var game = InHall();
+            Assert.True(Game.Shows(Hall + "scene/stockrank/rank/player2/name \"手机用户\""), Device.Screen()); // the top 3 of 4
+            Assert.DoesNotContain("第四名", Device.Screen());
+            Assert.Contains(Hall + "scene/gold/count/Text \"在线：34\"", Device.Screen());
             game.Server.Push("{'act': 'updateSelfInfo', 'msg': {'uid': 10001, 'nickName': '小明', 'headUrl': '3', 'gold': 7000, 'ingot': 30, 'redChip': 5}}".Replace('\'', '"'));
             Assert.True(Game.Shows(Hall + "top/User/gold/Text \"7000\""), Device.Screen());
             Assert.Contains(Hall + "top/User/red/Text \"5\"", Device.Screen());

@@ -95,5 +95,65 @@ namespace Program.Tests
             Assert.Equal(3, Json(game.Received(MsgEnum.LeaveRoom)).GetInt("gameType"));
             Assert.True(Game.Shows("HallUI(Clone)/top/User/gold/Text \"4820\""), Device.Screen());
         }
+
+        // ---- D5 WZ ----
+        const string Wz = "GameManager/Windows/WZGameUI(Clone)/";
+        static Game WzRoom(string script = "wz.json")
+        {
+            var game = Game.InHall(script);
+            Device.Click("GameManager/Windows/HallUI(Clone)/games/normal");
+            Device.Click("GameManager/Windows/HallUI(Clone)/normal/join");
+            foreach (char c in "500001") Device.Click("GameManager/Windows/JoinUI(Clone)/numgrid/" + c);
+            Assert.True(Game.Shows(Wz + "difentext \"底分：10\""), Device.Screen());
+            return game;
+        }
+        static bool Stone(string cell, string colour) => Device.Find(Wz + "map/" + cell + "/" + colour).activeSelf;
+
+        [Fact]
+        public void WzPlaysTwoRoundsToTheTotalResult()
+        {
+            using var game = WzRoom();
+            Assert.Contains(Wz + "jushutext \"局数：1/2\"", Device.Screen());
+            Push(game, "{'act':'WZPlayerDown','msg':{'uid':10002,'nickName':'小红','headUrl':'2','seatNum':1,'isOnline':1}}");
+            Push(game, "{'act':'WZReady','msg':{'roomNum':500001,'uid':10002,'isReady':1}}");
+            Assert.True(Game.Until(() => Device.Find(Wz + "p1/ready").activeSelf), Device.Screen());
+            Push(game, "{'act':'WZStart','msg':{'uidheipaiType':{'10001':1,'10002':2}}}");
+            Push(game, "{'act':'WZNeedPlay','msg':{'uid':10002,'leftTime':15,'allTime':15}}");
+            Push(game, "{'act':'WZPlay','msg':{'roomNum':500001,'uid':10002,'posInfo':{'x':7,'y':7,'num':2}}}");
+            Push(game, "{'act':'WZNeedPlay','msg':{'uid':10001,'leftTime':15,'allTime':15}}");
+            Assert.True(Game.Shows("该你啦!"), Device.Screen());
+            Assert.True(Stone("c7_7", "bai") && !Stone("c7_7", "hei"));
+            Device.Click(Wz + "map/c7_7");
+            Assert.True(Game.Shows("请在空白部分落子"), Device.Screen());
+            Device.Click(Wz + "map/c7_8");
+            var pos = Json(game.Received(MsgEnum.WZPlay)).GetField("posInfo");
+            Assert.Equal((7, 8, 1), (pos.GetInt("x"), pos.GetInt("y"), pos.GetInt("num"))); // black
+            Push(game, "{'act':'WZPlay','msg':{'roomNum':500001,'uid':10001,'posInfo':{'x':7,'y':8,'num':1}}}");
+            Assert.True(Game.Until(() => Stone("c7_8", "hei") && Device.Find(Wz + "map/c7_8/lastPos").activeSelf));
+            Push(game, "{'act':'WZDissOnline','msg':{'uid':10002,'isOnline':0,'nickName':'小红','gameType':50}}");
+            Assert.True(Game.Until(() => Device.Find(Wz + "p1/dissOnline").activeSelf));
+            Push(game, "{'act':'WZSingleResult','msg':{'nowRound':1,'maxRound':2,'players':[{'uid':10001,'tempScore':10,'allScore':10},{'uid':10002,'tempScore':-10,'allScore':-10}]}}");
+            Assert.True(Game.Shows("恭喜您赢得了本局胜利"), Device.Screen());
+            Push(game, "{'act':'WZStart','msg':{'uidheipaiType':{'10001':2,'10002':1}}}"); // round two: a new board
+            Assert.True(Game.Until(() => !Stone("c7_8", "hei") && !Stone("c7_7", "bai")));
+            Push(game, "{'act':'WZSingleResult','msg':{'nowRound':2,'maxRound':2,'players':[{'uid':10001,'tempScore':-10,'allScore':0},{'uid':10002,'tempScore':10,'allScore':0}]}}");
+            Assert.True(Game.Shows("您输啦!"), Device.Screen());
+            Push(game, "{'act':'WZAllResult','msg':{'nowRound':2,'maxRound':2,'players':[{'uid':10001,'allScore':30},{'uid':10002,'allScore':-30}]}}");
+            Assert.True(Game.Shows("总结算：30"), Device.Screen());
+            Assert.Contains("HallUI(Clone)/top/User/id", Device.Screen());
+        }
+
+        [Fact]
+        public void WzRefusesAMoveOutOfTurnAndSeatsPlayersOfARoomMidGame()
+        {
+            using var game = Game.InHall("wz.json"); // a room already playing, pushed by the server (rejoining)
+            Push(game, "{'act':'JoinRoom','msg':{'code':1,'gameType':50,'roomNum':500001,'roomType':1,'maxRound':2,'nowRound':1,'nowState':3,'difen':10," +
+                "'players':[{'uid':10002,'nickName':'小红','headUrl':'2','seatNum':0,'isOnline':1},{'uid':10001,'nickName':'小明','headUrl':'1','seatNum':1,'isOnline':1}]}}");
+            Assert.True(Game.Shows(Wz + "difentext \"底分：10\""), Device.Screen());
+            Assert.Equal((10002L, "head2"), (Device.Find(Wz + "p1").GetComponent<WZPlayer>().info.uid, Device.Find(Wz + "p1/head").GetComponent<UnityEngine.UI.RawImage>().texture.name));
+            Device.Click(Wz + "map/c7_7");
+            Assert.True(Game.Shows("不该你"), Device.Screen());
+            Assert.Null(game.Received(MsgEnum.WZPlay, 0.5f));
+        }
     }
 }

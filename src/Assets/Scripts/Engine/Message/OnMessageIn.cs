@@ -837,6 +837,9 @@ public class OnMessageIn : MonoBehaviour
 			case MsgEnum.WZAllResult:
 				WZGameController.UI.ResAllResult(msg);
 				break;
+			case MsgEnum.WZDissOnline:
+				WZGameController.UI.ResPlayerDissonline(msg);
+				break;
 			#region  麻将
 			case MsgEnum.SCMJDissOnline://解散在线
 				MJGameController.UI.ResDissOnline(msg);

@@ -44,6 +44,7 @@ public class WZGameUI : WindowBase
         roomType = info.roomType;
         ReadPlayer(info.players);
         PlayerInfo me = RoomInfo.players.Find(go => { return go.uid == GameManager.user.uid; });
+        UpdateMenue();
     }
     /// <summary>
     /// 显示接受到的玩家
@@ -263,7 +264,10 @@ public class WZGameUI : WindowBase
     /// <param name="data"></param>
     public void ResAllResult(JSONObject data)
     {
-        
+        WZAllResultInfo info = data.DeserializeObject<WZAllResultInfo>();
+        WZPlayerInfo info1 = info.players.Find(go => { return go.uid == GameManager.user.uid; });
+        WindowsManager.ToHall();//房间已结束
+        CommonController.ShowMessage("总结算：" + info1.allScore, 2);
     }
     #endregion
     /// <summary>
@@ -272,7 +276,8 @@ public class WZGameUI : WindowBase
     /// <param name="data"></param>
     public void ResPlayerDissonline(JSONObject data)
     {
-
+        DissOnlineInfo info = data.DeserializeObject<DissOnlineInfo>();
+        FindPlayerByID(info.uid).SetOnline(info.isOnline);
     }
 
 

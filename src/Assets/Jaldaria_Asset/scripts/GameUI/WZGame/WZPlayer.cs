@@ -61,25 +61,12 @@ public class WZPlayer : PlayerBase
         {
             head.texture = Resources.Load<Texture>("heads/head" + headUrl);
         }      
-        if (RoomInfo.status == 1 && info.uid == GameManager.user.uid && info.qiangzhuang < 0) {
-            NNGameController.UI.NeedQiangzhuang(info.qiangzhuang);
-        }
         if (RoomInfo.status >= 2)
             SetZhuang();
 
         //首次进入界面刷新准备信息
         if (RoomInfo.status == 0) {
             ready.gameObject.SetActive(info.isReady == 1);
-        }
-        if (RoomInfo.status == 2 && info.uid == GameManager.user.uid && info.banker == 0) {
-            NNGameController.UI.NeedJiaofen(info.jiaofen);
-        }
-
-        if (RoomInfo.status == 3 && info.uid == GameManager.user.uid) {
-            if (info.haveFinish == 1)
-                NNGameController.UI.NeedLiangPai(0);
-            else
-                NNGameController.UI.NeedLiangPai(1);
         }
     }
 

@@ -39,6 +39,8 @@ public static class MainScene
             manager.netType = GameManager.NetType.websocket;
         // 检视面板上的 containChat（是否启用聊天）：启动参数 {"chat":"on"} 打开车行、水浒里的世界聊天
         manager.containChat = manager.startInfo != null && manager.startInfo.GetString("chat") == "on";
+        // 检视面板上的 isJHKongzhi（江湖转转的结果控制面板）：启动参数 {"jhkz":"on"} 打开
+        manager.isJHKongzhi = manager.startInfo != null && manager.startInfo.GetString("jhkz") == "on";
         return Device.RunInteractive(Console.In, Console.Out);
     }
 }

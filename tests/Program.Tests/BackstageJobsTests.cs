@@ -232,5 +232,31 @@ namespace Program.Tests
             Device.Click(Sure);
             Assert.True(Game.Shows("cz/info \"剩余代理卡：20\""), Device.Screen());
         }
+    
+
+        // ---- F10: JH's result control (the scene's isJHKongzhi, start argument "jhkz":"on") ----
+        static string JHBet(long uid, long on0, long on2) => "{\"act\":\"JHPlayerBet\",\"msg\":{\"uid\":" + uid + ",\"isRobot\":0,\"betinfo\":{\"0\":" + on0
+            + ",\"1\":0,\"2\":" + on2 + ",\"3\":0,\"4\":0,\"5\":0,\"6\":0,\"7\":0,\"8\":0,\"9\":0,\"10\":0,\"11\":0,\"12\":0,\"13\":0,\"14\":0,\"15\":0,\"16\":0,\"17\":0}}}";
+
+        [Fact]
+        public void ControlsJHsResultOnThePlayersBets()
+        {
+            using var game = Game.InHall("backstage.json");
+            GameManager.ins.isJHKongzhi = true;
+            const string Kz = "GameManager/Windows/JHGameUI(Clone)/kz/jhkz/";
+            game.Server.Push("{\"act\":\"JHJoinRoom\",\"msg\":{\"onceMaxBet\":1000}}");
+            Assert.True(Game.Shows(Kz + "itemsGrid/17/allBet \"0\""), Device.Screen());
+            game.Server.Push(JHBet(20001, 50000, 0));
+            game.Server.Push(JHBet(20002, 0, 30000));
+            Assert.True(Game.Shows(Kz + "itemsGrid/2/allBet \"3万\""), Device.Screen());
+            Assert.Contains(Kz + "itemsGrid/0/allwinlose \"<color=#FF0000FF>-42万</color>\"", Device.Screen());
+            Device.Type(Kz + "input", "20002");
+            Device.Click(Kz + "uids");
+            Assert.True(Game.Shows(Kz + "itemsGrid/2/specificbet \"3万\""), Device.Screen());
+            Device.Click(Kz + "itemsGrid/2");
+            Assert.Equal(2, Json(game.Received(MsgEnum.JHKZ)).GetInt("index"));
+            var chosen = Device.Find(Kz + "itemsGrid/2").transform;
+            Assert.True(Game.Until(() => chosen.localScale.x > 1.01f), "the chosen result pulses");
+        }
     }
 }

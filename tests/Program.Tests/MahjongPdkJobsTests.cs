@@ -34,9 +34,19 @@ namespace Program.Tests
         static JSONObject Last(Game game, MsgEnum act) => new JSONObject(game.Server.Received.Last(m => new JSONObject(m).GetInt("act") == (int)act));
         static bool Active(string path) => Device.Find(path) is GameObject go && go.activeInHierarchy;
 
+        /// <summary>the phone player joins by number on the hall's join pad (the area script's JoinRoom reply); the account player's room is pushed</summary>
+        static void EnterRoom(Game game, long self, string number, string pushed)
+        {
+            if (self != 10003) { Push(game, "JoinRoom", pushed); return; }
+            Device.Click("GameManager/Windows/HallUI(Clone)/games/normal");
+            Device.Click("GameManager/Windows/HallUI(Clone)/normal/join");
+            foreach (char c in number) Device.Click("GameManager/Windows/JoinUI(Clone)/numgrid/" + c);
+            Assert.Equal(number, new JSONObject(game.Received(MsgEnum.JoinRoom)).GetString("roomNum"));
+        }
+
         static void JoinMahjong(Game game, long self)
         {
-            Push(game, "JoinRoom", "{\"code\":1,\"gameType\":8,\"roomNum\":123456,\"nowState\":0,\"roomType\":1,\"baseCost\":1,\"nowRound\":0,\"maxRound\":2,\"players\":["
+            EnterRoom(game, self, "123456", "{\"code\":1,\"gameType\":8,\"roomNum\":123456,\"nowState\":0,\"roomType\":1,\"baseCost\":1,\"nowRound\":0,\"maxRound\":2,\"players\":["
                 + Player(self, 0, "我") + "]}");
             Assert.True(Game.Shows("房号:123456"), Device.Screen());
             Push(game, "SCMJPlayerDown", Player(10004, 1, "小红"));
@@ -195,7 +205,7 @@ namespace Program.Tests
         const string PdkCards = "{\"0\":[0,13,27,2,15,4,5,7,8,21,10,11,24,12,30,38],\"1\":[1,40,14,3,16,6,19,9,22,23,25,26,28,29,31,32],\"2\":[33,34,35,36,37,39,41,42,43,44,45,46,47,48,49,50]}";
         static void JoinPdk(Game game, long self, int roomType)
         {
-            Push(game, "JoinRoom", "{\"code\":1,\"gameType\":5,\"roomNum\":234567,\"nowState\":0,\"roomType\":" + roomType + ",\"difen\":1,\"baseCost\":100,\"nowRound\":0,\"maxRound\":2,\"players\":["
+            EnterRoom(game, self, "234567", "{\"code\":1,\"gameType\":5,\"roomNum\":234567,\"nowState\":0,\"roomType\":" + roomType + ",\"difen\":1,\"baseCost\":100,\"nowRound\":0,\"maxRound\":2,\"players\":["
                 + Player(self, 0, "我") + "]}");
             Assert.True(Game.Shows("fangjian/difen \"底分：1\""), Device.Screen());
             Push(game, "PDKPlayerDown", Player(10004, 1, "小红"));

@@ -1153,10 +1153,12 @@ public class MJGameUI : GameUIBase
 
 	public void StartGpsReq()
 	{
+		GameManager.ins.GetGps();
 	}
 
 	public void UpdateGpsReq()
 	{
+		GameManager.ins.GetGps();
 	}
 
 	public void SomeOneApplyStart(Dictionary<DataKey, DataValue> dic)

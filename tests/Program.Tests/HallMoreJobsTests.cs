@@ -180,6 +180,81 @@ namespace Program.Tests
                 Shows("viewport/grid/2/2 [on]");
             }
         }
+        // ---- B20 ----
+        [Fact]
+        public void ActivityFinishesOnceAndHelpShowsThePageOfTheGame()
+        {
+            using var game = InHall();
+            Click(Hall + "top/botton/active");
+            Shows("content \"今日累计游戏10局，领取5000金币\"");
+            Click(W + "ActivityUI(Clone)/finish");
+            Shows("活动奖励已领取");
+            Assert.Contains("\"activityid\":1", game.Received(MsgEnum.FinishActivity));
+            Assert.False(ActivityController.UI.finish.gameObject.activeSelf);
+            Click(W + "ActivityUI(Clone)/back");
+            Click(Hall + "top/botton/help");
+            Shows("pages/0/Text \"大厅");
+            Assert.DoesNotContain("pages/99", Device.Screen());
+            Click(W + "HelpUI(Clone)/back");
+            game.Server.Push("{\"act\": \"JoinRoom\", \"msg\": {\"code\": 1, \"gameType\": 99}}"); // into the red-envelope rain
+            Click(W + "RedSnatchUI(Clone)/bg/button/help");
+            Shows("pages/99/Text \"红包雨");
+            Assert.DoesNotContain("pages/0/", Device.Screen());
+        }
+
+        // ---- B21 ----
+        [Fact]
+        public void PushedBroadcastsNoticeMessagePopupAndRewardShowInCommonUI()
+        {
+            using var game = InHall();
+            game.Server.Push("{\"act\": \"Broad\", \"msg\": {\"nickName\": \"富豪甲\", \"content\": \"恭喜富豪甲抢到8888金币\"}}");
+            game.Server.Push("{\"act\": \"Broad\", \"msg\": {\"nickName\": \"富豪乙\", \"content\": \"今晚八点牛牛大赛\"}}");
+            game.Server.Push("{\"act\": \"GlobalNotice\", \"msg\": {\"content\": \"今晚23:00停服维护\"}}");
+            game.Server.Push("{\"act\": \"tell\", \"msg\": {\"content\": \"您的好友上线了\"}}");
+            Shows("broad/Image/Image/Text \"恭喜富豪甲抢到8888金币\"");
+            Shows("notice/Image/Text \"今晚23:00停服维护\"");
+            Shows("speak/speak \"您的好友上线了\"");
+            Shows("broad/Image/Image/Text \"今晚八点牛牛大赛\""); // the second, once the first has scrolled away
+            game.Server.Push("{\"act\": \"popNotice\", \"msg\": {\"content\": \"您的账号在别处登录\"}}");
+            game.Server.Push("{\"act\": \"GetPrize\", \"msg\": {\"type\": 2, \"count\": 30}}");
+            Shows("popNotice/button/Text \"您的账号在别处登录\"");
+            Shows("元宝×30");
+            Assert.Contains("ingot/Text \"50\"", Device.Screen());
+            Click("GameManager/CommonUI(Clone)/popNotice/button/quit");
+            Assert.DoesNotContain("您的账号在别处登录", Device.Screen());
+        }
+
+        // ---- B22 ----
+        const string Bank = W + "BankUI(Clone)/bgs/";
+        [Fact]
+        public void BankFromTheCarGameDepositsWithdrawsAndRefusesEmptyOrNegativeAmounts()
+        {
+            using var game = InHall();
+            Click(Hall + "games/ch");
+            Click(W + "CHScenarioSelectionUI(Clone)/putong");
+            game.Server.Push("{\"act\": \"CH_ZB_StartBet\", \"msg\": {\"betListConfiger\": [100, 500, 1000, 5000, 10000, 50000], \"UserCurrentMoney\": \"5000\", "
+                + "\"nowAllRound\": 7, \"BankerMoney\": \"900000\", \"nowBankerUID\": 20001, \"BankerName\": \"老王\", \"roomType\": 0, \"WinnerLog\": \"1,3,5\", \"LeftTime\": 25}}");
+            Click(W + "CHGameUI(Clone)/bankbutton/bankui/record");
+            Shows("grid/time \"2026-12-10 09:30:00\"");
+            Assert.Contains("grid/type \"取出\"", Device.Screen());
+            Click(Bank + "inorout");
+            Shows("请输入金额");
+            Device.Type(Bank + "countInputField", "-5");
+            Device.Click(Bank + "inorout");
+            Shows("请输入正数金额");
+            Assert.Null(game.Received(MsgEnum.ChangeStorage, 0.5f));
+            foreach (var (toggle, count, storage, gold) in new[] { ("in", 3000, 3000, 2000), ("out", -1200, 1800, 3200) })
+            {
+                Device.Toggle(Bank + toggle);
+                Device.Type(Bank + "countInputField", Math.Abs(count).ToString());
+                Device.Click(Bank + "inorout");
+                Assert.True(Game.Until(() => Array.Exists(game.Server.Received.ToArray(), m => m.Contains("\"count\":" + count))));
+                game.Server.Push("{\"act\": \"ChangeStorage\", \"msg\": {\"count\": " + count + "}}");
+                Shows("res \"存款箱：" + storage + "\"");
+                Assert.Contains("userCoin \"财富:" + gold + "\"", Device.Screen());
+            }
+        }
+
         /// <summary>the platform that the engine stand-in reports is a Windows player while this runs (the log-in's window
         /// title call needs Windows' user32, so only the settings run so)</summary>
         static void OnWindows(Action run)

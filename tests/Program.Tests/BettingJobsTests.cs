@@ -184,5 +184,83 @@ namespace Program.Tests
             Assert.Contains("加油", game.Received(MsgEnum.CH_PPC_Speak));
             Assert.True(Game.Shows("所有人说：</color>加油"), Device.Screen());
         }
+
+        // ---- E4 贵州车行 ----
+        const string GZ = "GameManager/Windows/GzchGameUI(Clone)/";
+        static string GzStart(int round, long gold) => "{'act':'CH_GZ_StartBet','msg':{'UserCurrentMoney':'" + gold + "','ingot':20,'nowAllRound':" + round
+            + ",'BankerMoney':'90000000000','nowBankerUID':20001,'BankerName':'老王','nowBankerRound':1,'roomType':0,'WinnerLog':'3,6','isRobot':0,'LeftTime':25}}";
+        static string GzEnd(int item, long bet, long win, long banker) => "{'act':'CH_GZ_EndBet','msg':{'WinnerItem':" + item + ",'BankerWinnerMoney':'" + banker
+            + "','TotalCathecticMoney':'" + bet + "','TotalWinnerMoney':'" + win + "','reallyWin':'" + (win - bet) + "','roomType':0,'LeftTime':15}}";
+
+        static Game GzRoom()
+        {
+            var game = Game.InHall("gzch.json");
+            Push(game, "{'act':'JoinRoom','msg':{'code':1,'gameType':12,'roomType':0}}");
+            Push(game, GzStart(5, 60000000000));
+            Assert.True(Game.Shows("GzchGameUI(Clone)/startNotice \"下注时间"), Device.Screen());
+            return game;
+        }
+
+        [Fact]
+        public void GzchTwoRoundsBetWinnersResultReBetAndReturn()
+        {
+            using var game = GzRoom();
+            Device.Click(GZ + "choumas/c2");   // 10000000
+            Device.Click(GZ + "gzchChoose/item2");
+            Assert.True(Game.Shows("userCoin \"金币:59990000000\""), Device.Screen());
+            Push(game, "{'act':'CH_GZ_Bet','msg':{'uid':20002,'4':100000000,'8':5000000}}");
+            Push(game, "{'act':'CH_GZ_MaxWinnner','msg':[{'uid':10001,'NickName':'小明','TotalWinnerMoney':'50000000'},{'uid':20002,'NickName':'阿花','TotalWinnerMoney':'0'}]}");
+            Push(game, GzEnd(2, 10000000, 50000000, -40000000));
+            Assert.True(Game.Shows("result/selfGetText \"50000000\"", 30), Device.Screen());
+            string screen = Device.Screen();
+            Assert.Contains("result/grid/item(Clone)/nameText \"小明(10001)\"", screen);   // only the winners with a win
+            Assert.DoesNotContain("阿花(20002)", screen);
+            Assert.Contains("userCoin \"金币:60040000000\"", screen);
+            Assert.Contains("userChengji \"上把成绩:40000000\"", screen);
+            Assert.Contains("allzichan \"89960000000\"", screen);
+            Assert.Equal(new[] { 2, 5, 1 }, GzchGameController.UI.record.records.ToArray());
+            Assert.True(Game.Shows("空闲时间", 30));
+
+            Push(game, GzStart(6, 60040000000));
+            Assert.True(Game.Shows("第 6 回合"));
+            game.Server.Received.Clear();
+            Device.Click(GZ + "rexiazhu");
+            Assert.Contains("\"2\":10000000", game.Received(MsgEnum.CH_GZ_Bet));
+            Push(game, "{'act':'CH_GZ_MaxWinnner','msg':[]}");
+            Push(game, GzEnd(7, 10000000, 0, 10000000));
+            Assert.True(Game.Shows("userChengji \"上把成绩:-10000000\"", 30), Device.Screen());
+            Assert.True(Game.Shows("空闲时间", 30));
+            Device.Click(GZ + "return");
+            Assert.Contains("\"roomType\":0", game.Received(MsgEnum.leaveCH));
+            Assert.True(Game.Shows("HallUI(Clone)"), Device.Screen());
+        }
+
+        [Fact]
+        public void GzchBankerListPlayersChatAndABetAboveTheGold()
+        {
+            using var game = GzRoom();
+            Device.Click(GZ + "bankerButton");
+            Assert.NotNull(game.Received(MsgEnum.CH_GZ_GetBankerList));   // was CH_PPC_GetBankerList
+            Assert.True(Game.Shows("banker/grid/item(Clone)/user \"阿花\""), Device.Screen());
+            Device.Click(GZ + "banker/applyIs");
+            Assert.NotNull(game.Received(MsgEnum.CH_GZ_BeBanker));
+            Assert.True(Game.Shows("{\"code\":1}"));
+
+            Push(game, "{'act':'CH_GZ_GetPlayersList','msg':{'players':[{'uid':10001,'nickName':'小明','headUrl':'1'},{'uid':20002,'nickName':'阿花','headUrl':'3'}]}}");
+            Assert.True(Game.Shows("playercountText \"2人正在游戏中...\""));
+            Push(game, "{'act':'CH_GZ_PlayerJoinOrLeave','msg':{'nowCount':3,'type':1,'user':{'uid':20003,'nickName':'小李','headUrl':'4'}}}");
+            Assert.True(Game.Shows("小李加入了游戏"));
+            Assert.Contains("3人正在游戏中...", Device.Screen());
+
+            Device.Type(GZ + "gamechat/chatinput", "发财");
+            Device.Click(GZ + "gamechat/send");
+            Assert.Contains("发财", game.Received(MsgEnum.CH_GZ_PlayerSpeak));
+            Assert.True(Game.Shows("所有人说：</color>发财"));
+
+            Push(game, GzStart(6, 1000000));   // a new round with 1000000 held: the smallest chip is 5000000
+            Assert.True(Game.Shows("金币:1000000"));
+            Device.Click(GZ + "gzchChoose/item1");
+            Assert.True(Game.Shows("金币不足"));
+        }
     }
 }

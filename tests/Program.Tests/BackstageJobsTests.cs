@@ -258,5 +258,26 @@ namespace Program.Tests
             var chosen = Device.Find(Kz + "itemsGrid/2").transform;
             Assert.True(Game.Until(() => chosen.localScale.x > 1.01f), "the chosen result pulses");
         }
+    
+
+        // ---- F10: CH's result control, pushed by the server while the manager watches the bets on each choice ----
+        [Fact]
+        public void ShowsCHsControlledResultOnTheBetsOfEachChoice()
+        {
+            using var game = Game.InHall("ch.json", "backstage.json");
+            Device.Click("GameManager/Windows/HallUI(Clone)/games/ch");
+            Device.Click("GameManager/Windows/CHScenarioSelectionUI(Clone)/putong");
+            game.Server.Push("{\"act\":\"CH_ZB_StartBet\",\"msg\":{\"betListConfiger\":[100,500,1000,5000,10000,50000],\"UserCurrentMoney\":\"5000\",\"nowAllRound\":7,"
+                + "\"BankerMoney\":\"900000\",\"nowBankerUID\":20001,\"BankerName\":\"老王\",\"nowBankerRound\":2,\"roomType\":0,\"WinnerLog\":\"1,3,5\",\"LeftTime\":25}}");
+            Assert.True(Game.Until(() => CHGameController.UI != null && CHGameController.UI.chchoose.items.Count == 8), Device.Screen());
+            game.Server.Push("{\"act\":\"CH_ZB_Bet\",\"msg\":{\"uid\":20002,\"2\":500,\"8\":1000}}");
+            game.Server.Push("{\"act\":\"CH_ZB_Bet\",\"msg\":{\"uid\":20003,\"3\":5000}}");
+            var items = CHGameController.UI.chchoose.items;
+            Assert.True(Game.Until(() => items[2].all == 5000), "the bets on each choice");
+            Assert.Equal(new long[] { 0, 500, 5000, 0, 0, 0, 0, 1000 }, items.ConvertAll(i => i.all).ToArray());
+            game.Server.Push("{\"act\":\"CH_ZB_ControllerPrize\",\"msg\":{\"prize\":3}}");
+            Assert.True(Game.Until(() => items[2].jiesuan.gameObject.activeSelf), "the controlled choice blinks");
+            Assert.DoesNotContain(items, i => i != items[2] && i.jiesuan.gameObject.activeSelf);
+        }
     }
 }

@@ -126,7 +126,8 @@ namespace Program.Tests
             Device.Click(Me + "center/save");
             var sent = Json(game.Received(MsgEnum.updateNickName));
             Assert.Equal(("2", "大明", "123"), (sent.GetString("headUrl"), sent.GetString("nickName"), sent.GetString("pwd")));
-            Assert.True(Game.Shows(Hall + "top/User/name \"大明\""), Device.Screen()); // the server's updateSelfInfo
+            game.Server.Push("{'act': 'updateSelfInfo', 'msg': {'uid': 10001, 'nickName': '大明', 'headUrl': '2', 'gold': 5200}}".Replace('\'', '"'));
+            Assert.True(Game.Shows(Hall + "top/User/name \"大明\""), Device.Screen());
         }
 
         // ---- B5 ----
@@ -214,6 +215,7 @@ namespace Program.Tests
             Device.Click(Hall + "top/botton/shop");
             Device.Click(Shop + "buyrecord");
             Assert.Equal(0, Json(game.Received(MsgEnum.ShopGetCZInfo)).GetInt("nowCount"));
+            game.Server.Push("{'act': 'ShopGetCZInfo', 'msg': [{'time': '2026/12/01 10:00', 'count': 60, 'type': 1, 'payRMB': 600}, {'time': '2026/12/05 18:30', 'count': 300, 'type': 1, 'payRMB': 3000}]}".Replace('\'', '"'));
             const string Item = "ShopBuyRecordUI(Clone)/scroll/grid/item(Clone)/";
             Assert.True(Game.Shows(Item + "Text \"2026-12-05 18:30\""), Device.Screen());
             Assert.Contains(Item + "Text \"2026-12-01 10:00\"", Device.Screen());
@@ -234,9 +236,10 @@ namespace Program.Tests
             Device.Type(Ship + "tel/InputField", "13800138000");
             Device.Type(Ship + "id/InputField", "王小明");
             Device.Click(Ship + "Image");
-            Assert.True(Game.Shows("提交信息成功"), Device.Screen());
             var sent = Json(game.Received(MsgEnum.ShopUpAddressAndName));
             Assert.Equal(("北京市海淀区1号", "13800138000", "王小明"), (sent.GetString("Address"), sent.GetString("phoneNumber"), sent.GetString("xingming")));
+            game.Server.Push("{'act': 'ShopUpAddressAndName', 'msg': {'xingming': '王小明', 'phoneNumber': '13800138000', 'Address': '北京市海淀区1号'}}".Replace('\'', '"'));
+            Assert.True(Game.Shows("提交信息成功"), Device.Screen());
             Assert.Contains(Ship + "id/InputField [input] \"王小明\"", Device.Screen());
         }
 

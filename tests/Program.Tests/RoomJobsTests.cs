@@ -211,5 +211,164 @@ namespace Program.Tests
             game.Server.Push("{'act':'SendSpeakAndFace','msg':{'uid':10002,'nickName':'小红','content':'speak@:快点吧'}}".Replace('\'', '"'));
             Assert.True(Game.Shows("players/player1/speak/text \"快点吧\""), Device.Screen());
         }
+
+        // ---- C6 ----
+        const string ClubJoin = "GameManager/Windows/ClubCreateOrJoinUI(Clone)/";
+
+        [Fact]
+        public void ClubIsAppliedForByNameAndJoinedByNumber()
+        {
+            using var game = Game.InHall("rooms.json");
+            Device.Click(Hall + "games/club");
+            Device.Click(ClubJoin + "notice/GameObject/create");
+            Device.Click(ClubJoin + "create/GameObject/sure");
+            Assert.True(Game.Shows("请输入亲友圈名称"), Device.Screen());
+            Assert.Null(game.Received(MsgEnum.ClubApplyCreate, 0.5f));
+            Device.Type(ClubJoin + "create/bg/nickname/InputField", "快乐亲友圈");
+            Device.Type(ClubJoin + "create/bg/content/InputField", "每晚八点开局");
+            Device.Click(ClubJoin + "create/GameObject/sure");
+            var sent = Json(game.Received(MsgEnum.ClubApplyCreate));
+            Assert.Equal(("快乐亲友圈", "每晚八点开局"), (sent.GetString("clubName"), sent.GetString("remark")));
+            Assert.True(Game.Shows("申请成功  请联系客户通过"), Device.Screen());
+            Device.Click("GameManager/CommonUI(Clone)/popUP/button/quxiao");
+            Device.Click(ClubJoin + "create/bg/close");
+            Assert.True(Game.Until(() => !Device.Screen().Contains("ClubCreateOrJoinUI")), Device.Screen());
+
+            Device.Click(Hall + "games/club");
+            Device.Click(ClubJoin + "notice/GameObject/join");
+            foreach (char c in "88<88001") Device.Click(ClubJoin + "join/num/numgrid/" + (c == '<' ? "del" : c.ToString()));
+            Assert.True(Game.Shows("join/item/grid/count \"12/500\""), Device.Screen());
+            Assert.Equal(888001, Json(game.Received(MsgEnum.ClubGetByClubidAndUID)).GetInt("clubid"));
+            Assert.Contains("join/item/grid/leader \"老王\"", Device.Screen());
+            Device.Click(ClubJoin + "join/item/apply");
+            Assert.Equal(888001, Json(game.Received(MsgEnum.ClubApplyJoin)).GetInt("clubid"));
+        }
+
+        // ---- C7 ----
+        const string Club = "GameManager/Windows/ClubUI(Clone)/";
+
+        static void OpenClub()
+        {
+            Assert.True(Game.Shows("club/grid/Child0(Clone)/name \"周末牌局\""), Device.Screen());
+            Device.Click(Hall + "club/grid/Child0");
+            Assert.True(Game.Shows("bg/top/Image1/Text \"每晚八点开局\""), Device.Screen());
+        }
+
+        [Fact]
+        public void MyClubShowsItsInfoAndJoinRequestsAreAgreedOrRefused()
+        {
+            using var game = Game.InHall("rooms.json");
+            OpenClub();
+            Assert.Equal(888001, Json(game.Received(MsgEnum.ClubGetSelfClubInfo)).GetInt("clubid"));
+            Assert.Contains("InputField [input] \"快乐亲友圈\"", Device.Screen());
+            // the home tab's mark of new requests is up once the list has come
+            Assert.True(Game.Until(() => ClubController.UI.hometg.transform.Find("new").gameObject.activeSelf), Device.Screen());
+            Device.Click(Club + "bg/button/grid/home");
+            Device.Click(Club + "home/zuo/share/applylist");
+            Assert.True(Game.Shows("item(Clone)/name \"阿珍\""), Device.Screen());
+            Assert.Contains("home/zuo/grid/member \"成员：3/500\"", Device.Screen());
+            Device.Click(Club + "home/joinlist/scroll/grid/item(Clone)/button/agree");
+            var check = Json(game.Received(MsgEnum.ClubCheckJoin));
+            Assert.Equal((1, 1), (check.GetInt("joinid"), check.GetInt("state")));
+            Assert.True(Game.Until(() => !Device.Screen().Contains("阿强")), Device.Screen());
+            game.Server.Received.Clear();
+            Device.Click(Club + "home/joinlist/scroll/grid/item(Clone)/button/disagree");
+            check = Json(game.Received(MsgEnum.ClubCheckJoin));
+            Assert.Equal((2, -1), (check.GetInt("joinid"), check.GetInt("state")));
+            game.Server.Push("{\"act\":\"ClubCheckJoin\",\"msg\":{\"joinid\":2,\"state\":-1}}");
+            Assert.True(Game.Until(() => !Device.Screen().Contains("阿珍")), Device.Screen());
+        }
+
+        // ---- C8 ----
+        [Fact]
+        public void ClubMembersArePromotedLimitedKickedAndIQuit()
+        {
+            using var game = Game.InHall("rooms.json");
+            OpenClub();
+            Device.Click(Club + "bg/button/grid/member");
+            const string m = Club + "member/Image/";
+            Assert.True(Game.Shows("grid/head/name \"小刚\""), Device.Screen());
+            // my own row (主席) has no set button, so the first one is 小红's
+            Device.Click(m + "scroll/playergrid/item(Clone)/grid/set");
+            Device.Click(m + "operation/fu");
+            var pos = Json(game.Received(MsgEnum.ClubSetPos));
+            Assert.Equal((10002, 2), (pos.GetInt("targetuid"), pos.GetInt("pos")));
+            Assert.True(Game.Shows("position \"副主席\""), Device.Screen());
+            Device.Click(m + "scroll/playergrid/item(Clone)/grid/set");
+            Device.Click(m + "operation/limitPlay");
+            Assert.Equal(1, Json(game.Received(MsgEnum.ClubLimitPlay)).GetInt("limitPlay"));
+            Device.Click(m + "scroll/playergrid/item(Clone)/grid/set");
+            Device.Click(m + "operation/remove");
+            Assert.True(Game.Shows("是否要踢成员：\\n小红"), Device.Screen());
+            Device.Click(Sure);
+            Assert.Equal(10002, Json(game.Received(MsgEnum.ClubQuit)).GetInt("targetuid"));
+            Assert.True(Game.Until(() => !Device.Screen().Contains("小红")), Device.Screen());
+            // I leave (or am removed): the club window closes and the hall drops the club
+            game.Server.Push("{\"act\":\"ClubQuit\",\"msg\":{\"targetuid\":10001,\"clubid\":888001}}");
+            Assert.True(Game.Until(() => !Device.Screen().Contains("快乐亲友圈")), Device.Screen());
+            Assert.Contains("周末牌局", Device.Screen());
+        }
+
+        // ---- C9 ----
+        [Fact]
+        public void ClubRoomsAreJoinedAndClosed()
+        {
+            using var game = Game.InHall("rooms.json");
+            OpenClub();
+            const string r = Club + "room/";
+            Assert.True(Game.Shows("infogrid/paytype \"平摊支付\""), Device.Screen());
+            Assert.Contains("room/zuo/roomcount \"房间总数：2间\"", Device.Screen());
+            // the shared-pay room needs a room card of the player (none here)
+            Device.Click(r + "zuo/eachgive");
+            Assert.True(Game.Until(() => !Device.Screen().Contains("亲友圈支付")), Device.Screen());
+            Device.Click(r + "scroll/playergrid/item(Clone)/grid/seat/Child0");
+            Assert.True(Game.Shows("您的房卡不足，请充值！"), Device.Screen());
+            Device.Click(r + "scroll/playergrid/item(Clone)/close");
+            Assert.Equal(400002, Json(game.Received(MsgEnum.ClubCloseRoom)).GetInt("roomNum"));
+            Device.Click(r + "zuo/clubgive");
+            Assert.True(Game.Shows("infogrid/paytype \"亲友圈支付\""), Device.Screen());
+            Device.Click(r + "scroll/playergrid/item(Clone)/grid/seat/Child0");
+            Assert.Equal(400001, Json(game.Received(MsgEnum.ClubJoinRoom)).GetInt("roomNum"));
+            var join = Json(game.Received(MsgEnum.JoinRoom));
+            Assert.Equal((400001, 5), (join.GetInt("roomNum"), join.GetInt("gameType")));
+            Assert.True(Game.Shows("window GameManager/Windows/PDKGameUI(Clone)"), Device.Screen());
+        }
+
+        // ---- C10 ----
+        [Fact]
+        public void AutoRoomRuleSetsAreShownSavedAndKept()
+        {
+            using var game = Game.InHall("rooms.json");
+            OpenClub();
+            const string z = Club + "more/zidong/";
+            Assert.True(Game.Shows("room/zuo/roomcount"), Device.Screen());
+            Device.Click(Club + "room/zuo/zidongset");
+            Assert.True(Game.Shows("fangan/Text \"方案1（开启中）\""), Device.Screen());
+            Assert.Contains("content/dz/grid/jushu/grid/16 [on]", Device.Screen());
+            Assert.Contains("content/dz/grid/wanfa/grid/laizi [on]", Device.Screen());
+            Device.Click(z + "fangangrid/fangan1");
+            Device.Click(z + "content/game/grid/mj");
+            Device.Click(z + "content/mj/jushu/grid/12");
+            Device.Click(z + "content/mj/wanfa/grid/xuezhan");
+            Device.Click(z + "content/zidong/guan");
+            Device.Click(z + "content/save");
+            var save = Json(game.Received(MsgEnum.ClubChangeRoomConfiger));
+            Assert.Equal((1, 1), (save.GetInt("index"), save.GetInt("isOn")));
+            var info = save.GetField("info");
+            Assert.Equal((8, 12, 1), (info.GetInt("gameType"), info.GetInt("maxRound"), info.GetInt("playType")));
+            Assert.True(Game.Shows("fangan1/Text \"方案2（开启中）\""), Device.Screen());
+
+            // the server keeps what was saved: reopened, the set reads it back
+            Reply(game, "ClubGetRoomConfiger", new JSONObject(Game.Scripts("rooms.json")).GetField("ClubChangeRoomConfiger").ToString().Replace("\"ClubChangeRoomConfiger\"", "\"ClubGetRoomConfiger\""));
+            Device.Click(Club + "bg/close");
+            Assert.True(Game.Until(() => !Device.Screen().Contains("ClubUI")), Device.Screen());
+            Device.Click(Hall + "club/grid/Child0");
+            Assert.True(Game.Shows("room/zuo/roomcount"), Device.Screen());
+            Device.Click(Club + "room/zuo/zidongset");
+            Device.Click(z + "fangangrid/fangan1");
+            Assert.True(Game.Shows("content/mj/jushu/grid/12 [on]"), Device.Screen());
+            Assert.Contains("content/mj/wanfa/grid/xuezhan [on]", Device.Screen());
+            Assert.Contains("fangan1/Text \"方案2（开启中）\"", Device.Screen());
+        }
     }
 }

@@ -56,7 +56,7 @@ public class ClubRoom : MonoBehaviour
     }
     public void ReqMoreRoom()
     {
-
+        ReqRoomList();
     }
     /// <summary>
     /// 请求房间列表
@@ -179,8 +179,13 @@ public class ClubRoom : MonoBehaviour
         roomnumText.text = "房间总数：" + infos.Count.ToString() + "间";
         ReqRoomList();
     }
+    //进入亲友圈房间：同开房后进入（CreateUI.ResCreate）
     public void ResJoinRoom(JSONObject data)
     {
-
+        JSONObject jSONObject = new JSONObject();
+        jSONObject.AddField("roomNum", data.GetInt("roomNum"));
+        jSONObject.AddField("isDown", 0);
+        jSONObject.AddField("gameType", data.GetInt("gameType"));
+        MyClient.ins.Send(MsgEnum.JoinRoom, jSONObject);
     }
 }

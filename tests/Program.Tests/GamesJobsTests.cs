@@ -155,5 +155,51 @@ namespace Program.Tests
             Assert.True(Game.Shows("不该你"), Device.Screen());
             Assert.Null(game.Received(MsgEnum.WZPlay, 0.5f));
         }
+
+        // ---- D6 Fish ----
+        const string Fish = "GameManager/Windows/FishGameUI(Clone)/";
+        static bool Active(string path) => Device.Find(path)?.activeInHierarchy == true;
+
+        [Fact]
+        public void FishShowsFishShotsCatchesAndWavesAndLeaves()
+        {
+            using var game = Game.InHall("fish.json");
+            Device.Click("GameManager/Windows/HallUI(Clone)/games/normal");
+            Device.Click("GameManager/Windows/HallUI(Clone)/normal/join");
+            foreach (char c in "900001") Device.Click("GameManager/Windows/JoinUI(Clone)/numgrid/" + c);
+            Assert.True(Game.Shows(Fish + "players/seat0/Image/gold/Text \"5000\""), Device.Screen());
+            Push(game, "{'act':'FishLivingFishs','msg':{'livingFishs':[{'CID':1,'type':0,'speed':50,'FID':90,'v3':{'x':-600,'y':0,'z':0},'angle':{'x':1,'y':0,'z':0}}," +
+                "{'CID':2,'type':3,'speed':30,'FID':95,'v3':{'x':600,'y':100,'z':0},'angle':{'x':-1,'y':0,'z':0}}]}}");
+            var fishes = Device.Find(Fish + "SwanpPoint/fishgrid").transform;
+            Assert.True(Game.Until(() => fishes.childCount == 2 && fishes.GetChild(0).gameObject.activeSelf && fishes.GetChild(1).gameObject.activeSelf));
+            var small = fishes.Cast<Transform>().First(f => f.GetComponent<Enemy>().fishInfo.CID == 1);
+            float x = small.localPosition.x;
+            Assert.True(Game.Until(() => small.localPosition.x > x + 5), "the fish swims right"); // 10 frames late on arrival, then 50 a second
+            Push(game, "{'act':'FishPlayerDown','msg':{'uid':10002,'nickName':'小红','headUrl':'2','seatNum':1,'gold':800,'nowBulletLV':2}}");
+            Assert.True(Game.Shows(Fish + "players/seat1/Image/gold/Text \"800\""), Device.Screen());
+            Push(game, "{'act':'FishShoot','msg':{'uid':10002,'nowBulletLV':2,'roomNum':900001,'SID':77,'sp':600,'angle':{'x':0,'y':1,'z':0}}}");
+            Assert.True(Game.Shows(Fish + "players/seat1/Image/gold/Text \"780\""), Device.Screen()); // a level-2 shot costs 20
+            Assert.True(Game.Until(() => Device.Find(Fish + "SwanpPoint/bulletgrid").transform.Cast<Transform>().Any(b => b.gameObject.activeSelf)));
+            Push(game, "{'act':'FishBulletBomb','msg':{'uid':10002,'roomNum':900001,'SID':77,'fishs':[2],'scores':[100]}}");
+            Assert.True(Game.Shows("FishCoins(Clone)/goldText \"×100\""), Device.Screen());
+            Assert.True(Game.Shows(Fish + "players/seat1/Image/gold/Text \"880\""), Device.Screen());
+            Push(game, "{'act':'FishDie','msg':{'cids':[1]}}");
+            Assert.True(Game.Until(() => !small.gameObject.activeSelf));
+            Push(game, "{'act':'FishFID','msg':{'FID':130}}");
+            Assert.True(Game.Shows(Fish + "bg/time \"浪潮来临时间：25s\""), Device.Screen());
+            Push(game, "{'act':'FishWave','msg':{'FID':140,'bg':2,'speed':600}}");
+            Assert.True(Game.Until(() => Active(Fish + "bg/wave")));
+            Push(game, "{'act':'FishDissOnline','msg':{'uid':10002,'isOnline':0}}");
+            Assert.True(Game.Until(() => Active(Fish + "players/seat1/Image/diaoxian")));
+            Device.Click(Fish + "players/seat0/addGunLv/addGunLv");
+            Assert.Equal(1, Json(game.Received(MsgEnum.FishChangeBullet)).GetInt("nowBulletLV"));
+            Assert.True(Game.Until(() => Active(Fish + "players/seat0/gun/gun/Child1") && !Active(Fish + "players/seat0/gun/gun/Child0")));
+            Device.Click(Fish + "players/seat0/skillIce");
+            Device.Click(Fish + "players/seat0/skillIce");
+            Assert.True(Game.Shows("冷却中"), Device.Screen()); // the skill again before it cooled down
+            Device.Click(Fish + "back");
+            Assert.Equal(9, Json(game.Received(MsgEnum.LeaveRoom)).GetInt("gameType"));
+            Assert.True(Game.Shows("您已离开房间"), Device.Screen());
+        }
     }
 }

@@ -167,6 +167,8 @@ public class FishGameUI :GameUIBase
 
     public void ResDissOnline(JSONObject data)
     {
+        DissOnlineInfo info = data.DeserializeObject<DissOnlineInfo>();
+        FindPlayerByID(info.uid).DissOnline(info.isOnline);
     }
 
     public void ResLivingFishs(JSONObject data)

@@ -293,6 +293,8 @@ public class FishPlayer : PlayerBase
     //离线
     public void DissOnline(int v)
     {
+        fishplayerinfo.isOnline = v;
+        transform.Find("Image").Find("diaoxian").gameObject.SetActive(v == 0);
     }
 
     private void UpdateSlider()

@@ -97,14 +97,29 @@ namespace Program.Tests
 
         // ---- B16 ----
         [Fact]
-        public void WealthRankFromTheHall()
+        public void WealthRankFromTheHallAndGameRankFromTheSlot()
         {
-            using var game = InHall();
+            using var game = Game.InHall("shz.json", "hall2.json");
             Click(Hall + "top/top/rank");
             Shows("item(Clone)/nickanme \"富豪乙\"");
             Assert.Contains("selfitem/rankText \"未上榜\"", Device.Screen());
             Assert.Contains("\"type\":0", game.Received(MsgEnum.GetGoldRankInfo));
+            Click(W + "RankTreasureUI(Clone)/center/bg/back");
+            Click(Hall + "games/shz");
+            Click(W + "SHZScenarioSelectionUI(Clone)/scene1");
+            Click(W + "SHZGameUI(Clone)/rank");
+            Assert.Contains("\"sumType\":\"win\"", game.Received(MsgEnum.GetRankInfo));
+            game.Server.Push(RankReply("win", "{'rank': 1, 'nickName': '赢家甲', 'headUrl': '4', 'prize': 88}, {'rank': 12, 'nickName': '赢家丙', 'headUrl': '6', 'prize': 21}"));
+            Shows("grid/item(Clone)/rankText \"12\"");
+            Assert.Contains("grid/item(Clone)/nickanme \"赢家甲\"", Device.Screen());
+            Device.Toggle(W + "rankui(Clone)/center/prizeGrid/lose");
+            Assert.True(Game.Until(() => Array.Exists(game.Server.Received.ToArray(), m => m.Contains("\"sumType\":\"lose\""))));
+            game.Server.Push(RankReply("lose", "{'rank': 1, 'nickName': '输家乙', 'headUrl': '5', 'prize': -5000}"));
+            Shows("self/rankText \"-\""); // the losers' list shows only my own line
+            Assert.DoesNotContain("grid/item(Clone)", Device.Screen());
         }
+        static string RankReply(string sumType, string items) => ("{'act': 'GetRankInfo', 'msg': {'sumType': '" + sumType + "', 'rankPrizeInfo': '', 'items': [" + items
+            + "], 'selfInfo': {'rank': 3, 'nickName': '小明', 'headUrl': '1', 'prize': -100}}}").Replace('\'', '"');
 
         // ---- B17 ----
         [Fact]

@@ -111,7 +111,7 @@ namespace Program.Tests
         [Fact]
         public void DzAutoPlayOfAnAccountLogInPlaysTheHintAndTheServersTrusteeshipIsCancelled()
         {
-            using var game = Game.InHall("dz.json");   // an account log-in: GameManager.zidong
+            using var game = Game.InHall();   // an account log-in (10001): GameManager.zidong; dz.json answers 10003, so no script
             var my = DzLandlord(game, 10001);
             // the client bids by itself, then plays its hint when asked
             Assert.True(Game.Until(() => game.Received(MsgEnum.DZJiaofen, 0.1f) != null, 10));

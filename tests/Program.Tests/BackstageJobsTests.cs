@@ -33,6 +33,8 @@ namespace Program.Tests
             Device.Click(Sure);
             Assert.Equal("20001", Json(game.Received(MsgEnum.register)).GetString("account"));
             Assert.True(Game.Shows("注册账号成功"), Device.Screen());
+            game.Server.Push("{\"act\":\"register\",\"msg\":{\"code\":0}}");   // the account was taken
+            Assert.True(Game.Shows("该账号已被使用，请重新注册"), Device.Screen());
 
             Device.Type(Back + "create/changepwd/accountInputField", "20001");
             Device.Type(Back + "create/changepwd/pwdInputField", "333");
@@ -259,6 +261,17 @@ namespace Program.Tests
             Assert.True(Game.Until(() => chosen.localScale.x > 1.01f), "the chosen result pulses");
         }
     
+
+        [Fact]
+        public void AnAgentCannotControlJH()
+        {
+            using var game = Game.InHall("backstage.json", "backstage-agent.json");
+            GameManager.ins.isJHKongzhi = true;
+            game.Server.Push("{\"act\":\"JHJoinRoom\",\"msg\":{\"onceMaxBet\":1000}}");
+            Assert.True(Game.Shows("JHGameUI(Clone)/kz/jhkz/itemsGrid/2/allBet \"0\""), Device.Screen());
+            Device.Click("GameManager/Windows/JHGameUI(Clone)/kz/jhkz/itemsGrid/2");
+            Assert.Null(game.Received(MsgEnum.JHKZ, 1));
+        }
 
         // ---- F10: CH's result control, pushed by the server while the manager watches the bets on each choice ----
         [Fact]

@@ -370,5 +370,32 @@ namespace Program.Tests
             Assert.Contains("content/mj/wanfa/grid/xuezhan [on]", Device.Screen());
             Assert.Contains("fangan1/Text \"方案2（开启中）\"", Device.Screen());
         }
+
+        // ---- C11 ----
+        [Fact]
+        public void ReplayControlsPauseAndChangeTheSpeed()
+        {
+            using var game = Game.InHall("rooms.json");
+            game.Server.Push("{'act':'JoinRoom','msg':{'code':1,'gameType':8,'roomNum':345678,'roomType':1,'maxRound':8,'nowState':0,'players':[{'uid':10001,'nickName':'小明','headUrl':'1','seatNum':0}]}}".Replace('\'', '"'));
+            Assert.True(Game.Shows("房号:345678"), Device.Screen());
+            // nothing in the code enters a replay (SetHuiFang(true) has no caller): the test enters it as a record would
+            MJGameController.UI.SetHuiFang(true);
+            const string h = "GameManager/Windows/mjgameui(Clone)/HuiFangUI/";
+            Assert.True(Game.Shows("HuiFangUI/Image/speed \"1\""), Device.Screen());
+            Device.Click(h + "Image/up");
+            Device.Click(h + "Image/up");
+            Device.Click(h + "Image/up");
+            Device.Click(h + "Image/up");
+            Assert.True(Game.Shows("HuiFangUI/Image/speed \"4\""), Device.Screen()); // at most 4
+            Assert.Equal(4, Time.timeScale);
+            Device.Click(h + "Image/button");
+            Assert.Equal(0, Time.timeScale);
+            Device.Click(h + "Image/button");
+            Assert.Equal(4, Time.timeScale);
+            Device.Click(h + "Image/down");
+            Assert.Equal(3, Time.timeScale);
+            Device.Click(h + "back");
+            Assert.Equal(1, Time.timeScale);
+        }
     }
 }

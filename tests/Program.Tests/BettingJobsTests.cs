@@ -262,5 +262,61 @@ namespace Program.Tests
             Device.Click(GZ + "gzchChoose/item1");
             Assert.True(Game.Shows("金币不足"));
         }
+
+        // ---- E2 江湖 ----
+        const string JH = "GameManager/Windows/JHGameUI(Clone)/";
+        static string JHStart(int players) => "{'act':'JHStartBet','msg':{'nowPlayerCount':" + players
+            + ",'leftTime':25,'prizeRecord':[{'roundIndex':7,'prizeIndex':0,'rate':10},{'roundIndex':8,'prizeIndex':12,'rate':3}]}}";
+        static string JHEnd(int prize, long win) => "{'act':'JHEdnBet','msg':{'prizeIndex':" + prize + ",'leftTime':15,'selfWin':" + win
+            + ",'allBet':3000,'prizeBet':2000,'selffBetType':1,'prizeRecord':[]}}";
+
+        [Fact]
+        public void JHJoinTwoRoundsBetOthersWheelResultHundredRecordReBetAndQuit()
+        {
+            using var game = Game.InHall("jh.json");
+            Push(game, "{'act':'JoinRoom','msg':{'code':1,'gameType':4,'onceMaxBet':'50000'}}");   // JoinRoom{4} joins as JHJoinRoom does
+            Push(game, JHStart(12));
+            Push(game, "{'act':'JHHundredRecord','msg':{'record':[0,0,3,12,5,9]}}");
+            Assert.True(Game.Shows("JHGameUI(Clone)/leftBetOrStartText \"下注时间"), Device.Screen());
+            Assert.True(Game.Shows("record/grid/p1/nickname \"小杨过\""));   // the prize record, newest first
+            Assert.Equal(50000, JHGameController.UI.jhbet.onceMaxBet);
+            Device.Wait(0.1f);   // the new window's Start (its Clear) runs before any input, as in Unity
+
+            Device.Click(JH + "jhbet/itemsgrid/i3/add10000");   // 10000 with 5000 held
+            Device.Click(JH + "jhbet/sure");
+            Assert.True(Game.Shows("金币不足"));
+            Device.Click(JH + "jhbet/itemsgrid/i3/clear");
+            Device.Click(JH + "jhbet/itemsgrid/i0/add1000");
+            Device.Click(JH + "jhbet/itemsgrid/i3/add1000");
+            Device.Click(JH + "jhbet/itemsgrid/i3/add1000");
+            Device.Click(JH + "jhbet/sure");
+            Assert.Contains("\"3\":\"2000\"", game.Received(MsgEnum.JHPlayerBet));   // longs go as strings
+            Assert.True(Game.Shows("selfGoldText \"2000\""), Device.Screen());   // the server's JHPlayerBet of 1000 + 2000
+            Push(game, "{'act':'JHPlayerBet','msg':{'uid':20002,'isRobot':0,'betinfo':{'3':5000,'7':20000}}}");
+            Assert.True(Game.Shows("betTable/t3/allCount \"7000\""), Device.Screen());
+
+            Push(game, JHEnd(3, 50000));   // 小龙女, 25 times 2000
+            Assert.True(Game.Shows("压中了<color=#FF0000FF>小龙女</color>角色", 30), Device.Screen());
+            Assert.Contains("selfGoldText \"52000\"", Device.Screen());
+            Assert.Equal(new[] { 2, 0, 1, 2, 0, 1, 0, 0, 0, 1 }, System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(
+                System.Linq.Enumerable.Range(0, 10), i => int.Parse(JHGameController.UI.HundredRecordGrid.GetChild(i).GetComponent<UnityEngine.UI.Text>().text))));
+
+            Push(game, JHStart(13));
+            Assert.True(Game.Shows("lastAllWinText \"50000\""), Device.Screen());
+            game.Server.Received.Clear();
+            Device.Click(JH + "rebet");
+            Assert.Contains("i3/betGold \"2000\"", Device.Screen());   // the last round's bets filled in again
+            Device.Click(JH + "jhbet/sure");
+            Assert.Contains("\"3\":\"2000\"", game.Received(MsgEnum.JHPlayerBet));   // longs go as strings
+            Assert.True(Game.Shows("selfGoldText \"49000\""), Device.Screen());
+            Device.Click(JH + "quit");
+            Assert.True(Game.Shows("本局有下注，请等待开奖完成后再离开房间"));
+            Push(game, JHEnd(6, 0));
+            Assert.True(Game.Shows("别灰心", 30), Device.Screen());
+            Device.Click(JH + "rank");
+            Assert.NotNull(game.Received(MsgEnum.GetRankInfo));
+            Device.Click(JH + "quit");
+            Assert.True(Game.Shows("window GameManager/Windows/HallUI(Clone)"), Device.Screen());
+        }
     }
 }

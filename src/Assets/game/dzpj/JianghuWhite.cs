@@ -44,7 +44,11 @@ public class JianghuWhile : MonoBehaviour
 
     void Awake()
     {
-       
+        //转盘外圈：子物体依次就是各格（停下时 show 移到 GetChild(nowIndex)）
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            objs.Add(transform.GetChild(i).GetComponent<Image>());
+        }
     }
 
     void OnEnable()

@@ -1025,7 +1025,10 @@ public class OnMessageIn : MonoBehaviour
 			break;
 
             case GameType.CheHang:
-            case (GameType)4:
+                break;
+            case (GameType)4://江湖：同 JHJoinRoom
+                WindowsManager.HallToJH();
+                JHGameController.UI.ResSelfInfo(data);
                 break;
 
             default:

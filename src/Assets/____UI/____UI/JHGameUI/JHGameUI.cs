@@ -395,5 +395,6 @@ public class JHGameUI : WindowBase
 
     public void OnClickReBet()
     {
+        jhbet.ReBet();//填回上轮的押注，再按确认押注
     }
 }

@@ -201,5 +201,61 @@ namespace Program.Tests
             Assert.Equal(9, Json(game.Received(MsgEnum.LeaveRoom)).GetInt("gameType"));
             Assert.True(Game.Shows("您已离开房间"), Device.Screen());
         }
+
+        // ---- D7 the Stock game: levels, records, rank, the hall's chat ----
+        const string Hall = "GameManager/Windows/HallUI(Clone)/", Customs = "GameManager/Windows/StockCustomsUI(Clone)/scroll/grid/page1/";
+
+        [Fact]
+        public void StockLevelsPrizeRecordsAndRank()
+        {
+            using var game = Game.InHall("stock.json");
+            Device.Click(Hall + "scene/guanqia/Image");
+            Assert.NotNull(game.Received(MsgEnum.StockGetGKInfo));
+            Assert.True(Game.Until(() => Active(Customs + "awards/award10/Image1")), Device.Screen()); // passed level 16: the level-10 prize can be had
+            Assert.True(Active(Customs + "awards/award5/Image2") && Active(Customs + "gk1/level1/gang"));
+            Device.Click(Customs + "gk1/level2");
+            Assert.True(Game.Shows("第2关：收益达到2%\\n通关奖励：金币:200 元宝:0"), Device.Screen());
+            Device.Click("GameManager/CommonUI(Clone)/popUP/button/sure");
+            var join = Json(game.Received(MsgEnum.StockJoinGoldRoom));
+            Assert.Equal((2, 0), (join.GetInt("gk"), join.GetInt("difen")));
+            Device.Click(Customs + "awards/award5");
+            Assert.True(Game.Shows("当前奖励已领取"), Device.Screen()); // taken before: no request
+            Device.Click(Customs + "awards/award10");
+            Assert.Equal(10, Json(game.Received(MsgEnum.StockGetSpecialPrize)).GetInt("gk"));
+            Assert.True(Game.Shows("GetPrizeUI(Clone)/goldText"), Device.Screen());
+            Assert.True(Game.Until(() => Active(Customs + "awards/award10/Image2")));
+            Assert.Single(game.Server.Received, m => Json(m).GetInt("act") == (int)MsgEnum.StockGetSpecialPrize);
+
+            Device.Click(Hall + "top/botton/zhanji");
+            Assert.Equal(10001, Json(game.Received(MsgEnum.StockGetUIDRecord)).GetInt("uid"));
+            Assert.True(Game.Shows("zhanjiui(Clone)/stock/list/Text/maxyl \"最大盈利：<color=#FF0000FF>12%</color>\""), Device.Screen());
+            string screen = Device.Screen();
+            Assert.Contains("minyl \"最小盈利：<color=#1EFF00FF>-4%</color>\"", screen);
+            Assert.Contains("pjyl \"平均盈利：<color=#FF0000FF>5%</color>\"", screen);
+
+            Device.Click(Hall + "scene/stockrank/Image");
+            Assert.True(Game.Shows("StockRankUI(Clone)/center/Image/selfitem/Text3 \"5%\""), Device.Screen()); // 20000 won in 4 games
+            Assert.Contains("StockRankUI(Clone)/center/Image/scroll/grid/item/Text3 \"30%\"", Device.Screen());
+        }
+
+        [Fact]
+        public void StockHallChatSendsAndShowsTheSpokenLines()
+        {
+            using var game = Game.InHall("stock.json");
+            Device.Click(Hall + "top/chat/small/Image");
+            Device.Click(Hall + "top/chat/big/button/send");
+            Device.Click(Hall + "top/chat/big/button/world");
+            Assert.True(Game.Shows("发送内容不能为空"), Device.Screen());
+            Assert.Equal(0, Count(game, MsgEnum.StockSpeak));
+            Device.Type(Hall + "top/chat/big/InputField", "今天买什么");
+            Device.Click(Hall + "top/chat/big/button/send");
+            Device.Click(Hall + "top/chat/big/button/world");
+            var sent = Json(game.Received(MsgEnum.StockSpeak));
+            Assert.Equal(("今天买什么", 7, 0), (sent.GetString("content"), sent.GetInt("gameType"), sent.GetInt("isTrumpet")));
+            Push(game, "{'act':'StockSpeak','msg':{'uid':10001,'nickName':'小明','content':'今天买什么','type':0,'isTrumpet':0}}");
+            Push(game, "{'act':'StockSpeak','msg':{'uid':10002,'nickName':'小红','content':'涨停了','type':0,'isTrumpet':1}}");
+            Assert.True(Game.Shows("<color=#FF6400FF>(小喇叭)</color><color=#FFEB04FF>小红：</color>涨停了"), Device.Screen());
+            Assert.Contains("<color=#FFEB04FF>小明：</color>今天买什么", Device.Screen());
+        }
     }
 }

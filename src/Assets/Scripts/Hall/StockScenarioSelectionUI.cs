@@ -78,6 +78,7 @@ public class StockScenarioSelectionUI : WindowBase
 			{
 				roomplayer.Init();
 			}
+			chat.Init();
 		}
 
 		UpdateSelf();
@@ -670,6 +671,7 @@ public class StockScenarioSelectionUI : WindowBase
 
 	public void ResSpeak(JSONObject data)
 	{
+		chat.ResSpeak(data);
 	}
 
 	public void ResRecord(JSONObject data)

@@ -79,6 +79,29 @@ namespace Program.Tests
             Assert.True(Game.Until(() => game.Server.Received.ToArray() is var r && Array.Exists(r, m => m.Contains("\"taskid\":10"))));
         }
 
+        [Fact]
+        public void GameTaskAwardOpensTheRedChipBoxOnlyWithRedChipsLeft()
+        {
+            using var game = InHall();
+            game.Server.Push("{\"act\": \"JoinRoom\", \"msg\": {\"code\": 1, \"gameType\": 5, \"roomType\": 0, \"difen\": 1, \"players\": "
+                + "[{\"uid\": 10001, \"nickName\": \"小明\", \"headUrl\": \"1\", \"seatNum\": 0, \"gold\": 5000}]}}"); // a PDK gold room
+            Shows("red/jushu \"赢0/3局抽奖一次\""); // task 10: 6 won, 1 of 2 boxes taken
+            Assert.Contains("red/red/leftred \"1\"", Device.Screen());
+            var tasks = TaskController.tasks;
+            Click(W + "PDKGameUI(Clone)/red/red");
+            Assert.True(Game.Until(() => RedChipController.UI != null && RedChipController.UI.grid.gameObject.activeSelf
+                && RedChipController.UI.grid.GetChild(0).GetComponent<UnityEngine.UI.Button>().enabled));
+            Click(W + "RedChipUI(Clone)/grid/red");
+            Shows("金币×800");
+            Assert.Contains("\"taskid\":10", game.Received(MsgEnum.FinishTask));
+            Assert.True(Game.Until(() => TaskController.tasks != tasks)); // the box asked for the tasks again and had its reply
+            game.Server.Push("{\"act\": \"GetTaskInfo\", \"msg\": {\"tasks\": [{\"taskid\": 9, \"target\": 1, \"nowProgress\": 1, \"haveGet\": 1}, "
+                + "{\"taskid\": 10, \"target\": 3, \"nowProgress\": 7, \"haveGet\": 2}]}}");
+            Shows("red/red/leftred \"0\"");
+            Click(W + "PDKGameUI(Clone)/red/red");
+            Shows("你当前没有红包");
+        }
+
         // ---- B15 ----
         [Fact]
         public void FreeGoldHubSignOpensSignWindowOnTheReply()

@@ -293,7 +293,7 @@ namespace Program.Tests
             Assert.Contains("\"3\":\"2000\"", game.Received(MsgEnum.JHPlayerBet));   // longs go as strings
             Assert.True(Game.Shows("selfGoldText \"2000\""), Device.Screen());   // the server's JHPlayerBet of 1000 + 2000
             Push(game, "{'act':'JHPlayerBet','msg':{'uid':20002,'isRobot':0,'betinfo':{'3':5000,'7':20000}}}");
-            Assert.True(Game.Shows("betTable/t3/allCount \"7000\""), Device.Screen());
+            Assert.True(Game.Until(() => JHGameController.UI.betTable.transform.GetChild(3).GetComponent<JHTableItem>().allCount.text == "7000"), Device.Screen());   // 2000 + 5000 on 3
 
             Push(game, JHEnd(3, 50000));   // 小龙女, 25 times 2000
             Assert.True(Game.Shows("压中了<color=#FF0000FF>小龙女</color>角色", 30), Device.Screen());

@@ -100,6 +100,29 @@ namespace Program.Tests
             Assert.True(Game.Shows("window GameManager/Windows/NNGameUI(Clone)"), Device.Screen());
         }
 
+        [Fact]
+        public void DZIngotRoomsAndTheMatchFromTheFreeGoldWindow()
+        {
+            using var game = Game.InHall("rooms.json");
+            Device.Click(Hall + "games/freegold");
+            Device.Click("GameManager/Windows/FreeGoldUI(Clone)/redchip");
+            const string dz = "GameManager/Windows/DZScenarioSelectionUI(Clone)/scene/";
+            Device.Click(dz + "intog");
+            Assert.True(Game.Shows("item(Clone)/title \"大师场\""), Device.Screen());
+            Device.Click("GameManager/Windows/DZGoldRoomJoinUI(Clone)/grid/item(Clone)");
+            var sent = Json(game.Received(MsgEnum.DZJoinIntogRoom));
+            Assert.Equal((2, 10000, 0), (sent.GetInt("roomType"), sent.GetInt("difen"), sent.GetInt("containLai")));
+            Assert.True(Game.Shows("fangjian/moshi \"元宝场\""), Device.Screen());
+
+            WindowsManager.ToHall();
+            Device.Click(Hall + "games/freegold");
+            Device.Click("GameManager/Windows/FreeGoldUI(Clone)/redchip");
+            Device.Click(dz + "match");
+            Assert.True(Game.Shows("match2/Image1/Text1 \"准入：10000元宝\""), Device.Screen());
+            Device.Click("GameManager/Windows/DZSceneUI(Clone)/match1/button");
+            Assert.True(Game.Shows("敬请期待"), Device.Screen());
+        }
+
         // ---- C4 ----
         const string Sure = "GameManager/CommonUI(Clone)/popUP/button/sure";
 

@@ -216,6 +216,9 @@ namespace Program.Tests
                 Assert.Equal((0f, 0.3f, 2), (SoundManager.Sound, SoundManager.Music, PlayerPrefs.GetInt("gameBG")));
                 Device.Toggle(W + "SetUI(Clone)/grid/style");
                 Shows("viewport/grid/2/2 [on]");
+                game.Server.Push("{\"act\": \"JoinRoom\", \"msg\": {\"code\": 1, \"gameType\": 5, \"roomType\": 0, \"players\": []}}"); // a PDK table
+                Assert.True(Game.Until(() => PDKGameController.UI != null && PDKGameController.UI.Bgs.sprite != null));
+                Assert.Equal("dating2", PDKGameController.UI.Bgs.sprite.name); // GameUIBase.SetBG reads gameBG
             }
         }
         // ---- B20 ----

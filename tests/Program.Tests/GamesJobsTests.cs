@@ -257,5 +257,59 @@ namespace Program.Tests
             Assert.True(Game.Shows("<color=#FF6400FF>(小喇叭)</color><color=#FFEB04FF>小红：</color>涨停了"), Device.Screen());
             Assert.Contains("<color=#FFEB04FF>小明：</color>今天买什么", Device.Screen());
         }
+
+        // ---- D7 the Stock game: the drill room, its K-line from the stand-in's HTTP folder, buy, sell, result ----
+        const string Stock = "GameManager/Windows/StockGameUI(Clone)/";
+        static string StockAction(int round, int type, long count, double price, double shizhi) =>
+            "{'act':'StockAction','msg':{'uid':10001,'roomNum':700001,'nowRound':" + round + ",'type':" + type + ",'nowCount':" + count +
+            ",'xianjia':" + price + ",'chengben':11.1,'yingliCount':900,'yingli':0.009,'shizhi':" + shizhi + ",'chicang':" + count * price + "}}";
+
+        [Fact]
+        public void StockDrillShowsTheKLineBuysSellsAndEndsWithTheResult()
+        {
+            var root = new System.IO.DirectoryInfo(AppContext.BaseDirectory);
+            while (!System.IO.File.Exists(System.IO.Path.Combine(root.FullName, "Program.sln"))) root = root.Parent;
+            using var game = new Game(Game.Scripts("login.json", "stock.json"), System.IO.Path.Combine(root.FullName, "stubs/GameServer/www"));
+            // the K-line folder the window's inspector names: the stand-in's HTTP folder on this run's port
+            Resources.Load<GameObject>("Windows/Stock/StockGameUI").GetComponent<StockGameUI>().klineAddress = "http://127.0.0.1:" + game.Server.HttpPort + "/stockList/";
+            Assert.True(Game.Shows("服务器连接成功"));
+            Game.AccountLog("10001", "123");
+            Assert.True(Game.Shows("ID：10001"));
+            Device.Click(Hall + "scene/danren/Image");
+            Assert.Equal(0, Json(game.Received(MsgEnum.StockGetGoldRooms)).GetInt("difen"));
+            Assert.True(Game.Shows(Stock + "jybutton/leftbout \"回合数：10\""), Device.Screen()); // ready sent, started: days 1-30 of 40 shown
+            string screen = Device.Screen();
+            Assert.Contains(Stock + "list/jiage/t1 \"9.8\"", screen); // the lowest low of the 30 days
+            Assert.Contains(Stock + "list/jiage/t5 \"12.69\"", screen); // the highest high
+            Assert.Contains(Stock + "list/macdxian/t7/Text \"0.35\"", screen); // from StockCore's DIF/DEA/MACD
+            var days = Device.Find(Stock + "list/listscroll/grid").transform;
+            int Shown() => days.Cast<Transform>().Count(t => t.gameObject.activeSelf);
+            Assert.Equal(30, Shown());
+
+            Device.Click(Stock + "jybutton/mr");
+            var buy = Json(game.Received(MsgEnum.StockAction));
+            Assert.Equal((1, 30), (buy.GetInt("type"), buy.GetInt("nowRound")));
+            Push(game, StockAction(31, 1, 9000, 11.2, 100900));
+            Assert.True(Game.Shows(Stock + "player/player/Image/2/2 \"9000\""), Device.Screen());
+            Assert.Equal(31, Shown());
+            Assert.Contains(Stock + "jybutton/leftbout \"回合数：9\"", Device.Screen());
+            Device.Click(Stock + "jybutton/mc");
+            Assert.True(Game.Until(() => Count(game, MsgEnum.StockAction) == 2));
+            Push(game, StockAction(39, 2, 0, 12.0, 101700));
+            Assert.True(Game.Shows("本轮即将结束，是否添加 150 回合？"), Device.Screen()); // one round left
+            Assert.Equal(39, Shown());
+            Device.Click("GameManager/CommonUI(Clone)/popUP/button/sure");
+            Assert.True(Game.Shows("元宝不足，是否充值？"), Device.Screen()); // 20 ingots, 500 needed: no StockAddRound
+            Assert.Equal(0, Count(game, MsgEnum.StockAddRound));
+
+            Push(game, "{'act':'StockDissOnline','msg':{'uid':10001,'isOnline':0}}");
+            Assert.True(Game.Until(() => Active(Stock + "player/player/head/diaoxian")));
+            Push(game, "{'act':'StockSingleResult','msg':{'name':'浦发银行','number':'600000','startTime':'2026-09-01','endTime':'2026-11-01','tqzf':0.12," +
+                "'players':[{'uid':10001,'nickName':'小明','headUrl':'1','allyingliCount':5000,'allyingli':0.05}]}}");
+            Assert.True(Game.Shows("StockSingleResultUI(Clone)/xl/Text/zf \"同期涨幅：<color=#FF0000FF>12%</color>\""), Device.Screen());
+            Assert.Contains("StockSingleResultUI(Clone)/xl/player/item/zyl \"总盈利率：<color=#FF0000FF>5%</color>\"", Device.Screen());
+            Device.Click(Stock + "jybutton/mr");
+            Assert.True(Game.Shows("结算状态无法操作！"), Device.Screen());
+        }
     }
 }

@@ -21,8 +21,8 @@
 //                              component on PATH) calls METHOD(VALUE...) of the nearest TYPE component on PATH or its parents
 // PATH is a '/' path of child names below the prefab root, '.' the root itself; missing objects on it are made.
 // VALUE is a number, true/false, an enum name, text (a string takes the rest of the line), @PATH for the object
-// at PATH (for a component member: that object's component of the member's type), or an art asset's name (a blank
-// Sprite, Texture ... of that name). An array or List member takes each VALUE as one element. "Double quotes" keep
+// at PATH (for a component member: that object's component of the member's type), an art asset's name (a blank
+// Sprite, Texture ... of that name), or x,y[,z] for a Vector2/Vector3 (e.g. a Transform's localPosition). An array or List member takes each VALUE as one element. "Double quotes" keep
 // a word with spaces together. Only serialized fields (and the state of UnityEngine's components) are copied by
 // Instantiate, as in Unity.
 //
@@ -378,6 +378,11 @@ namespace UnityEngine
         {
             if (s.StartsWith("@")) { var o = at(s.Substring(1)); return t == typeof(GameObject) ? o.go : o.go.GetComponent(t); }
             if (typeof(Object).IsAssignableFrom(t)) return Asset(s, t);   // art (a Sprite, a Texture ...): a blank asset of that name
+            if (t == typeof(Vector3) || t == typeof(Vector2)) // x,y[,z]
+            {
+                var f = s.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).Append(0).ToArray();
+                return t == typeof(Vector3) ? new Vector3(f[0], f[1], f[2]) : (object)new Vector2(f[0], f[1]);
+            }
             return t.IsEnum ? Enum.Parse(t, s, true) : Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
     }

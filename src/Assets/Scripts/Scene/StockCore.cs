@@ -51,6 +51,10 @@ public class StockCore
                         }
                         Stockinfo info = new Stockinfo();
                         info.time = ss[0].Replace("/", "-");
+                        info.start = float.Parse(ss[1]);
+                        info.max = float.Parse(ss[2]);
+                        info.min = float.Parse(ss[3]);
+                        info.end = float.Parse(ss[4]);
                         if (info.min < 0)
                         {
                             continue;

@@ -69,6 +69,7 @@ public class StockGameUI : GameUIBase
     [HideInInspector]public int maxRound;
     private StockRoomInfo info;
     public string stockid;
+    public string klineAddress = "https://kline.example:9002/stockList/";//K线文件所在
     public List<StockPlayer> players = new List<StockPlayer>();
     private StockPlayer nowFirstPlayer;
     private StockSingleResultInfo srinfo;
@@ -436,7 +437,7 @@ public class StockGameUI : GameUIBase
         {
             Stopwatch sp = new Stopwatch();
             sp.Start();
-            string url = "https://kline.example:9002/stockList/" + fileName + ".txt";
+            string url = klineAddress + fileName + ".txt";
             
             string savePath = Application.persistentDataPath + "/stockList/"+fileName+"." + "txt";
 
@@ -1371,6 +1372,8 @@ public class StockGameUI : GameUIBase
     
     public void ResDissOnline(JSONObject data)
     {
+        DissOnlineInfo info = data.DeserializeObject<DissOnlineInfo>();
+        FindPlayerByID(info.uid).SetDissOnline(info.isOnline);
     }
     
     public void ResSingleResult(JSONObject data)

@@ -29,6 +29,21 @@ public class StockDaysData : MonoBehaviour {
 
     public void UpdateUI(Stockinfo info,Stockinfo info2=null)
     {
+        if (daimaText == null)
+        {
+            FindGetChild();
+        }
+        StockIdToText();
+        timeText.text = info.time;
+        kaipanText.text = info.start.ToString();
+        maxText.text = info.max.ToString();
+        minText.text = info.min.ToString();
+        shoupanText.text = info.end.ToString();
+        if (info2 != null)
+        {
+            changText.text = (info.end - info2.end).ToString("F2");
+            changeprcentText.text = ((info.end - info2.end) / info2.end * 100).ToString("F2") + "%";
+        }
     }
 
     void StockIdToText()

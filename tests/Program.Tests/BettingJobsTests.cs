@@ -318,5 +318,71 @@ namespace Program.Tests
             Device.Click(JH + "quit");
             Assert.True(Game.Shows("window GameManager/Windows/HallUI(Clone)"), Device.Screen());
         }
+
+        // ---- E5 红包雨 ----
+        const string RED = "GameManager/Windows/RedSnatchUI(Clone)/";
+
+        static Game RedRoom(string script = "red.json")
+        {
+            var game = Game.InHall(script);
+            Device.Click("GameManager/Windows/HallUI(Clone)/games/red");
+            Assert.Contains("\"gameType\":99", game.Received(MsgEnum.JoinRoom));
+            Assert.True(Game.Shows("RedSnatchUI(Clone)/bg/leftcan/Text"), Device.Screen());
+            return game;
+        }
+
+        [Fact]
+        public void RedRainRoomStartTapEndRankHelpAndLeave()
+        {
+            using var game = RedRoom();
+            Assert.True(Game.Shows("leftcan/Text \"2\""), Device.Screen());   // RedGetLeftCan's allCan
+            Device.Click(RED + "bg/leftcan/Text");
+            Assert.True(Game.Shows("RedLeftCount/Text \"金币场赢3场获赠：1\""));
+            Assert.True(Game.Shows("onmessage/big/grid/item(Clone)/Text \"阿花"));   // the big-prize record
+            Push(game, "{'act':'RedGetRedInfo','msg':{'leftGoldCount':900,'leftIngotCount':50,'leftRedCount':3,'bigReds':[{'type':0,'prizeCount':88888,'allCount':2,'leftCount':1}],'prizeRecord':[]}}");
+            Assert.True(Game.Shows("award/bigredGrid/bigreditem(Clone)/Text \"88888\""), Device.Screen());
+
+            Device.Click(RED + "createred/start");
+            Assert.NotNull(game.Received(MsgEnum.RedStartOpenRed));
+            Assert.True(Game.Shows("leftcan/Text \"1\""));
+            Device.Click(RED + "bg/button/return");
+            Assert.True(Game.Shows("当前正在开红包，请结束后再离开"));
+            Assert.True(Game.Shows("createred/Image/grid/red(Clone)/Text", 10), Device.Screen());   // the envelopes fall
+            Device.Click(RED + "createred/Image/grid/red(Clone)");
+            Assert.NotNull(game.Received(MsgEnum.RedOpenRed));
+            Assert.True(Game.Shows("您 抢到了<color=#FF6400FF>  1000</color> 金币"), Device.Screen());
+            Assert.True(Game.Shows("goldOringot/gold/Text \"1000\""));
+            Push(game, "{'act':'RedEnd','msg':{'uid':10001,'nickName':'小明','goldCount':1000,'prizes':[{'type':0,'count':1000}]}}");
+            Assert.True(Game.Shows("GetPrizeUI(Clone)/goldText \"<color=#FFEB04FF>金币×1000</color>\""), Device.Screen());
+
+            Device.Click(RED + "bg/button/rank");
+            Assert.True(Game.Shows("RedRankUI(Clone)/center/Image/selfitem/nickname \"小明\""), Device.Screen());
+            Device.Click(RED + "bg/button/help");
+            Assert.True(Game.Shows("window GameManager/Windows/HelpUI(Clone)"));
+            Device.Click(RED + "bg/button/return");
+            Assert.True(Game.Shows("window GameManager/Windows/HallUI(Clone)"), Device.Screen());
+        }
+
+        [Fact]
+        public void RedRainWithNoCountLeftShowsNoStartUntilACountIsBought()
+        {
+            var script = JObject.Parse(Game.Scripts("login.json", "red.json"));
+            script["RedGetLeftCan"]["msg"]["allCan"] = 0;
+            using var game = new Game(script.ToString());
+            Assert.True(Game.Shows("服务器连接成功"));
+            Game.AccountLog("10001", "123");
+            Assert.True(Game.Shows("ID：10001"));
+            Device.Click("GameManager/Windows/HallUI(Clone)/games/red");
+            Assert.True(Game.Shows("nored/nored \"您当前没有红包\""), Device.Screen());
+            Assert.False(Device.Find(RED + "createred/start").activeSelf);
+            script["RedGetLeftCan"]["msg"]["allCan"] = 1;
+            game.Server.Load(script.ToString());
+            Device.Click(RED + "createred/nored/buy");
+            Assert.NotNull(game.Received(MsgEnum.RedBuyOpenCount));
+            Assert.True(Game.Until(() => Device.Find(RED + "createred/start")?.activeSelf == true), Device.Screen());   // asked the count again
+            Assert.Contains("leftcan/Text \"1\"", Device.Screen());
+            Device.Click(RED + "bg/button/return");
+            Assert.True(Game.Shows("window GameManager/Windows/HallUI(Clone)"), Device.Screen());
+        }
     }
 }

@@ -160,6 +160,8 @@ public class RedSnatchUI : WindowBase
 
         info = data.DeserializeObject<RedGetLeftCanInfo>();
         nowRedCount = info.allCan;
+        leftCantext.text = nowRedCount.ToString();
+        createred.IsHaveRed(nowRedCount);//有次数才显示开始按钮，没有则显示“您当前没有红包”
     }
 
     public void ShowLeftCanCount()

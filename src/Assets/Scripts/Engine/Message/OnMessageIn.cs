@@ -803,6 +803,9 @@ public class OnMessageIn : MonoBehaviour
             case MsgEnum.RedGetLeftCan:
                 RedSnatchController.UI.ResRedCount(msg);
                 break;
+            case MsgEnum.RedBuyOpenCount://买到场次后重取剩余次数
+                RedSnatchController.UI.ReqRedCount();
+                break;
             case MsgEnum.RedOpenRed:
                 RedSnatchController.UI.OpenRed(msg);
                 break;

@@ -177,7 +177,8 @@ namespace Program.Tests
             // the last hand: its result offers the total one
             game.Server.Push(Q("{'act':'NNSingleResult','msg':{'leftTime':10,'canContinue':0,'items':[{'uid':10003,'isBanker':0,'winScore':8},{'uid':10004,'isBanker':1,'winScore':-8}]}}"));
             game.Server.Push(Q("{'act':'NNAllResultUI','msg':{'roomNum':654321,'nowRound':2,'maxRound':2,'players':[{'uid':10003,'nickname':'手机用户','allScore':12},{'uid':10004,'nickname':'小红','allScore':-12}]}}"));
-            Assert.True(Game.Until(() => Device.Find("GameManager/Windows/NNSingleResultUI(Clone)/showAll")?.activeInHierarchy == true), Device.Screen());
+            Assert.True(Game.Until(() => Device.Find("GameManager/Windows/NNSingleResultUI(Clone)/showAll")?.activeInHierarchy == true
+                && NNAllResultController.data?.GetInt("roomNum") == 654321), Device.Screen()); // the total's data has come too
             Device.Click("GameManager/Windows/NNSingleResultUI(Clone)/showAll");
             Assert.True(Game.Shows("NNAllResultUI(Clone)/jushu \"局数：2/2\""), Device.Screen());
             Assert.Contains("score \"-12\"", Device.Screen());

@@ -24,12 +24,12 @@ namespace Program.Tests
         }
 
         /// <summary>what the game printed on standard output (Application.OpenURL) while doing this</summary>
-        static string Printed(Action act)
+        static string Printed(Action act, string until = null)
         {
             var old = Console.Out;
             var out_ = new StringWriter();
             Console.SetOut(out_);
-            try { act(); } finally { Console.SetOut(old); }
+            try { act(); if (until != null) Game.Until(() => out_.ToString().Contains(until)); } finally { Console.SetOut(old); }
             return out_.ToString();
         }
 
@@ -198,10 +198,12 @@ namespace Program.Tests
             Assert.True(Game.Shows("暂不支持当前平台 LinuxPlayer"));
             Assert.Null(game.Received(MsgEnum.ShopOrder, 0.2f));
             Environment.SetEnvironmentVariable("UNITY_PLATFORM", "Android");
-            try { Device.Click(Shop + "scroll/gold30"); } finally { Environment.SetEnvironmentVariable("UNITY_PLATFORM", null); }
+            string printed;
+            try { printed = Printed(() => Device.Click(Shop + "scroll/gold30"), "OpenURL http://pay.example/order?id=1"); }
+            finally { Environment.SetEnvironmentVariable("UNITY_PLATFORM", null); }
             var sent = Json(game.Received(MsgEnum.ShopOrder));
             Assert.Equal((30, 14), (sent.GetInt("thingType"), sent.GetInt("payType")));
-            Assert.Contains("OpenURL http://pay.example/order?id=1", Printed(() => Game.Until(() => false, 0.5f)));
+            Assert.Contains("OpenURL http://pay.example/order?id=1", printed);
             game.Server.Push("{\"act\": \"CZRMB\", \"msg\": {\"type\": 0, \"count\": 3000, \"uid\": 10001, \"payRMB\": 3000}}");
             Assert.True(Game.Shows("金币×3000"), Device.Screen());
             Assert.Contains(Shop + "caichan/gold/Text \"8000\"", Device.Screen());

@@ -21,6 +21,7 @@ namespace Program.Tests
 
         static Game ShzRoom()
         {
+            SHZGameUI.difenIndex = SHZGameUI.leftZDCount = 0; // the bet and auto count a new process starts with
             var game = Game.InHall("shz.json");
             Device.Click("GameManager/Windows/HallUI(Clone)/games/shz");
             Device.Click("GameManager/Windows/SHZScenarioSelectionUI(Clone)/scene1");

@@ -68,6 +68,7 @@ public class FishGameUI :GameUIBase
     {
         CommonController.ShowLog(false,false);
         roomInfo = data.DeserializeObject<FishRoomInfo>();
+        RoomInfo.roomType = roomInfo.roomType;
         SetBg(0);
         playerinfos = roomInfo.players;
         UpdatePlayers();

@@ -113,6 +113,8 @@ namespace Program.Tests
             Click(W + "FreeGoldUI(Clone)/sign");
             Shows("window " + W + "SignUI(Clone)");
             Assert.False(HallController.UI.IsOnClickSign);
+            Click(W + "FreeGoldUI(Clone)/share");
+            Shows("shareui(Clone)/tuijian/uid/Text \"推荐码：10001\"");
             Click(W + "FreeGoldUI(Clone)/redchip");
             Shows("window " + W + "DZScenarioSelectionUI(Clone)");
             Assert.True(Game.Until(() => !Device.Screen().Contains("FreeGoldUI(Clone)")));

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,6 +9,23 @@ public class PpcBankerListItem : MonoBehaviour
     public RawImage head;
     public Text user;
     public Text coin;
+    //庄家列表（碰碰车、贵州车行）：格子里已有的条目复用，不够再复制一个
+    public static void ShowList(Transform grid, PpcBankerListItem item, JSONObject data)
+    {
+        item.gameObject.SetActive(false);
+        for (int i = 0; i < grid.childCount; i++)
+        {
+            grid.GetChild(i).gameObject.SetActive(false);
+        }
+        List<JSONObject> bankers = data.ToArrayJson();
+        for (int i = 0; i < bankers.Count; i++)
+        {
+            PpcBankerListItem it = i < grid.childCount ? grid.GetChild(i).GetComponent<PpcBankerListItem>() : Instantiate(item);
+            it.transform.SetParent(grid);
+            it.transform.localScale = Vector3.one;
+            it.UpdateUI(bankers[i]);
+        }
+    }
     public void UpdateUI(JSONObject data)
     {
         gameObject.SetActive(true);

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -83,20 +82,7 @@ public class PpcBankerListUI : WindowBase
 
     public void GetRoomInfo(JSONObject data)
     {
-        //庄家列表：格子里已有的条目复用，不够再复制一个
-        item.gameObject.SetActive(false);
-        for (int i = 0; i < grid.childCount; i++)
-        {
-            grid.GetChild(i).gameObject.SetActive(false);
-        }
-        List<JSONObject> bankers = data.ToArrayJson();
-        for (int i = 0; i < bankers.Count; i++)
-        {
-            PpcBankerListItem it = i < grid.childCount ? grid.GetChild(i).GetComponent<PpcBankerListItem>() : Instantiate(item);
-            it.transform.SetParent(grid);
-            it.transform.localScale = Vector3.one;
-            it.UpdateUI(bankers[i]);
-        }
+        PpcBankerListItem.ShowList(grid, item, data);
     }
 
     public void ResBeBanker(JSONObject data)

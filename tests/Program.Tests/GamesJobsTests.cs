@@ -169,6 +169,9 @@ namespace Program.Tests
             Device.Click("GameManager/Windows/HallUI(Clone)/normal/join");
             foreach (char c in "900001") Device.Click("GameManager/Windows/JoinUI(Clone)/numgrid/" + c);
             Assert.True(Game.Shows(Fish + "players/seat0/Image/gold/Text \"5000\""), Device.Screen());
+            Device.Hold(Fish + "bg", 1f); // 按住开炮
+            var shot = Json(game.Received(MsgEnum.FishShoot));
+            Assert.Equal((900001, 0, 100), (shot.GetInt("roomNum"), shot.GetInt("nowBulletLV"), shot.GetInt("FID")));
             Push(game, "{'act':'FishLivingFishs','msg':{'livingFishs':[{'CID':1,'type':0,'speed':50,'FID':90,'v3':{'x':-600,'y':0,'z':0},'angle':{'x':1,'y':0,'z':0}}," +
                 "{'CID':2,'type':3,'speed':30,'FID':95,'v3':{'x':600,'y':100,'z':0},'angle':{'x':-1,'y':0,'z':0}}]}}");
             var fishes = Device.Find(Fish + "SwanpPoint/fishgrid").transform;
@@ -201,6 +204,17 @@ namespace Program.Tests
             Device.Click(Fish + "back");
             Assert.Equal(9, Json(game.Received(MsgEnum.LeaveRoom)).GetInt("gameType"));
             Assert.True(Game.Shows("您已离开房间"), Device.Screen());
+        }
+
+        [Fact]
+        public void FishDoesNotShootWithLessGoldThanTheShotCosts()
+        {
+            using var game = Game.InHall("fish.json");
+            Push(game, "{'act':'JoinRoom','msg':{'code':1,'gameType':9,'roomNum':900002,'roomType':0,'FID':100,'bulletSpeed':20,'shootScoreList':[1,10]," +
+                "'players':[{'uid':10001,'nickName':'小明','headUrl':'1','seatNum':0,'gold':0,'nowBulletLV':0,'isOnline':1}]}}");
+            Assert.True(Game.Shows(Fish + "players/seat0/Image/gold/Text \"0\""), Device.Screen());
+            Device.Hold(Fish + "bg", 1f); // as long as the shot above
+            Assert.Null(game.Received(MsgEnum.FishShoot, 0.5f));
         }
 
         // ---- D7 the Stock game: levels, records, rank, the hall's chat ----

@@ -85,6 +85,18 @@ namespace UnityEngine
             Input.ReleaseMouse();
         }
 
+        // Presses the left button on PATH and holds it down (GetMouseButton(0)) while SECONDS of frames run, then releases it.
+        public static void Hold(string path, float seconds)
+        {
+            var go = Usable(path);
+            var e = new PointerEventData { position = go.transform.position };
+            e.pointerPress = Send<IPointerDownHandler>(go, h => h.OnPointerDown(e)) ?? go;
+            Input.PressMouse();
+            PlayerLoop.RunFor(seconds);
+            Send<IPointerUpHandler>(e.pointerPress, h => h.OnPointerUp(e));
+            Input.ReleaseMouse();
+        }
+
         // An InputField gets the text; a Slider (no InputField) is dragged to the typed value.
         public static void Type(string path, string text)
         {
@@ -157,7 +169,7 @@ namespace UnityEngine
             }
         }
 
-        const string Usage = "usage: click PATH | type PATH TEXT | toggle PATH | key NAME | screen | wait SECONDS | quit";
+        const string Usage = "usage: click PATH | hold PATH SECONDS | type PATH TEXT | toggle PATH | key NAME | screen | wait SECONDS | quit";
 
         // Frames paced to real time (1/60 s); one command from input between two frames. Returns on quit, at the
         // end of input, or when the game quits (Application.Quit).
@@ -201,6 +213,7 @@ namespace UnityEngine
                         if (s < 0) s = arg.IndexOf(' ');
                         Type(s < 0 ? arg : arg.Substring(0, s), s < 0 ? "" : arg.Substring(s + 1)); break;
                     case "key": Key(arg); break;
+                    case "hold": int h = arg.LastIndexOf(' '); Hold(arg.Substring(0, h), float.Parse(arg.Substring(h + 1), CultureInfo.InvariantCulture)); break;
                     case "screen": var screen = Screen(); output.Write(screen == "" ? "no window\n" : screen); return 0;
                     case "wait": return now + double.Parse(arg, CultureInfo.InvariantCulture);
                     default: output.WriteLine(Usage); return 0;

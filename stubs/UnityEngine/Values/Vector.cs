@@ -38,9 +38,11 @@ namespace UnityEngine
         public override string ToString() => $"({x:F1}, {y:F1})";
     }
 
+    // 序列化为 {"x","y","z"}，如 Unity 的序列化（其余为算出的属性）
+    [System.Runtime.Serialization.DataContract]
     public struct Vector3 : IEquatable<Vector3>
     {
-        public float x, y, z;
+        [System.Runtime.Serialization.DataMember] public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 

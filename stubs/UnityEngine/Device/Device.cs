@@ -75,11 +75,18 @@ namespace UnityEngine
             return null;
         }
 
+        // The pointer goes down on go: the event that its up and click carry on
+        static PointerEventData Down(GameObject go)
+        {
+            var e = new PointerEventData { position = go.transform.position };
+            e.pointerPress = Send<IPointerDownHandler>(go, h => h.OnPointerDown(e)) ?? go;
+            return e;
+        }
+
         public static void Click(string path)
         {
             var go = Usable(path);
-            var e = new PointerEventData { position = go.transform.position };
-            e.pointerPress = Send<IPointerDownHandler>(go, h => h.OnPointerDown(e)) ?? go;
+            var e = Down(go);
             Send<IPointerUpHandler>(e.pointerPress, h => h.OnPointerUp(e));
             Send<IPointerClickHandler>(go, h => h.OnPointerClick(e));
             Input.ReleaseMouse();
@@ -88,9 +95,7 @@ namespace UnityEngine
         // Presses the left button on PATH and holds it down (GetMouseButton(0)) while SECONDS of frames run, then releases it.
         public static void Hold(string path, float seconds)
         {
-            var go = Usable(path);
-            var e = new PointerEventData { position = go.transform.position };
-            e.pointerPress = Send<IPointerDownHandler>(go, h => h.OnPointerDown(e)) ?? go;
+            var e = Down(Usable(path));
             Input.PressMouse();
             PlayerLoop.RunFor(seconds);
             Send<IPointerUpHandler>(e.pointerPress, h => h.OnPointerUp(e));

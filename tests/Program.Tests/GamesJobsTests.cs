@@ -300,6 +300,10 @@ namespace Program.Tests
             var days = Device.Find(Stock + "list/listscroll/grid").transform;
             int Shown() => days.Cast<Transform>().Count(t => t.gameObject.activeSelf);
             Assert.Equal(30, Shown());
+            Device.Hold(Stock + "list/listscroll", 1f); // a long press on the chart shows that day's data
+            var day = Device.Find(Stock + "list/daysdata").GetComponent<StockDaysData>();
+            Assert.Equal("6****0|2026-9-1|10|10.2|9.8|10||", string.Join("|", day.daimaText.text, day.timeText.text, day.kaipanText.text, day.maxText.text, day.minText.text, day.shoupanText.text, day.changText.text, day.changeprcentText.text)); // the first day: no day before it to change from
+            Assert.False(day.gameObject.activeSelf); // released: the panel goes again
 
             Device.Click(Stock + "jybutton/mr");
             var buy = Json(game.Received(MsgEnum.StockAction));

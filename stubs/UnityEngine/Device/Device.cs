@@ -92,14 +92,20 @@ namespace UnityEngine
             Input.ReleaseMouse();
         }
 
-        // Presses the left button on PATH and holds it down (GetMouseButton(0)) while SECONDS of frames run, then releases it.
-        public static void Hold(string path, float seconds)
+        // Presses the left button on PATH and holds it down (GetMouseButton(0)); the returned action releases it.
+        public static Action Press(string path)
         {
             var e = Down(Usable(path));
             Input.PressMouse();
+            return () => { Send<IPointerUpHandler>(e.pointerPress, h => h.OnPointerUp(e)); Input.ReleaseMouse(); };
+        }
+
+        // Holds the left button down on PATH while SECONDS of frames run, then releases it.
+        public static void Hold(string path, float seconds)
+        {
+            var release = Press(path);
             PlayerLoop.RunFor(seconds);
-            Send<IPointerUpHandler>(e.pointerPress, h => h.OnPointerUp(e));
-            Input.ReleaseMouse();
+            release();
         }
 
         // An InputField gets the text; a Slider (no InputField) is dragged to the typed value.
@@ -193,12 +199,16 @@ namespace UnityEngine
                     output.Flush();
                 }
                 PlayerLoop.Frame();
+                if (release != null && clock.Elapsed.TotalSeconds >= releaseAt) { release(); release = null; }
                 next += 1 / 60.0;
                 double rest = next - clock.Elapsed.TotalSeconds;
                 if (rest > 0) Thread.Sleep(TimeSpan.FromSeconds(rest)); else next = clock.Elapsed.TotalSeconds;
             }
             return 0;
         }
+
+        static Action release; // the interactive loop's held button, released at releaseAt
+        static double releaseAt;
 
         // Runs one command; returns the time (on the loop's clock) until which the next command waits.
         static double Command(string line, TextWriter output, double now)
@@ -218,7 +228,11 @@ namespace UnityEngine
                         if (s < 0) s = arg.IndexOf(' ');
                         Type(s < 0 ? arg : arg.Substring(0, s), s < 0 ? "" : arg.Substring(s + 1)); break;
                     case "key": Key(arg); break;
-                    case "hold": int h = arg.LastIndexOf(' '); Hold(arg.Substring(0, h), float.Parse(arg.Substring(h + 1), CultureInfo.InvariantCulture)); break;
+                    case "hold": // released SECONDS later; the commands after it go on meanwhile
+                        int h = arg.LastIndexOf(' ');
+                        release?.Invoke();
+                        release = Press(arg.Substring(0, h));
+                        releaseAt = now + double.Parse(arg.Substring(h + 1), CultureInfo.InvariantCulture); break;
                     case "screen": var screen = Screen(); output.Write(screen == "" ? "no window\n" : screen); return 0;
                     case "wait": return now + double.Parse(arg, CultureInfo.InvariantCulture);
                     default: output.WriteLine(Usage); return 0;

@@ -298,8 +298,7 @@ namespace Program.Tests
             }
         }
 
-        /// <summary>the platform that the engine stand-in reports is a Windows player while this runs (the log-in's window
-        /// title call needs Windows' user32, so only the settings run so)</summary>
+        /// <summary>the platform that the engine stand-in reports is a Windows player while this runs</summary>
         static void OnWindows(Action run)
         {
             Environment.SetEnvironmentVariable("UNITY_PLATFORM", "WindowsPlayer");

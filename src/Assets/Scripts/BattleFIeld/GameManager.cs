@@ -541,7 +541,7 @@ public class GameManager : MonoBehaviour
     #region 用来给外部拉起时用  第三方平台时
     public void SetWinName(string name)
     {
-        if (Application.platform != RuntimePlatform.WindowsPlayer && Application.platform != RuntimePlatform.WindowsEditor) return;//user32 只在 Windows 上有
+        if (!OperatingSystem.IsWindows()) return;//user32 只在 Windows 系统上有
         IntPtr processHandle = new IntPtr(System.Diagnostics.Process.GetCurrentProcess().Id);
         EnumWindows(EnumWindCallback, processHandle);
         SetWindowTextW(myWindowHandle, name);

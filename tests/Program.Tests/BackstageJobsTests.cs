@@ -76,7 +76,7 @@ namespace Program.Tests
             Assert.True(Game.Shows("充值成功"), Device.Screen());
             Device.Click(Back + "scroll/grid/czRecord");
             Assert.True(Game.Shows("czRecord/allInfo \"总充值：30卡   总条数 2\""), Device.Screen());
-            Assert.Contains("item(Clone)/type \"代理币\"", Device.Screen());
+            Assert.True(Game.Shows("item(Clone)/type \"代理币\""), Device.Screen()); // the rows come in their own reply
         }
 
         // ---- F4 ----

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -59,6 +60,29 @@ namespace Program.Tests
             Device.Click(Back + "playerList/set/delete");
             Device.Click(Sure);
             Assert.True(Game.Shows("删除成功"), Device.Screen());
+        }
+
+        [Fact]
+        public void PlayerListAsksForTheNextPageWhenDraggedPastItsBottom()
+        {
+            using var game = Game.InHall("backstage.json");
+            Device.Click("GameManager/Windows/HallUI(Clone)/top/top/background"); // opens on the player list
+            Assert.True(Game.Shows("playerList/allInfo \"您一共拥有下级：2 人"), Device.Screen());
+            var script = Newtonsoft.Json.Linq.JObject.Parse(Game.Scripts("login.json", "backstage.json"));
+            script["getChild"] = new Newtonsoft.Json.Linq.JArray(); // the pages now come from the test
+            game.Server.Load(script.ToString());
+            game.Server.Push("{\"act\":\"getChild\",\"msg\":{\"allCount\":3,\"allOnLine\":1,\"users\":[]}}");
+            Assert.True(Game.Shows("您一共拥有下级：3 人"), Device.Screen());
+            int Asked() => game.Server.Received.Count(m => Json(m).GetInt("act") == (int)MsgEnum.getChild);
+            int asked = Asked();
+            Device.Drag(Back + "playerList/scroll", 0, 1000); // well past the bottom
+            Assert.True(Game.Until(() => Asked() == asked + 1));
+            Assert.Equal(2, Json(game.Server.Received.Last(m => Json(m).GetInt("act") == (int)MsgEnum.getChild)).GetInt("nowCount"));
+            game.Server.Push("{\"act\":\"getChild\",\"msg\":{\"allCount\":3,\"allOnLine\":1,\"users\":[{\"uid\":20003,\"nickName\":\"阿丙\",\"ip\":\"10.0.0.7\",\"lastLogTime\":\"尚未登录\"}]}}");
+            Assert.True(Game.Shows("item(Clone)/uid \"20003\""), Device.Screen());
+            Device.Drag(Back + "playerList/scroll", 0, 1000); // all of them are here: no more pages
+            Assert.True(Game.Shows("已加载全部信息"), Device.Screen());
+            Assert.Equal(asked + 1, Asked());
         }
 
         // ---- F3 ----

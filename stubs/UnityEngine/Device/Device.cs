@@ -108,6 +108,19 @@ namespace UnityEngine
             release();
         }
 
+        // Drags from PATH by (dx, dy) and lets go: begin, drag and end go to the nearest handlers, then the pointer goes up.
+        public static void Drag(string path, float dx, float dy)
+        {
+            var go = Usable(path);
+            var e = Down(go);
+            e.delta = new Vector2(dx, dy);
+            Send<IBeginDragHandler>(go, h => h.OnBeginDrag(e));
+            Send<IDragHandler>(go, h => h.OnDrag(e));
+            Send<IEndDragHandler>(go, h => h.OnEndDrag(e));
+            Send<IPointerUpHandler>(e.pointerPress, h => h.OnPointerUp(e));
+            Input.ReleaseMouse();
+        }
+
         // An InputField gets the text; a Slider (no InputField) is dragged to the typed value.
         public static void Type(string path, string text)
         {
@@ -180,7 +193,7 @@ namespace UnityEngine
             }
         }
 
-        const string Usage = "usage: click PATH | hold PATH SECONDS | type PATH TEXT | toggle PATH | key NAME | screen | wait SECONDS | quit";
+        const string Usage = "usage: click PATH | hold PATH SECONDS | drag PATH DX DY | type PATH TEXT | toggle PATH | key NAME | screen | wait SECONDS | quit";
 
         // Frames paced to real time (1/60 s); one command from input between two frames. Returns on quit, at the
         // end of input, or when the game quits (Application.Quit).
@@ -228,6 +241,8 @@ namespace UnityEngine
                         if (s < 0) s = arg.IndexOf(' ');
                         Type(s < 0 ? arg : arg.Substring(0, s), s < 0 ? "" : arg.Substring(s + 1)); break;
                     case "key": Key(arg); break;
+                    case "drag": var d = arg.Split(' '); // PATH DX DY
+                        Drag(string.Join(' ', d[..^2]), float.Parse(d[^2], CultureInfo.InvariantCulture), float.Parse(d[^1], CultureInfo.InvariantCulture)); break;
                     case "hold": // released SECONDS later; the commands after it go on meanwhile
                         int h = arg.LastIndexOf(' ');
                         release?.Invoke();

@@ -8,6 +8,7 @@ namespace UnityEngine.EventSystems
     {
         public Vector2 position;          // screen position of the pointer
         public GameObject pointerPress;   // the object that took the press
+        public Vector2 delta;             // the pointer's move since the last drag event
     }
 
     public interface IEventSystemHandler { }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UI layout pieces (ScrollRect, GridLayoutGroup, ContentSizeFitter, LayoutRebuilder,
-// CanvasScaler) and UnityEngine.CanvasGroup (see README). Nothing is drawn; a ContentSizeFitter sizes its
+// CanvasScaler) and UnityEngine.CanvasGroup (see README). Nothing is drawn; a ScrollRect moves its content on a
+// drag (no inertia, no spring back); a ContentSizeFitter sizes its
 // RectTransform to the Text on the same object, whenever that text changes or a layout is rebuilt.
 using UnityEngine.EventSystems;
 
@@ -13,9 +14,15 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : UIBehaviour, IDragHandler
     {
         public bool horizontal = true, vertical = true;
+        public RectTransform content;
+        // a drag moves the content with the pointer, on the axes that scroll
+        public void OnDrag(PointerEventData eventData)
+        {
+            if (content) content.localPosition += new Vector3(horizontal ? eventData.delta.x : 0, vertical ? eventData.delta.y : 0, 0);
+        }
     }
 
     public class GridLayoutGroup : UIBehaviour

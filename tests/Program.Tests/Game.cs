@@ -63,11 +63,17 @@ namespace Program.Tests
             Device.Click(log + "Button");
         }
         /// <summary>the server stand-in's scripts under stubs/GameServer read as one, as its command line reads them</summary>
-        public static string Scripts(params string[] names)
+        public static string Scripts(params string[] names) =>
+            server::GameServer.Server.ReadScripts(names.Select(name => Path.Combine(StandIn, name)));
+        /// <summary>the server stand-in's folder, stubs/GameServer, of the tree that holds Program.sln</summary>
+        public static string StandIn
         {
-            var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Program.sln"))) dir = dir.Parent;
-            return server::GameServer.Server.ReadScripts(names.Select(name => Path.Combine(dir.FullName, "stubs/GameServer", name)));
+            get
+            {
+                var dir = new DirectoryInfo(AppContext.BaseDirectory);
+                while (!File.Exists(Path.Combine(dir.FullName, "Program.sln"))) dir = dir.Parent;
+                return Path.Combine(dir.FullName, "stubs/GameServer");
+            }
         }
         /// <summary>starts with login.json and these area scripts, logs in as 10001 and waits for the hall</summary>
         public static Game InHall(params string[] scripts)

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -282,9 +281,7 @@ namespace Program.Tests
         [Fact]
         public void StockDrillShowsTheKLineBuysSellsAndEndsWithTheResult()
         {
-            var root = new System.IO.DirectoryInfo(AppContext.BaseDirectory);
-            while (!System.IO.File.Exists(System.IO.Path.Combine(root.FullName, "Program.sln"))) root = root.Parent;
-            using var game = new Game(Game.Scripts("login.json", "stock.json"), System.IO.Path.Combine(root.FullName, "stubs/GameServer/www"));
+            using var game = new Game(Game.Scripts("login.json", "stock.json"), System.IO.Path.Combine(Game.StandIn, "www"));
             // the K-line folder the window's inspector names: the stand-in's HTTP folder on this run's port
             Resources.Load<GameObject>("Windows/Stock/StockGameUI").GetComponent<StockGameUI>().klineAddress = "http://127.0.0.1:" + game.Server.HttpPort + "/stockList/";
             Assert.True(Game.Shows("服务器连接成功"));

@@ -101,7 +101,7 @@ public class SHZXMLRollItem : MonoBehaviour
         {
             int index = Random.Range(0, imgsOrigin.Count);
             newImgs.Add(imgsOrigin[index]);
-            imgsOrigin.Remove(index);
+            imgsOrigin.RemoveAt(index);
         }
 
         for (int i = 0; i < newImgs.Count; i++)

@@ -256,7 +256,7 @@ public class MJPlayer : PlayerBase
 			RoomInfo.bankerId = info.uid;
 		}
 		int status = RoomInfo.status;
-		if (status == 1 || status == 3)
+		if (status == 0 || status == 3)
 		{
 			SetReady(info.isReady);
 		}

@@ -121,15 +121,15 @@ public class AwardList : MonoBehaviour
         nowingot -= onceChangeIngot;
         nowred -= onceChangeRed;
 
-        if(nowgold < redroominfo.leftGoldCount)
+        if((nowgold < redroominfo.leftGoldCount && onceChangeGold >= 0) || (nowgold > redroominfo.leftGoldCount && onceChangeGold < 0))
         {
             nowgold = redroominfo.leftGoldCount;
         }
-        if (nowingot < redroominfo.leftIngotCount)
+        if ((nowingot < redroominfo.leftIngotCount && onceChangeIngot >= 0) || (nowingot > redroominfo.leftIngotCount && onceChangeIngot < 0))
         {
             nowingot = redroominfo.leftIngotCount;
         }
-        if (nowred < redroominfo.leftRedCount)
+        if ((nowred < redroominfo.leftRedCount && onceChangeRed >= 0) || (nowred > redroominfo.leftRedCount && onceChangeRed < 0))
         {
             nowred = redroominfo.leftRedCount;
         }

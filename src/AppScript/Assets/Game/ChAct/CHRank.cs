@@ -46,7 +46,7 @@ public class CHRank : MonoBehaviour
             }
         }
 
-        info.items = tweenDatas;//赋给原列表，进行替换
+        tweenDatas = info.items;//使用排序后的列表
 
         for (int i = 0; i < info.items.Count; i++)
         {

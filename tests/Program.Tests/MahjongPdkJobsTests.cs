@@ -61,6 +61,22 @@ namespace Program.Tests
 
         // ---- D1 ----
         [Fact]
+        public void MahjongDealsAThreePlayerRoom()
+        {
+            using var game = InHallByPhone("scmj.json");
+            EnterRoom(game, 10003, "123456", null);
+            Assert.True(Game.Shows("房号:123456"), Device.Screen());
+            Push(game, "SCMJPlayerDown", Player(10004, 1, "小红"));
+            Push(game, "SCMJPlayerDown", Player(10005, 2, "小刚"));
+            Assert.True(Game.Shows("players/player2/head/nickname \"小刚\""), Device.Screen());
+            var self = MJGameController.UI.players[0];
+            Device.Click(MJ + "top/startButton/readyButton");
+            Assert.True(Game.Until(() => self.ready.gameObject.activeSelf));
+            Push(game, "SCMJFapai", "{\"nowRound\":1,\"playerCards\":{\"0\":[22,1,2,11,12,13,14,15,16,17,18,19,21,21],\"1\":[3,3,3,4,4,4,5,5,5,6,6,6,7],\"2\":[23,23,23,24,24,24,25,25,25,26,26,26,27]}}");
+            Assert.True(Game.Until(() => self.handCards.Count == 14), Device.Screen());
+        }
+
+        [Fact]
         public void MahjongHandFromJoinToSingleAndTotalResult()
         {
             using var game = InHallByPhone("scmj.json");

@@ -844,6 +844,8 @@ public class MJGameUI : GameUIBase
 			hiddenCards.Add(1);
 			cards3 = (cards1 = (cards2 = hiddenCards));
 		}
+		cards2 = cards2 ?? new List<int>();
+		cards3 = cards3 ?? new List<int>();
 		int index = 0;
 		foreach (int card in myCards)
 		{

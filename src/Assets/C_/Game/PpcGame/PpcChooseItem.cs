@@ -162,7 +162,14 @@ public class PpcChooseItem : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
             all += count;
             self += count;
             ShowXiazhu(1, 2);
-            GameManager.user.gold -= count;
+            if (PpcGameController.UI.roomType == 2)
+            {
+                GameManager.user.ingot -= count;
+            }
+            else
+            {
+                GameManager.user.gold -= count;
+            }
 
             PpcGameController.UI.userxiazhucount += (int)count;
 

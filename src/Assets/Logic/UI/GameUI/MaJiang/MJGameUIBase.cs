@@ -12,7 +12,8 @@ public abstract class MJGameUIBase:WindowBase {
         }
 
         int index = PlayerPrefs.GetInt("gameBG", 1);
-        Bgs.GetChild(index).gameObject.SetActive(true);
+        Bgs.GetChild(0).gameObject.SetActive(true);
+        Bgs.GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("gamebg/bg" + index);
     }
 
     public void SetBG(int index) {

@@ -78,7 +78,7 @@ namespace MY
                             if ((double) this.GetComponent<RectTransform>().pivot.x == 0.5)
                             {
                                 num1 += (float) (-(double) this.GetComponent<RectTransform>().sizeDelta.x / 2.0);
-                                num1 -= this.spacing.x;
+                                num1 += this.spacing.x;
                             }
                             if ((double) this.GetComponent<RectTransform>().pivot.y == 1.0)
                                 num4 -= this.objs[0].GetComponent<RectTransform>().sizeDelta.y / 2f;

@@ -711,7 +711,7 @@ public class DZPlayer : PlayerBase
                 Debug.Log("检测拆炸弹    "+play.Count+"  "+play[0]);
                 foreach (int item in play)
                 {
-                    if (handNums.FindAll(go => go % 13 == item && go < 65).Count == 4)
+                    if (item < 65 && handNums.FindAll(go => go % 13 == item % 13 && go < 65).Count == 4)
                     {
                         Debug.LogError("炸弹不可拆");
                         CommonController.ShowMessage("炸弹不可拆", 2f);
@@ -1317,7 +1317,7 @@ public class DZPlayer : PlayerBase
                     else if (cardType.Count == 0)
                     {
                         Debug.Log("牌型不匹配+  " + RecordCards.ins.record.Count);
-                        CommonController.ShowMessage("牌型不匹配或大不过对方 " + (int)RetypeS[0] + "    " + dzGame.RecordType, 2f);
+                        CommonController.ShowMessage("牌型不匹配或大不过对方 " + (RetypeS.Count > 0 ? ((int)RetypeS[0]).ToString() : "") + "    " + dzGame.RecordType, 2f);
                         return;
                     }
                     else

@@ -30,6 +30,7 @@ public class GetPrizeUI : WindowBase
         SoundManager.PlaySound("签到得金币",5);
         if (infos.Count<=0)
         {
+            isShow = false;
             return;
         }
         if (!gameObject.activeSelf)

@@ -39,7 +39,7 @@ public class taskawrds : MonoBehaviour {
         }
         transform.Find("bg").gameObject.SetActive(false);
 
-        baoxiang.gameObject.SetActive(false);
+        if (baoxiang != null) baoxiang.gameObject.SetActive(false);
     }
     public void SetRoomType(int roomType) {
         this.roomType = roomType;

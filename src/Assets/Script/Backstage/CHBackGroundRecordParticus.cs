@@ -92,7 +92,14 @@ public class CHBackGroundRecordParticus : MonoBehaviour
         JSONObject data = new JSONObject();
         if (!string.IsNullOrEmpty(findInputField_t.text))
         {
-            data.AddField("targetuid", long.Parse(findInputField_t.text));
+            long targetUid;
+            if (!long.TryParse(findInputField_t.text, out targetUid))
+            {
+                CommonController.ShowLog(false);
+                CommonController.ShowMessage("请输入要查询的ID", 2);
+                return;
+            }
+            data.AddField("targetuid", targetUid);
         }
         if (GameManager.user.isManager < 6)
 			data.AddField("targetuid", GameManager.user.uid);

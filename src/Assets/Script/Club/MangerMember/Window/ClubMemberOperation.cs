@@ -135,13 +135,13 @@ public class ClubMemberOperation : MonoBehaviour
     }
     public void OnLimitBack()
     {
-        if (info.state == 1)
+        if (info.limitPlay == 1)
         {
-            info.state = 2;
+            info.limitPlay = 0;
         }
         else
         {
-            info.state = 1;
+            info.limitPlay = 1;
         }
         nowItem.UpdateUI(info);
         gameObject.SetActive(false);

@@ -53,6 +53,10 @@ public class ClubMemberPartner : MonoBehaviour
         {
             ClubMemberInfo info = new ClubMemberInfo();
             Dictionary<DataKey, DataValue> gameInfo = (Dictionary<DataKey, DataValue>)v;
+            info.uid = (int)gameInfo[(DataKey)"uid"];
+            info.nickname = (string)gameInfo[(DataKey)"nickname"];
+            info.headurl = (string)gameInfo[(DataKey)"headurl"];
+            infos.Add(info);
         }
         int itemCountNow = infos.Count - grid.transform.childCount;
         for (int i = 0; i < itemCountNow; i++)

@@ -61,7 +61,7 @@ public class Enemy : MonoBehaviour
 
     private void Update()
     {
-        if (go)
+        if (go && Time.time >= stopMoveTime)
         {
             Move(1);
         }

@@ -57,7 +57,13 @@ public class GzchGameChat : MonoBehaviour
         }
         else
         {
-            chatname = playeritems.Find((GzchGamePlayerItem go) => { return go.uid == uid; }).nickname;
+            GzchGamePlayerItem p = playeritems.Find((GzchGamePlayerItem go) => { return go.uid == uid; });
+            if (p == null)
+            {
+                ChooseName(0);
+                return;
+            }
+            chatname = p.nickname;
             chatnameText.text = chatname;
         }
         nameobj.gameObject.SetActive(false);

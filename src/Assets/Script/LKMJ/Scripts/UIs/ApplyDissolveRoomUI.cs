@@ -57,6 +57,8 @@ public class ApplyDissolveRoomItem : MonoBehaviour
             }
             WWW www = new WWW(url);
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+                yield break;
             head.texture = www.texture;
             if (string.IsNullOrEmpty(savePath))
             {
@@ -100,6 +102,7 @@ public class ApplyDissolveRoomUI : WindowBase
         {
             if (i < j.Count)
             {
+                grid.GetChild(i).gameObject.SetActive(true);
                 grid.GetChild(i).GetComponent<ApplyDissolveRoomItem>().UpdaetUI(j[i],this);
             }
             else

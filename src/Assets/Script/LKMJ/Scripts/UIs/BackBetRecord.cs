@@ -93,8 +93,17 @@ public class BackBetRecord : MonoBehaviour
         }
         CommonController.ShowLog(true);
         JSONObject data = new JSONObject();
+        long targetUid;
         if (!string.IsNullOrEmpty(findInputField_t.text))
-            data.AddField("targetuid", long.Parse(findInputField_t.text));
+        {
+            if (!long.TryParse(findInputField_t.text, out targetUid))
+            {
+                CommonController.ShowLog(false);
+                CommonController.ShowMessage("请输入要查询的ID", 2);
+                return;
+            }
+            data.AddField("targetuid", targetUid);
+        }
         if (GameManager.user.isManager < 6)
             data.AddField("targetuid", GameManager.user.uid);
         data.AddField("nowCount", nowCount);

@@ -38,6 +38,10 @@ public class RedMessage : MonoBehaviour
             item.UpdateUI(x);
             item.transform.localPosition = Vector3.zero;
         }
+        if (bigPrizeItems.Count == 0)
+        {
+            return;
+        }
         bigPrizeItems[0].gameObject.SetActive(true);
         StartCoroutine(ChangeMessage());
 
@@ -50,7 +54,7 @@ public class RedMessage : MonoBehaviour
             yield return new WaitForSeconds(3);
             bigPrizeItems[index].gameObject.SetActive(false);
 
-            if (index == 2)
+            if (index >= bigPrizeItems.Count - 1)
             {
                 index = -1;
             }

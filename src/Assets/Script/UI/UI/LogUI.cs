@@ -175,7 +175,7 @@ public class LogUI : WindowBase
             lastLogInfo.AddField("wxid", s);
         }
         lastLogInfo.AddField("headimgurl", "http://avatar.example/mmopen/default/132");
-        lastLogInfo.AddField("nickname", list[id]);
+        lastLogInfo.AddField("nickname", list[((id % list.Count) + list.Count) % list.Count]);
         lastLogInfo.AddField("sex", 1);
         lastLogInfo.AddField("city", "Chengdu");
         lastLogInfo.AddField("mark", GameManager.ins.mark.ToString());

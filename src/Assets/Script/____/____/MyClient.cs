@@ -48,7 +48,7 @@ public class MyClient : MonoBehaviour
         ins = this;
         msgIn = gameObject.AddComponent<OnMessageIn>();
         msg = new Message();
-        lastRecordTime = Time.time + 999999;
+        lastRecordTime = Time.time + 5;
         StartConnect(false);
     }
     /// <summary>
@@ -152,6 +152,11 @@ public class MyClient : MonoBehaviour
                 return;
             }
             int count = clientSocket.EndReceive(ar);
+            if (count == 0)
+            {
+                Close();
+                return;
+            }
             msg.ReadMessage(count, OnMessageIn);
             StartReceive();
         }
@@ -449,7 +454,7 @@ public class AsyncSend
     {
         this.client = client;
         this.nowBytes = nowBytes;
-        new System.Threading.Thread(ThreadSend).Start();
+        ThreadSend();
     }
     void ThreadSend()
     {

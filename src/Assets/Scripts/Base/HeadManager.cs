@@ -48,9 +48,14 @@ public class HeadManager : MonoBehaviour
         try
         {
 
-            while (needUpdate.Count > 0)
+            while (true)
             {
-                HeadRead nowhead = needUpdate.Dequeue();
+                HeadRead nowhead;
+                lock (needUpdate)
+                {
+                    if (needUpdate.Count == 0) break;
+                    nowhead = needUpdate.Dequeue();
+                }
                 nowhead.t2 = new Texture2D(500, 500);
                 nowhead.t2.LoadImage(nowhead.bytes);
 
@@ -109,8 +114,15 @@ public class HeadRead
             url = "file://" + nowurl;
         }
 
-        var wc = new System.Net.WebClient();
-        bytes = wc.DownloadData(url + "?" + DateTime.Now.ToString());
-        HeadManager.ins.AddHrs(this);
+        try
+        {
+            var wc = new System.Net.WebClient();
+            bytes = wc.DownloadData(url + "?" + DateTime.Now.ToString());
+            HeadManager.ins.AddHrs(this);
+        }
+        catch (Exception e)
+        {
+            Debug.LogError("  下载头像出错  " + e);
+        }
     }
 }

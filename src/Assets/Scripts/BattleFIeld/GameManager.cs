@@ -396,7 +396,7 @@ public class GameManager : MonoBehaviour
     {
         nowHearCount = hearCount;
         sendgps = 0f;
-        string[] inf = DateTime.Now.ToString().Split(' ')[1].Split(':');
+        string[] inf = DateTime.Now.ToString(@"HH\:mm\:ss").Split(':');
         nowtime = int.Parse(inf[0]) * 60 * 60 + int.Parse(inf[1]) * 60  + int.Parse(inf[2]);
     }
       public void SendHear()
@@ -518,12 +518,13 @@ public class GameManager : MonoBehaviour
                 }
                 else if (Application.productName == "英雄传奇")
                 {
+                    MyClient.IP = "www.game-g.example";
                 }
                 else
                 {
                     Debug.LogError("未知地址");
+                    MyClient.IP = "www.game-g.example";
                 }
-                MyClient.IP = "www.game-g.example";
                 break;          
         }    
         Debug.Log("设置IP： " + MyClient.IP);

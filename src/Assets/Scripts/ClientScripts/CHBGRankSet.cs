@@ -117,7 +117,13 @@ public class CHBGRankSet : MonoBehaviour {
         {
             if (item.gameObject.activeSelf)
             {
-                ls.Add(item.GetInfo());
+                var one = item.GetInfo();
+                if (one == null)
+                {
+                    CommonController.ShowMessage("输入格式不对");
+                    return;
+                }
+                ls.Add(one);
             }
         }
         info.isOpen = isOpen.isOn ? 1 : 0;

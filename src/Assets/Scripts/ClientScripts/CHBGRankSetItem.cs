@@ -26,7 +26,10 @@ public class CHBGRankSetItem : MonoBehaviour {
 
     public RankPrizeInfo.onceRankInfo GetInfo()
     {
-        return new RankPrizeInfo.onceRankInfo() { lv = long.Parse(prizeLV.text), constPrize = long.Parse(constPrize.text), percent = long.Parse(percentPrize.text) };
+        long lv, constValue, percent;
+        if (!long.TryParse(prizeLV.text, out lv) || !long.TryParse(constPrize.text, out constValue) || !long.TryParse(percentPrize.text, out percent))
+            return null;
+        return new RankPrizeInfo.onceRankInfo() { lv = lv, constPrize = constValue, percent = percent };
     }
 
 }

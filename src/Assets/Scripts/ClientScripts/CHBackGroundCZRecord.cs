@@ -65,6 +65,7 @@ public class CHBackGroundCZRecord : MonoBehaviour
     {
         findInputField_t.text = "";
         findInputFieldManagerID_t.text = "";
+        HideAll();
         ReqCZRecordSum();
     }
 

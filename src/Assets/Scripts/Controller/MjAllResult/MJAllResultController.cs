@@ -26,7 +26,7 @@ public class MJAllResultController
 	public static void ReadPlayerScore(JSONObject data)
 	{
 		info = data.DeserializeObject<SCMJAllResultInfo>();
-		if (ApplyDissolveController.UI != null || (RoomInfo.status == 3 && !MJSingleResultController.UI.gameObject.activeSelf))
+		if (ApplyDissolveController.UI != null || (RoomInfo.status == 3 && (MJSingleResultController.UI == null || !MJSingleResultController.UI.gameObject.activeSelf)))
 		{
 			if (ApplyDissolveController.UI != null)
 			{

@@ -150,7 +150,7 @@ public class NNGameUI : GameUIBase {
                 NeedQiangzhuang(0);//显示观战正在抢庄
             } else if (RoomInfo.status == 2) {
                 NeedJiaofen(0);//显示观战中
-            } else if (RoomInfo.status == 3 && pi.haveFinish == 0) {
+            } else if (RoomInfo.status == 3) {
                 NeedLiangPai(1);
             }
         }

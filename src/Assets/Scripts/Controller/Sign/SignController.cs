@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public class SignController
@@ -28,7 +29,7 @@ public class SignController
 
 	public static string GetDayTime()
 	{
-		string[] array = DateTime.Now.ToString().Split(new char[]
+		string[] array = DateTime.Now.ToString("M/d/yyyy H:mm:ss", CultureInfo.InvariantCulture).Split(new char[]
 		{
 			' '
 		});

@@ -1799,7 +1799,7 @@ public class DZCore : MonoBehaviour
         List<int> lais = new List<int>();
         foreach (int go in hCards)
         {
-            if (go % 13 == laizi % 13)
+            if (go % 13 == laizi % 13 && go < 65)
             {
                 hands.Remove(go);
                 lais.Add(go);
@@ -1959,6 +1959,7 @@ public class DZCore : MonoBehaviour
                                 {
                                     lai--;
                                     fff.Add(lais[lai]);
+                                    FL.RemoveAt(FL.Count - 1);
                                 }
                                 else
                                 {
@@ -1992,10 +1993,13 @@ public class DZCore : MonoBehaviour
                         {
                             lai--;
                             fff.Add(lais[lai]);
+                            FL.RemoveAt(FL.Count - 1);
                             lai--;
                             fff.Add(lais[lai]);
+                            FL.RemoveAt(FL.Count - 1);
                             lai--;
                             fff.Add(lais[lai]);
+                            FL.RemoveAt(FL.Count - 1);
                             if (fff.Count >= 6)
                             {
 
@@ -2285,7 +2289,7 @@ public class DZCore : MonoBehaviour
         List<int> los = new List<int>();
         foreach (int cc in cards)
         {
-            if (cc % 13 == lai % 13)
+            if (cc % 13 == lai % 13 && cc < 65)
             {
                 temp.Remove(cc);
                 los.Add(cc);
@@ -2450,7 +2454,7 @@ public class DZCore : MonoBehaviour
         List<int> lais = new List<int>();
         foreach (int cc in cards)
         {
-            if (cc % 13 == lai % 13)
+            if (cc % 13 == lai % 13 && cc < 65)
             {
 
                 lais.Add(cc);
@@ -3081,8 +3085,8 @@ public class DZCore : MonoBehaviour
         }
 
 
-        List<int> lais = temp.FindAll(go => go % 13 == lai % 13);
-        int laicount = lais.Count;
+        List<int> lais = temp.FindAll(go => go % 13 == lai % 13 && go < 65);        int laicount = lais.Count;
+
         List<int> remain = new List<int>();
         CopyTo(temp, remain);
         foreach (int rr in lais)
@@ -3332,7 +3336,7 @@ public class DZCore : MonoBehaviour
                 else if (max == 2)
                 {
                     int smart = GetMax(remain);
-                    if (smart != GetMaxCount(remain, false))
+                    if (smart % 13 != GetMaxCount(remain, false))
                     {
                         rr.Add(smart);
                         rr.Add(smart % 13 + 52);
@@ -3717,7 +3721,7 @@ public class DZCore : MonoBehaviour
                             {
                                 return 1;
                             }
-                            if (count1 > 0 && count2 > 0)
+                            if (count1 > 0 && count2 > 0 && count1 != 4 && count2 != 4)
                             {
                                 if (c1[0] % 13 > c2[0] % 13) { return 1; }
                                 return 0;
@@ -3773,6 +3777,10 @@ public class DZCore : MonoBehaviour
                                     return 0;
                                 }
                                 return 1;
+                            }
+                            else if (c2[0] >= 65)
+                            {
+                                return 0;
                             }
                             else if (c1[0] % 13 > c2[0] % 13)
                             {

@@ -40,10 +40,12 @@ namespace DownLoadHttp
 
         void GoThread()
         {
+            bool stopped = false;
             while (nReadSize > 0)
             {
                 if (stopDown)
                 {
+                    stopped = true;
                     break;
                 }
                 long dy = getDownLength(url);
@@ -64,7 +66,7 @@ namespace DownLoadHttp
             ns.Close();
             ns.Dispose();
             //重命名文件
-            if (File.Exists(TempFilePath))
+            if (!stopped && File.Exists(TempFilePath))
             {
                 if (!File.Exists(CompleteFilePath))
                 {
@@ -103,7 +105,7 @@ namespace DownLoadHttp
             catch (Exception ex)
             {
                 Debug.LogError(ex.Message);
-                return 0;
+                return -1;
             }
         }
 

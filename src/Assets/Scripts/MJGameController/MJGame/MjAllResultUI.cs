@@ -66,9 +66,13 @@ public class MjAllResultUI : AllResultUIBase
 
         for (int i = 0; i < grid.transform.childCount; i++)
         {
-            if (i < items.Count)
+            MjAllResultItem row = grid.transform.GetChild(i).GetComponent<MjAllResultItem>();
+            if (i < playerInfos.Count && row != null)
             {
-                items[i].UpdateUI(playerInfos[i]);
+                if (!items.Contains(row))
+                    items.Add(row);
+                row.gameObject.SetActive(true);
+                row.UpdateUI(playerInfos[i]);
             }
             else
                 grid.transform.GetChild(i).gameObject.SetActive(false);

@@ -31,7 +31,7 @@ public class NumSet : MonoBehaviour
             {
                 num -= Time.deltaTime;
                 int value = (int)System.Math.Ceiling((double)num);
-                Set(fuhao, value, IsEndW, path);
+                Set(fuhao, IsEndW ? (long)value * 10000 : value, IsEndW, path);
                
             }
 

@@ -46,7 +46,7 @@ public class PlayResourceSprite : MonoBehaviour
             }
             else
             {
-               if (back!=null)
+               if (back!=null && x==spriteCount)
                 {
                     back();
                 }

@@ -100,6 +100,10 @@ public class PlayResourcesTexture : MonoBehaviour
                 {
                     up = false;
                 }
+                else if (x == startWith)
+                {
+                    up = true;
+                }
             }
             else
             {

@@ -66,7 +66,7 @@ public class PlaySprite : MonoBehaviour
             }
             else
             {
-                if (back!=null)
+                if (back!=null && x == objs.Count)
                 {
                     back();
                 }

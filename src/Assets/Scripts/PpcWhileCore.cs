@@ -144,7 +144,7 @@ public class PpcWhileCore : MonoBehaviour
         Get = false;
         delayTime = Time.time;
         index = ChangeIndex(index);
-        var j = UnityEngine.Random.Range(0, 4); //4轮
+        var j = UnityEngine.Random.Range(0, (objs.Count - 1 - index) / 8 + 1); //最多4轮
         index += j * 8;
         if (lastRecord != null)
         {

@@ -3,6 +3,7 @@ using UnityEngine;
 using Newtonsoft.Json;
 using UnityEngine.Networking;
 using System;
+using System.Globalization;
 
 public class StockCore
 {
@@ -51,10 +52,10 @@ public class StockCore
                         }
                         Stockinfo info = new Stockinfo();
                         info.time = ss[0].Replace("/", "-");
-                        info.start = float.Parse(ss[1]);
-                        info.max = float.Parse(ss[2]);
-                        info.min = float.Parse(ss[3]);
-                        info.end = float.Parse(ss[4]);
+                        info.start = float.Parse(ss[1], CultureInfo.InvariantCulture);
+                        info.max = float.Parse(ss[2], CultureInfo.InvariantCulture);
+                        info.min = float.Parse(ss[3], CultureInfo.InvariantCulture);
+                        info.end = float.Parse(ss[4], CultureInfo.InvariantCulture);
                         if (info.min < 0)
                         {
                             continue;

@@ -85,6 +85,12 @@ public class StockRankItem : MonoBehaviour
             prizecount.text = info.prize.ToString();
             yingli.text = (Math.Round(info.prize / info.playCount / 1000d, 2)).ToString() + "%";
         }
+        else
+        {
+            count.text = info.playCount.ToString();
+            prizecount.text = info.prize.ToString();
+            yingli.text = "0%";
+        }
     }
 
 

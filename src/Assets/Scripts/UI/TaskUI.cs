@@ -259,7 +259,7 @@ public class TaskUI : WindowBase
 
         foreach (var x in tasks)
         {
-            if(x.taskid == 9 && x.haveGet == 0 && x.nowProgress >= x.target)
+            if((x.taskid > 13 || x.taskid < 10) && x.haveGet == 0 && x.nowProgress >= x.target)
             {
                 canGets.Add(x);
             }
@@ -314,6 +314,7 @@ public class TaskUI : WindowBase
         {
             if (i < tasks.Count)
             {
+                grid.GetChild(i).gameObject.SetActive(true);
                 grid.GetChild(i).GetComponent<TaskItem>().UpdateUI(tasks[i], this);
             }
             else

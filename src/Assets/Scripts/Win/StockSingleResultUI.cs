@@ -188,6 +188,7 @@ public class StockSingleResultUI : WindowBase
         {
             if(i < info.players.Count)
             {
+                playerGrid.GetChild(i).gameObject.SetActive(true);
                 playerGrid.GetChild(i).GetComponent<StockSingleResultItem>().UpdateUI(info.players[i]);
             }
             else

@@ -48,7 +48,7 @@ namespace DraveRia
         const byte TT_SYNC = 241;
         const byte TT_VALID_MAX = 255;
         const int ERR_OK = 0;
-        const int ERR_NEED_MORE = 1;
+        const int ERR_NEED_MORE = 0;
         const int ERR_FAIL = 1;
 
         //tiny size
@@ -196,7 +196,7 @@ namespace DraveRia
                     break;
                 }
 
-                if (ret < 0)
+                if (ret < 0 || ret == ERR_FAIL)
                 {
                     // 序列化出现致命错误
                     return -2;

@@ -158,7 +158,7 @@ public class CommonUI : MonoBehaviour {
 
     public void ShowUrl(string url)
     {
-        this.url = "http://" + url;
+        this.url = url.Contains("://") ? url : "http://" + url;
         Debug.Log(this.url);
         ShowPopUp("       发现新版本，请点确定立\n即下载更新，点取消退出游戏。", SureUrl, Quit);
     }

@@ -19,6 +19,11 @@ public class TextRig : MonoBehaviour {
         x = 0;
     }
 
+    private void OnDisable()
+    {
+        text.color = c;
+    }
+
     // Update is called once per frame
     void Update () {
 		if(go)

@@ -112,11 +112,17 @@ public class BackOpenPrizeUI : MonoBehaviour {
             CommonController.ShowMessage("已加载全部信息");
             return;
         }
+        long targetId = 0;
+        if (!string.IsNullOrEmpty(findInputField_t.text) && !long.TryParse(findInputField_t.text, out targetId))
+        {
+            CommonController.ShowMessage("请输入要查询的ID");
+            return;
+        }
         CommonController.ShowLog();
         JSONObject json = new JSONObject();
         if (!string.IsNullOrEmpty(findInputField_t.text))//如果是总代而且有传入
         {
-            json.AddField("targetid", (long.Parse(findInputField_t.text)));
+            json.AddField("targetid", targetId);
         }
         json.AddField("nowCount", nowCount);
         json.AddField("day", daySql);

@@ -83,7 +83,7 @@ public class BackUI : WindowBase {
             give_t.gameObject.SetActive(false);
         }
 
-        if (GameManager.user.isManager > 0 && GameManager.user.isManager <= 6)
+        if (GameManager.user.isManager > 0 && GameManager.user.isManager <= 6 && GameManager.ins.mark != Mark.shz)
         {
             cz_t.GetComponent<MyToggle>().isOn = true;
             OnClickCZ();
@@ -94,7 +94,7 @@ public class BackUI : WindowBase {
             player_t.GetComponent<MyToggle>().isOn = true;
             OnClickPlayerList();
         }
-        else if (GameManager.user.isManager == 0)
+        else if (GameManager.user.isManager == 0 || (GameManager.ins.mark == Mark.shz && GameManager.user.isManager <= 6))
         {
             czRecord_t.GetComponent<MyToggle>().isOn = true;
             OnClickCZRecord();

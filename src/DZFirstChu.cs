@@ -168,6 +168,7 @@ public class DZFirstChu : MonoBehaviour
         if (nextPlayerCardsCount == 1 && info1 != null)
             return info1;
 
+        canplay.Clear();
         FindDanzhang();
         if (nextPlayerCardsCount == 1 && canplay.Count > 0)
             return canplay[canplay.Count - 1];

@@ -51,6 +51,19 @@ namespace Program.Tests
 
         // ---- D3 ----
         [Fact]
+        public void DzTotalResultShowsAfterRejoiningAnEndedRound()
+        {
+            using var game = ByPhone("dz.json");
+            game.Server.Push("{'act':'JoinRoom','msg':{'code':1,'gameType':6,'roomNum':123456,'roomType':1,'maxRound':2,'nowRound':2,'nowState':3,'difen':1,'dzdifen':1,'players':[{'uid':10003,'nickName':'我','headUrl':'3','seatNum':0,'isHouseOwner':1,'isOnline':1},{'uid':10004,'nickName':'小红','headUrl':'2','seatNum':1,'isOnline':1},{'uid':10005,'nickName':'小刚','headUrl':'3','seatNum':2,'isOnline':1}]}}".Replace('\'', '"'));
+            Assert.True(Game.Shows("房号:123456"), Device.Screen());
+            // 小红's head is at an address that can't be reached: its download fails on its own thread
+            game.Server.Push("{\"act\":\"DZAllResult\",\"msg\":{\"difen\":3,\"nowRound\":2,\"maxRound\":2,\"roomNum\":123456,\"roomType\":1,\"players\":[{\"uid\":10003,\"nickName\":\"我\",\"headUrl\":\"3\",\"isHouseOwner\":1,\"allScore\":-12},{\"uid\":10004,\"nickName\":\"小红\",\"headUrl\":\"http://127.0.0.1:1/2.png\",\"allScore\":6},{\"uid\":10005,\"nickName\":\"小刚\",\"headUrl\":\"3\",\"allScore\":6}]}}");
+            Assert.True(Game.Shows("DZAllResultUI(Clone)/banker/banker \"我\""), Device.Screen());
+            Assert.False(Game.Paced(() => false, 1000));
+            Assert.Contains("uid \"ID:10004\"", Device.Screen());
+        }
+
+        [Fact]
         public void DzHandFromReadyToTotalResult()
         {
             using var game = ByPhone("dz.json");

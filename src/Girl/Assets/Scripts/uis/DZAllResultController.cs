@@ -32,7 +32,7 @@ public class DZAllResultController
     {
         info = data.DeserializeObject<DZAllResultInfo>();
 
-        if(ApplyDissolveController.UI !=null || (RoomInfo.status == 3 && !DZSingleResultController.UI.gameObject.activeSelf))
+        if(ApplyDissolveController.UI !=null || (RoomInfo.status == 3 && (DZSingleResultController.UI == null || !DZSingleResultController.UI.gameObject.activeSelf)))
         {
             if (ApplyDissolveController.UI != null)
             {

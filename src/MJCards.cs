@@ -202,11 +202,12 @@ public class NMJCard : MJCardBase, IPointerDownHandler, IPointerClickHandler, IB
             if (false == set)
             {
                 gang.gameObject.SetActive(false);
-                Laizi.gameObject.SetActive(false);
+                if (Laizi != null)
+                    Laizi.gameObject.SetActive(false);
             }
             else
             {
-                Laizi.SetActive(true);
+                gang.gameObject.SetActive(true);
             }
         }
     }

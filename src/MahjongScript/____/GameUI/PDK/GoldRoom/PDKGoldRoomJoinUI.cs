@@ -28,6 +28,7 @@ public class PDKGoldRoomJoinUI : GameUIBase {
         }
         for (int i = 0; i < grid.childCount; i++) {
             if (i < rooms.Count) {
+                grid.GetChild(i).gameObject.SetActive(true);
                 grid.GetChild(i).GetComponent<PDKGoldRoomJoinItem>().UpdateInfo(rooms[i],this);
             }
             else {

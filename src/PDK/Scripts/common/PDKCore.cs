@@ -1518,6 +1518,8 @@ public class PDKCore : MonoBehaviour
 
         int smart = laizis.Count;
 
+        if (nRHand.Count == 0)
+            return new List<int>();
 
         for (int j = nRHand[rhValue] % 13; j < nRHand[nRHand.Count - 1] + 1; j++)
         {
@@ -2872,11 +2874,11 @@ public class PDKCore : MonoBehaviour
 
                             if (MoreCard[j][0] % 13 == MoreCard[j - 1][0] % 13 + 2)
                             {
-                                for (int k = 0; k < 3; k++)
+                                for (int k = 0; j == 1 && k < 3; k++)
                                 {
-                                    if (MoreCard[j].Count > k)
+                                    if (MoreCard[j - 1].Count > k)
                                     {
-                                        ninhand.Add(MoreCard[j][k]);
+                                        ninhand.Add(MoreCard[j - 1][k]);
                                     }
                                     else if (smart > 0)
                                     {

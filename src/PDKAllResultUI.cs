@@ -51,6 +51,7 @@ public class PDKAllResultUI : WindowBase
         {
             if (i < PDKAllResultController.info.players.Count)
             {
+                grid.GetChild(i).gameObject.SetActive(true);
                 grid.GetChild(i).GetComponent<PDKAllResultItem>().Set(PDKAllResultController.info.players[i]);
             }
             else

@@ -100,7 +100,7 @@ public class PlayerUI : WindowBase
         if (headUrl.Length > 5)
         {
             GameManager.user.headUrl = headUrl.Replace("\"", "");
-            StartCoroutine(GetImage(head, headUrl));
+            StartCoroutine(GetImage(head, GameManager.user.headUrl));
             grid.transform.GetChild(0).GetComponent<PlayerHeadItem>().UpdateUI();
 
 
@@ -128,7 +128,7 @@ public class PlayerUI : WindowBase
 
     IEnumerator GetImage(RawImage head, string url)
     {
-        url = url.Replace("http", "https");
+        url = url.Replace("http://", "https://");
         if (GameManager.ins.TextureS.ContainsKey(url))
         {
             head.texture = (Texture)GameManager.ins.TextureS[url];

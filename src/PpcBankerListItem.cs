@@ -51,7 +51,7 @@ public class PpcBankerListItem : MonoBehaviour
 
     IEnumerator GetImage(string url)
     {
-        url = url.Replace("http", "https");
+        url = url.Replace("http://", "https://");
         if (GameManager.ins.TextureS.ContainsKey(url))
         {
             head.texture = (Texture)GameManager.ins.TextureS[url];

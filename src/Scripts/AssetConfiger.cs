@@ -11,7 +11,7 @@ public class AssetConfiger
         
         if(!File.Exists(path))
         {
-             File.Create(path);
+             File.Create(path).Close();
         }
 
         Debug.Log(path);

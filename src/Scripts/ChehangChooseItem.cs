@@ -173,7 +173,14 @@ public class ChehangChooseItem : MonoBehaviour, IPointerDownHandler, IPointerUpH
         {
             all += CHGameController.UI.choumas[choumaindex];
             self += CHGameController.UI.choumas[choumaindex];
-            GameManager.user.gold -= CHGameController.UI.choumas[choumaindex];
+            if (CHGameController.UI.roomType == 2)
+            {
+                GameManager.user.ingot -= CHGameController.UI.choumas[choumaindex];
+            }
+            else
+            {
+                GameManager.user.gold -= CHGameController.UI.choumas[choumaindex];
+            }
             CHGameController.UI.userxiazhucount += (int)CHGameController.UI.choumas[choumaindex];
             CHGameController.UI.UpdateUserGold();
         }

@@ -29,6 +29,18 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void CHBetInAnIngotRoomTakesIngot()
+        {
+            using var game = CHRoom();
+            Push(game, CHStart(8, 5000).Replace("'ingot':20", "'ingot':3000").Replace("'roomType':0", "'roomType':2"));
+            Assert.True(Game.Shows("userCoin \"财富:3000\""), Device.Screen());
+            Device.Click(CH + "chouma/c1");
+            Device.Click(CH + "chchoose/item1");
+            Assert.True(Game.Shows("userCoin \"财富:2900\""), Device.Screen());
+            Assert.Equal(5000, GameManager.user.gold);
+        }
+
+        [Fact]
         public void CHTwoRoundsBetOthersBetWheelResultReBetAndLeave()
         {
             using var game = CHRoom();

@@ -26,7 +26,8 @@
 // a word with spaces together. Only serialized fields (and the state of UnityEngine's components) are copied by
 // Instantiate, as in Unity.
 //
-// A stand-in AssetBundle file is text: its AssetBundleManifest has one line per bundle, "name dependency...";
+// A stand-in AssetBundle file is text: its AssetBundleManifest has one line per bundle, "name dependency..." (a
+// bundle's hash is that line);
 // a TextAsset in it is the whole file; a GameObject in it is a placeholder prefab as above.
 using System;
 using System.Collections;
@@ -95,16 +96,29 @@ namespace UnityEngine
     public class AssetBundleManifest : Object
     {
         readonly Dictionary<string, string[]> deps = new Dictionary<string, string[]>();
+        readonly Dictionary<string, Hash128> hashes = new Dictionary<string, Hash128>();
         internal AssetBundleManifest(string text)
         {
             foreach (var line in text.Split('\n'))
             {
                 var w = line.Split(new[] { ' ', '\t', '\r' }, StringSplitOptions.RemoveEmptyEntries);
-                if (w.Length > 0) deps[w[0]] = w.Skip(1).ToArray();
+                if (w.Length > 0) { deps[w[0]] = w.Skip(1).ToArray(); hashes[w[0]] = new Hash128(string.Join(" ", w)); }
             }
         }
+        public Hash128 GetAssetBundleHash(string assetBundleName) => hashes.GetValueOrDefault(assetBundleName);
         public string[] GetAllAssetBundles() => deps.Keys.ToArray();
         public string[] GetAllDependencies(string assetBundleName) => deps.GetValueOrDefault(assetBundleName, new string[0]);
+    }
+
+    // a bundle's hash: here its manifest line stands for it
+    public struct Hash128
+    {
+        readonly string value;
+        internal Hash128(string value) { this.value = value; }
+        public override bool Equals(object obj) => obj is Hash128 h && value == h.value;
+        public override int GetHashCode() => value?.GetHashCode() ?? 0;
+        public static bool operator ==(Hash128 a, Hash128 b) => a.Equals(b);
+        public static bool operator !=(Hash128 a, Hash128 b) => !a.Equals(b);
     }
 
     static class Prefabs

@@ -74,6 +74,11 @@ public class UpdateAsset : MonoBehaviour
                     {
                         loadlist.Add(item);
                     }
+                    else if (mani.GetAssetBundleHash(item) != serverMani.GetAssetBundleHash(item) && InSavePath(item))
+                    {
+                        File.Delete(savePath + "/" + item);
+                        loadlist.Add(item);
+                    }
                     lista.Add(item);
                 }
 
@@ -187,6 +192,7 @@ public class UpdateAsset : MonoBehaviour
         AssetBundle ab = www.assetBundle;
         bytes = www.bytes;
         AssetBundleManifest mani = ab.LoadAsset<AssetBundleManifest>("AssetBundleManifest");
+        serverMani = mani;
 
         foreach (var item in mani.GetAllAssetBundles())
         {
@@ -274,7 +280,7 @@ public class UpdateAsset : MonoBehaviour
     IEnumerator LoadConfigerText()
     {
         WindowsManager.ins.useLocal = true;
-        addPath = "configer.txt";
+        string addPath = "configer.txt";
 
         SVPath = SV + "/" + addPath +"?"+DateTime.Now.ToString();
 
@@ -363,7 +369,9 @@ public class UpdateAsset : MonoBehaviour
                 continue;
             line = line.Replace(" ","");
             line = line.Replace("\t", "");
-            string[] s = line.Split(':');
+            string[] s = line.Split(new[] { ':' }, 2);
+            if (s.Length < 2)
+                continue;
             configerDic[s[0]] = s[1];
         }
 
@@ -559,6 +567,7 @@ public class UpdateAsset : MonoBehaviour
     }
 
     byte[] bytes;
+    AssetBundleManifest serverMani;
    
      public static UpdateAsset ins;
     public int GetRan()

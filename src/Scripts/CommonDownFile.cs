@@ -90,7 +90,7 @@ public class DownFile : MonoBehaviour
         //释放
         www.disposeDownloadHandlerOnDispose = true;
         //请求指定范围的字节
-        www.SetRequestHeader("Range", "bytes = " + StartIndex.ToString() + "-");
+        www.SetRequestHeader("Range", "bytes=" + StartIndex.ToString() + "-");
 
         MyDownloadHandler a = new MyDownloadHandler(TempFilePath, textbox);
         www.downloadHandler = a;
@@ -100,7 +100,7 @@ public class DownFile : MonoBehaviour
         // 请求成功 : [0, 299]
         if (string.IsNullOrEmpty(www.error))
         {
-            if (www.responseCode == 200 || www.responseCode == 206)
+            if (www.responseCode == 206 || (www.responseCode == 200 && StartIndex == 0))
             {
                 if (File.Exists(TempFilePath) && File.Exists(CompleteFilePath))
                     File.Delete(CompleteFilePath);

@@ -86,6 +86,6 @@ public class CoreGPS
         float lng1 = radians(Degree1.Y);
         float lat2 = radians(Degree2.X);
         float lng2 = radians(Degree2.Y);
-        return Mathf.Round((Mathf.Acos(Mathf.Cos(lat1) * Mathf.Cos(lat2) * Mathf.Cos(lng1 - lng2) + Mathf.Sin(lat1) * Mathf.Sin(lat2)) * EARTH_RADIUS) * 10000) / 10000;
+        return (float)(System.Math.Round(System.Math.Acos(System.Math.Cos(lat1) * System.Math.Cos(lat2) * System.Math.Cos(lng1 - lng2) + System.Math.Sin(lat1) * System.Math.Sin(lat2)) * EARTH_RADIUS * 10000) / 10000);
     }
 }

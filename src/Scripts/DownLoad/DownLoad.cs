@@ -37,7 +37,10 @@ public partial class DownLoad
             Directory.CreateDirectory(targetDir);
         }
         thread = new Thread(new ThreadStart(() => {
-            FileStream fs = new FileStream(tempPath, FileMode.OpenOrCreate, FileAccess.Write);
+            FileStream fs = null;
+            try
+            {
+            fs = new FileStream(tempPath, FileMode.OpenOrCreate, FileAccess.Write);
             long currentLenth = fs.Length; //下载的长度初始化为文件的长度
             long totalLenth = GetLength(url);//文件总长度
             if (currentLenth < totalLenth)//如果文件的长度小于总长度，这里防止读取一个已经下载完成的文件出现指针溢出的问题
@@ -75,6 +78,15 @@ public partial class DownLoad
             }
             fs.Close();
             fs.Dispose();
+            }
+            catch (Exception ee)
+            {
+                if (fs != null)
+                {
+                    fs.Close();
+                }
+                Debug.LogError("下载出错  " + ee);
+            }
             if (progress == 1)
             {
                 isDone = 1;

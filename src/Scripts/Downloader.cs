@@ -36,6 +36,9 @@ public partial class Downloader
                 FileStream fs = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.Write);
                 //已下载的大小
                 long downloadedLength = fs.Length;
+                Stream s = null;
+                try
+                {
                 //获取文件总长
                 long totalLength = GetLength(url);
                 //如果已下载长度小于文件总长，则继续下载
@@ -45,7 +48,7 @@ public partial class Downloader
                     HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
                     //指定数据段
                     request.AddRange((int)downloadedLength);
-                    Stream s = request.GetResponse().GetResponseStream();
+                    s = request.GetResponse().GetResponseStream();
                     byte[] buff = new byte[16 * 1024];
                     int bytesRead = s.Read(buff, 0, buff.Length);
                     while (bytesRead > 0)
@@ -74,6 +77,21 @@ public partial class Downloader
                 else if (totalLength == -1)
                 {
                     progress = 0;
+                }
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                    if (s != null)
+                    {
+                        s.Close();
+                    }
+                    fs.Close();
+                    if (errorBack != null)
+                    {
+                        errorBack();
+                    }
+                    return;
                 }
                 Debug.Log("下载完成 " + progress.ToString());
                 fs.Close();

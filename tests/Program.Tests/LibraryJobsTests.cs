@@ -244,6 +244,40 @@ namespace Program.Tests
             Assert.False(d.isDone);
         }
 
+        [Fact]
+        public void U6_DownloadersReportAConnectionDroppedMidFile()
+        {
+            using var game = new Game();
+            // a server that promises 100000 bytes, sends three and closes
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            new System.Threading.Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        using var client = listener.AcceptTcpClient();
+                        var stream = client.GetStream();
+                        var head = new StringBuilder();
+                        while (!head.ToString().EndsWith("\r\n\r\n")) head.Append((char)stream.ReadByte());
+                        bool body = !head.ToString().StartsWith("HEAD");
+                        byte[] reply = Encoding.ASCII.GetBytes((body ? "HTTP/1.1 206 Partial Content" : "HTTP/1.1 200 OK") + "\r\nContent-Length: 100000\r\nConnection: close\r\n\r\n" + (body ? "abc" : ""));
+                        stream.Write(reply, 0, reply.Length);
+                    }
+                }
+                catch (System.Net.Sockets.SocketException) { }
+            }) { IsBackground = true }.Start();
+            string url = "http://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port + "/app.apk";
+            bool failed = false, failed2 = false;
+            new Downloader().DownLoad(url, Application.persistentDataPath + "/d", null, () => failed = true);
+            var dl = new DownLoad();
+            dl.Down(url, Application.persistentDataPath + "/dl.apk", null, () => failed2 = true);
+            Assert.True(Wait(() => failed && failed2));
+            Assert.Equal(-1, dl.isDone);
+            listener.Stop();
+        }
+
         // ---- U7 MyConfiger, AssetConfiger ----
         [Fact]
         public void U7_ConfigersWriteAndReadLines()

@@ -114,7 +114,7 @@ public class NNPlayer : PlayerBase
         if (url.Length >= 5)
         {
             url = url.Replace("\"", "");
-            HeadManager.ins.GetHead(head, info.headUrl);
+            HeadManager.ins.GetHead(head, url);
         }
         else
         {

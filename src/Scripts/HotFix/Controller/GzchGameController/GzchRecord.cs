@@ -60,7 +60,7 @@ public class GzchRecord : MonoBehaviour
 
     public void SetRecord(List<int> records)
     {
-        if (this.records.Count == 0)
+        if (this.records != records)
         {
             this.records = records;
         }

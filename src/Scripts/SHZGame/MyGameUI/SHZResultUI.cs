@@ -30,7 +30,6 @@ public class SHZResultUI : WindowBase {
 	}
 
 	public void OnClickGetScore() {
-		SHZGameController.UI.OnClickGetScore(score);
 		HideWindow();
 	}
 

@@ -59,6 +59,22 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ShzCollectsAWinOnceAndInTheRoomsCurrencyOnly()
+        {
+            using var game = ShzRoom();
+            Device.Click(Shz + "startButton");
+            game.Received(MsgEnum.SHZRoll);
+            Push(game, ShzRoll(4991, 1, 30, 0, Line1, NoXml));
+            Assert.True(Game.Until(() => Device.Find(Shz + "stopButton")?.activeInHierarchy == true), Device.Screen());
+            Device.Click(Shz + "stopButton");
+            Assert.True(Game.Shows(Shz + "userGold \"5021\""), Device.Screen());
+            Device.Click("GameManager/Windows/SHZResultUI(Clone)/get");
+            Assert.True(Game.Until(() => !Device.Screen().Contains("SHZResultUI(Clone)/scoreText")), Device.Screen());
+            Assert.Contains(Shz + "userGold \"5021\"", Device.Screen());
+            Assert.Equal(20, GameManager.user.ingot);
+        }
+
+        [Fact]
         public void ShzLittleMaryAddsItsPrizesToTheResult()
         {
             using var game = ShzRoom();

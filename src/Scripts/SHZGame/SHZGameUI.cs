@@ -326,8 +326,11 @@ public class SHZGameUI : WindowBase {
 	}
 
 	void ChangeGold(double change) {
-		GameManager.user.gold += change;
-		GameManager.user.ingot += change;
+		if (roomType == 0) {
+			GameManager.user.gold += change;
+		} else if (roomType == 2) {
+			GameManager.user.ingot += change;
+		}
 		SetGold(GameManager.user.gold, GameManager.user.ingot);
 	}
 

@@ -190,6 +190,7 @@ public static class Tool
             if ( dayCount < 1 || Application.internetReachability==NetworkReachability.ReachableViaCarrierDataNetwork)
             {
                 Debug.Log("间隔天数 " + dayCount + "最后记录时间小于一天或是流量状态，直接读取本地");
+                CommonController.ShowLog(false);
                 act(LoadTextFromFile(localPath));
                 yield break;
             }
@@ -642,7 +643,7 @@ public static class Tool
             if (up)
             {
                 cg.alpha += onceChange;
-                if (cg.alpha >= from)
+                if (cg.alpha >= Mathf.Max(from, to))
                 {
                     up = false;
                 }
@@ -650,7 +651,7 @@ public static class Tool
             else
             {
                 cg.alpha -= onceChange;
-                if (cg.alpha <= to)
+                if (cg.alpha <= Mathf.Min(from, to))
                 {
                     up = true;
                 }

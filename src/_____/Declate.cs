@@ -382,7 +382,7 @@ public class BaseSetInfo
                     var tt11 = long.Parse(tt1[0]);
                     var tt12 = long.Parse(tt1[1]);
                     if (tt11 < tt12)
-                        for (var i = tt11; i < tt12; i++)
+                        for (var i = tt11; i <= tt12; i++)
                         {
                             if (!tt.Contains(i))
                             {

@@ -97,6 +97,7 @@ public class StockGameUI : GameUIBase
 
     public static StockCore stockcore=new StockCore();
     private static List<Stockinfo> infos = new List<Stockinfo>();
+    private static string infosStockId;
 
     private bool nowFinish;
 
@@ -249,7 +250,7 @@ public class StockGameUI : GameUIBase
             cybutton.gameObject.SetActive(info.players.Find(go => go.uid == GameManager.user.uid).nowCount != 0);
         }
 
-        if(info.nowState==0)
+        if(info.nowState==0 || infosStockId != info.stockid.ToString())
         {
             infos.Clear();
         }
@@ -454,6 +455,10 @@ public class StockGameUI : GameUIBase
                 {
                     StartCoroutine(LoadConfiger2(fileName,count));
                 }
+                else
+                {
+                    CommonController.ShowLog(false);
+                }
                 throw new Exception("出错 " + count+ "   msg "+ uw.error);
             }
             
@@ -463,6 +468,7 @@ public class StockGameUI : GameUIBase
             print(jsonGameConfig);
                     
             infos = stockcore.ReadFile(jsonGameConfig);
+            infosStockId = fileName;
                     
             sp.Stop();
                     

@@ -106,7 +106,7 @@ public class ShuihuzhuanRollItem : MonoBehaviour
         {
             int index = Random.Range(0, imgsOrigin.Count);
             newImgs.Add(imgsOrigin[index]);
-            imgsOrigin.Remove(index);
+            imgsOrigin.RemoveAt(index);
         }
 
         for (int i = 0; i < newImgs.Count; i++)

@@ -139,7 +139,14 @@ public class GzchChooseItem : MonoBehaviour, IPointerDownHandler, IPointerUpHand
             all += count;
             self += count;
             ShowXiazhu(1, 2);
-            GameManager.user.gold -= count;
+            if (GzchGameController.UI.roomType == 2)
+            {
+                GameManager.user.ingot -= count;
+            }
+            else
+            {
+                GameManager.user.gold -= count;
+            }
             GzchGameController.UI.userxiazhucount += (int)count;
             GzchGameController.UI.UpdateUserGold();
         }

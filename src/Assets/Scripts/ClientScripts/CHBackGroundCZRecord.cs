@@ -152,14 +152,28 @@ public class CHBackGroundCZRecord : MonoBehaviour
         }
         CommonController.ShowLog(true);
         JSONObject json = new JSONObject();
+        long targetUid;
         if (!string.IsNullOrEmpty(findInputField_t.text))
         {
-            json.AddField("targetUID", long.Parse(findInputField_t.text));
+            if (!long.TryParse(findInputField_t.text, out targetUid))
+            {
+                CommonController.ShowLog(false);
+                CommonController.ShowMessage("请输入要查询的ID", 2);
+                return;
+            }
+            json.AddField("targetUID", targetUid);
         }
 
+        long managerId;
         if (!string.IsNullOrEmpty(findInputFieldManagerID_t.text))
         {
-            json.AddField("managerid", long.Parse(findInputFieldManagerID_t.text));
+            if (!long.TryParse(findInputFieldManagerID_t.text, out managerId))
+            {
+                CommonController.ShowLog(false);
+                CommonController.ShowMessage("请输入要查询的ID", 2);
+                return;
+            }
+            json.AddField("managerid", managerId);
         }
         if (self_t.isOn || GameManager.user.isManager == 0)
         {

@@ -239,9 +239,16 @@ public class BackGiveGoldUI : MonoBehaviour {
         }
         else
         {
+            long uid;
             if (!string.IsNullOrEmpty(findInputField_t.text))
             {
-                json.AddField("uid", long.Parse(findInputField_t.text));
+                if (!long.TryParse(findInputField_t.text, out uid))
+                {
+                    CommonController.ShowLog(false);
+                    CommonController.ShowMessage("请输入要查询的ID", 2);
+                    return;
+                }
+                json.AddField("uid", uid);
             }
             else//代理平台，且没有指定ID时
             {

@@ -14,7 +14,7 @@ public class PpcChatNameItem : MonoBehaviour
         }
         else
         {
-            nameText.text = PpcGameController.UI.gamechat.playeritems.Find(go => go.uid == uid).nickname;
+            nameText.text = PpcGameController.UI.gamechat.playeritems.Find(go => go.uid == uid)?.nickname;
         }
     }
 

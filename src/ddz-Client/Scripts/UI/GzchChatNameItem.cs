@@ -15,7 +15,7 @@ public class GzchChatNameItem : MonoBehaviour
             nameText.text = "所有人";
             return;
         }
-        nameText.text = GzchGameController.UI.gamechat.playeritems.Find(go => go.uid == uid).nickname;
+        nameText.text = GzchGameController.UI.gamechat.playeritems.Find(go => go.uid == uid)?.nickname;
     }
 
     public void OnClick()

@@ -124,7 +124,13 @@ public class PpcGameChat : MonoBehaviour
         }
         else
         {
-            chatname = (playeritems.Find((PpcGamePlayerItem go) => { return go.uid == uid; })).nickname;
+            PpcGamePlayerItem p = playeritems.Find((PpcGamePlayerItem go) => { return go.uid == uid; });
+            if (p == null)
+            {
+                ChooseName(0);
+                return;
+            }
+            chatname = p.nickname;
             chatnameText.text = chatname;
         }
 

@@ -28,7 +28,7 @@ public class PDKAllResultController
 	public static void ReadPlayerScore(JSONObject data)
 	{
 		info = data.DeserializeObject<PDKAllResultInfo>();
-		if (ApplyDissolveController.UI != null || (RoomInfo.status == 2 && !PDKSingleResultController.UI.gameObject.activeSelf))
+		if (ApplyDissolveController.UI != null || (RoomInfo.status == 2 && (PDKSingleResultController.UI == null || !PDKSingleResultController.UI.gameObject.activeSelf)))
 		{
 			if (ApplyDissolveController.UI != null)
 			{

@@ -27,6 +27,7 @@ public class DZGoldRoomJoinUI : WindowBase
         {
             if (i < roobss.Count)
             {
+                grid.GetChild(i).gameObject.SetActive(true);
                 grid.GetChild(i).GetComponent<DZGoldRoomJoinItem>().UpdateInfo(roobss[i], this);
             }
             else

@@ -64,6 +64,7 @@ public class DZAllResultUI : WindowBase
         {
             if (j < DZAllResultController.info.players.Count)
             {
+                players.GetChild(j).gameObject.SetActive(true);
                 players.GetChild(j).GetComponent<DZAllResultItem>().Set(DZAllResultController.info.players[j]);
             }
             else

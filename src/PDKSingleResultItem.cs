@@ -79,7 +79,7 @@ public class PDKSingleResultItem : MonoBehaviour
     IEnumerator GetImage(string url)
     {
         if (!url.Contains("https"))
-            url = url.Replace("http", "https");
+            url = url.Replace("http://", "https://");
         if (GameManager.ins.TextureS.ContainsKey(url))
         {
             head.texture = (Texture)GameManager.ins.TextureS[url];

@@ -175,7 +175,7 @@ public class PDKPlayer : PlayerBase
 	//得到头像的coroutine
 	IEnumerator GetImage(string url)
 	{
-		url = url.Replace("http", "https");
+		url = url.Replace("http://", "https://");
 		if (GameManager.ins.TextureS.ContainsKey(url))
 		{
 			head.texture = (Texture)GameManager.ins.TextureS[url];

@@ -63,7 +63,7 @@ public class RankItem : MonoBehaviour
     }
     IEnumerator GetImage(string url)
     {
-        url = url.Replace("http", "https");
+        url = url.Replace("http://", "https://");
         if (GameManager.ins.TextureS.ContainsKey(url))
         {
             head.texture = GameManager.ins.TextureS[url];

@@ -29,7 +29,7 @@ public class HeadManager : MonoBehaviour
     {
         if (!url.Contains("https"))
         {
-            url = url.Replace("http", "https");
+            url = url.Replace("http://", "https://");
         }
         HeadRead hr = haveLoad.Find((HeadRead go) => { return go.url == url; });
         if (hr != null)

@@ -183,7 +183,7 @@ public class NNPlayer : PlayerBase
 
     IEnumerator GetImage(string url)
     {
-        url = url.Replace("http", "https");
+        url = url.Replace("http://", "https://");
         if (GameManager.ins.TextureS.ContainsKey(url))
         {
             head.texture = (Texture2D)GameManager.ins.TextureS[url];

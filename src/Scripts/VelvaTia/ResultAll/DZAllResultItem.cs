@@ -58,7 +58,7 @@ public class DZAllResultItem : MonoBehaviour
     {
         if (!url.Contains("https"))
         {
-            url = url.Replace("http", "https");
+            url = url.Replace("http://", "https://");
         }
         if (GameManager.ins.TextureS.ContainsKey(url))
         {

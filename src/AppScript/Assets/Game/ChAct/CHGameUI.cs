@@ -192,7 +192,7 @@ public class CHGameUI : WindowBase
 
     IEnumerator GetImage(string url)
     {
-        url = url.Replace("http", "https");
+        url = url.Replace("http://", "https://");
         if (GameManager.ins.TextureS.ContainsKey(url))
         {
             selfHead.texture = GameManager.ins.TextureS[url] as Texture2D;

@@ -630,7 +630,7 @@ public class DZPlayer : PlayerBase
     {
         if (!url.Contains("https"))
         {
-            url = url.Replace("http", "https");
+            url = url.Replace("http://", "https://");
         }
         if (GameManager.ins.TextureS.ContainsKey(url))
         {

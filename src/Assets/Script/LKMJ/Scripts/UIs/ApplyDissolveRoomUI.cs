@@ -45,7 +45,7 @@ public class ApplyDissolveRoomItem : MonoBehaviour
     {
        
         if (!url.Contains("https"))
-            url = url.Replace("http", "https");
+            url = url.Replace("http://", "https://");
         if (GameManager.ins.TextureS.ContainsKey(url))
             head.texture = GameManager.ins.TextureS[url] as Texture;
         else

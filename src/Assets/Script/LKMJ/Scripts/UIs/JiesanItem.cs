@@ -54,7 +54,7 @@ public class JiesanItem : MonoBehaviour
     {
         if (!url.Contains("https"))
         {
-            url = url.Replace("http", "https");
+            url = url.Replace("http://", "https://");
         }
         if (GameManager.ins.TextureS.ContainsKey(url))
             head.texture = GameManager.ins.TextureS[url] as Texture;

@@ -95,6 +95,10 @@ public class JHKZ : MonoBehaviour
                     keyValues[item2.Key] += item2.Value;
                     keyValues[item2.Key + 10] += item2.Value;
                 }
+                else if (item2.Key < 10)
+                {
+                    keyValues[item2.Key] += item2.Value;
+                }
                 else if (item2.Key > 9)
                 {
                     break;

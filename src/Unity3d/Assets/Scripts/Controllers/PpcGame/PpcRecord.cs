@@ -64,7 +64,7 @@ public class PpcRecord : MonoBehaviour
 
 	public void SetRecord(List<int> records)
 	{
-        if (this.records.Count == 0)
+        if (this.records != records)
         {
             this.records = records;
         }

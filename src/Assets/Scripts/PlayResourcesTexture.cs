@@ -50,7 +50,7 @@ public class PlayResourcesTexture : MonoBehaviour
             }
             else
             {
-                if (back!=null)
+                if (back!=null && x == spriteCount + startWith)
                 {
                     back();
                 }

@@ -72,6 +72,7 @@ public class StockChatMessage : MonoBehaviour
                 else
                 {
                     nowRound++;
+                    up = true;
                     transform.localPosition = new Vector3(-transform.parent.GetComponent<RectTransform>().sizeDelta.x / 2, 0);
                     if (nowRound >= round)
                     {

@@ -390,7 +390,7 @@ public class UpdateAsset : MonoBehaviour
         Debug.Log(" 系统  " + Application.version + " 服务器   " +configerDic["version"]);
         string s1 = configerDic["Content"];
 
-        if (float.Parse(configerDic["version"]) > float.Parse(Application.version))
+        if (float.Parse(configerDic["version"], System.Globalization.CultureInfo.InvariantCulture) > float.Parse(Application.version, System.Globalization.CultureInfo.InvariantCulture))
         {
              
             GameManager.ins.SetUrl(s1);

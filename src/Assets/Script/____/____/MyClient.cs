@@ -304,7 +304,7 @@ public class MyClient : MonoBehaviour
 
     public void GetHeart(JSONObject data)
     {
-        float s = float.Parse(data.GetString("now"));
+        float s = float.Parse(data.GetString("now"), System.Globalization.CultureInfo.InvariantCulture);
         if (DebugInfo.ins != null)
             DebugInfo.ins.AddMsInfo(Time.time - s);
         if (sendHeartCount > nowHeartCount + 2)

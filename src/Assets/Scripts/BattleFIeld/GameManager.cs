@@ -246,7 +246,7 @@ public class GameManager : MonoBehaviour
     }
     public void SetUrl(string content)
     {
-        url = "http://"+Address + "user=2";
+        url = (Address.Contains("://") ? "" : "http://") + Address + "user=2";
         content = content.Replace("|", "\n").Replace("\"", "");
         Debug.Log("url  " + url);
         Debug.Log(" Application.platform " + Application.platform);

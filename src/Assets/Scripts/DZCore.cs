@@ -2022,11 +2022,11 @@ public class DZCore : MonoBehaviour
 
                             if (find[j][0] % 13 == find[j - 1][0] % 13 + 2)
                             {
-                                for (int k = 0; k < 3; k++)
+                                for (int k = 0; j == 1 && k < 3; k++)
                                 {
-                                    if (find[j].Count > k)
+                                    if (find[j - 1].Count > k)
                                     {
-                                        fff.Add(find[j][k]);
+                                        fff.Add(find[j - 1][k]);
                                     }
                                     else
                                     {

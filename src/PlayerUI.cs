@@ -144,6 +144,8 @@ public class PlayerUI : WindowBase
             WWW www = new WWW(url);
 
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+                yield break;
 
 
             head.texture = www.texture;

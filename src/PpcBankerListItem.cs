@@ -67,6 +67,8 @@ public class PpcBankerListItem : MonoBehaviour
             WWW www = new WWW(url);
 
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+                yield break;
 
             head.texture = www.texture;
             if (string.IsNullOrEmpty(savePath))

@@ -103,6 +103,8 @@ public class RedRankItem : MonoBehaviour {
 
             WWW www = new WWW(url);
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+                yield break;
 
 
             head.texture = www.texture;

@@ -58,6 +58,8 @@ public class GzchBankerListItem : MonoBehaviour
         }
         WWW www = new WWW(url);
         yield return www;
+        if (!string.IsNullOrEmpty(www.error))
+            yield break;
         head.texture = www.texture as Texture;
         if (string.IsNullOrEmpty(savePath))
         {

@@ -208,6 +208,8 @@ public class CHGameUI : WindowBase
             var www = new WWW(url);
 
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+                yield break;
             selfHead.texture = www.texture;
             if (string.IsNullOrEmpty(savePath))
             {

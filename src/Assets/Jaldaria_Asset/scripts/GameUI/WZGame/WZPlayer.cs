@@ -97,6 +97,8 @@ public class WZPlayer : PlayerBase
             }
             WWW www = new WWW(url);
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+                yield break;
             head.texture = www.texture;
             if (string.IsNullOrEmpty(savePath)) {
                 GameManager.ins.SaveTexturePath(url, www.bytes);

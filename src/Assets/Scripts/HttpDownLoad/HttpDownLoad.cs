@@ -41,6 +41,8 @@ namespace DownLoadHttp
         void GoThread()
         {
             bool stopped = false;
+            try
+            {
             while (nReadSize > 0)
             {
                 if (stopDown)
@@ -60,6 +62,12 @@ namespace DownLoadHttp
                 print(downLength);
                 fs.Write(nbytes, 0, nReadSize);
                 nReadSize = ns.Read(nbytes, 0, oncebytes);
+            }
+            }
+            catch (Exception e)
+            {
+                Debug.LogError("下载出错  " + e);
+                stopped = true;
             }
             fs.Close();//关闭文件流
             fs.Dispose();//释放文件资源

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Jobs F1-F10: the manager's backstage windows (BackUI), from the hall's backstage button.</summary>
+    /// <summary>The manager's backstage windows (BackUI), from the hall's backstage button.</summary>
     public class BackstageJobsTests
     {
         const string Back = "GameManager/Windows/BackUI(Clone)/", Sure = "GameManager/CommonUI(Clone)/popUP/button/sure";
@@ -21,7 +21,6 @@ namespace Program.Tests
             return game;
         }
 
-        // ---- F1 ----
         [Fact]
         public void CreatesASubAccountAndChangesAPassword()
         {
@@ -44,7 +43,6 @@ namespace Program.Tests
             Assert.Equal("333", Json(game.Received(MsgEnum.ChangePWD)).GetString("pwd"));
         }
 
-        // ---- F2 ----
         [Fact]
         public void ListsPlayersSetsALevelAndDeletes()
         {
@@ -85,7 +83,6 @@ namespace Program.Tests
             Assert.Equal(asked + 1, Asked());
         }
 
-        // ---- F3 ----
         [Fact]
         public void RechargesAPlayerAndShowsTheRecords()
         {
@@ -103,7 +100,6 @@ namespace Program.Tests
             Assert.True(Game.Shows("item(Clone)/type \"代理币\""), Device.Screen()); // the rows come in their own reply
         }
 
-        // ---- F4 ----
         [Fact]
         public void GivesGoldAndShowsTheGiveRecords()
         {
@@ -124,7 +120,6 @@ namespace Program.Tests
             Assert.True(Game.Shows("转账成功"), Device.Screen());
         }
 
-        // ---- F5 ----
         [Fact]
         public void ShowsBetAndPlayRecords()
         {
@@ -136,7 +131,6 @@ namespace Program.Tests
             Assert.Contains(game.Server.Received, m => m.Contains("\"gameType\":2"));
         }
 
-        // ---- F6 ----
         [Fact]
         public void ShowsPrizeDrawAndRankPrizeRecords()
         {
@@ -148,7 +142,6 @@ namespace Program.Tests
             Assert.True(Game.Shows("rankPrizeUI/grid/item(Clone)/remark \"周榜第二\""), Device.Screen());
         }
 
-        // ---- F7 ----
         [Fact]
         public void ReadsAndSavesEachGamesSettings()
         {
@@ -176,7 +169,6 @@ namespace Program.Tests
         }
     
 
-        // ---- F8 ----
         [Fact]
         public void ReadsAndSavesRankPrizes()
         {
@@ -192,7 +184,6 @@ namespace Program.Tests
             Assert.True(Game.Shows("最低保持一条数据"), Device.Screen());
         }
 
-        // ---- F9 ----
         [Fact]
         public void AddsToAndRemovesFromTheBlackRankBlackAndWhiteLists()
         {
@@ -224,7 +215,6 @@ namespace Program.Tests
             Assert.NotNull(game.Received(MsgEnum.RemoveWhieUserInfo));
         }
 
-        // ---- F10 ----
         [Fact]
         public void ApprovesClubCreationRequests()
         {
@@ -260,7 +250,7 @@ namespace Program.Tests
         }
     
 
-        // ---- F10: JH's result control (the scene's isJHKongzhi, start argument "jhkz":"on") ----
+        // ---- JH's result control (the scene's isJHKongzhi, start argument "jhkz":"on") ----
         static string JHBet(long uid, long on0, long on2) => "{\"act\":\"JHPlayerBet\",\"msg\":{\"uid\":" + uid + ",\"isRobot\":0,\"betinfo\":{\"0\":" + on0
             + ",\"1\":0,\"2\":" + on2 + ",\"3\":0,\"4\":0,\"5\":0,\"6\":0,\"7\":0,\"8\":0,\"9\":0,\"10\":0,\"11\":0,\"12\":0,\"13\":0,\"14\":0,\"15\":0,\"16\":0,\"17\":0}}}";
 
@@ -297,7 +287,7 @@ namespace Program.Tests
             Assert.Null(game.Received(MsgEnum.JHKZ, 1));
         }
 
-        // ---- F10: CH's result control, pushed by the server while the manager watches the bets on each choice ----
+        // ---- CH's result control, pushed by the server while the manager watches the bets on each choice ----
         [Fact]
         public void ShowsCHsControlledResultOnTheBetsOfEachChoice()
         {

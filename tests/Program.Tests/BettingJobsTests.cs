@@ -4,10 +4,10 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Jobs E1-E5: the betting games CH, JH, PPC, GZCH and the red-envelope rain, from the hall over their rounds.</summary>
+    /// <summary>The betting games CH, JH, PPC, GZCH and the red-envelope rain, from the hall over their rounds.</summary>
     public class BettingJobsTests
     {
-        // ---- E1 车行 ----
+        // ---- 车行 ----
         const string CH = "GameManager/Windows/CHGameUI(Clone)/";
         static string CHStart(int round, long gold) => "{'act':'CH_ZB_StartBet','msg':{'betListConfiger':[100,500,1000,5000,10000,50000],'UserCurrentMoney':'" + gold
             + "','ingot':20,'nowAllRound':" + round + ",'BankerMoney':'900000','nowBankerUID':20001,'BankerName':'老王','nowBankerRound':2,'roomType':0,'WinnerLog':'1,3,5','LeftTime':25}}";
@@ -120,7 +120,7 @@ namespace Program.Tests
             Assert.Null(game.Received(MsgEnum.CH_ZB_Bet, 1));
         }
 
-        // ---- E3 碰碰车 ----
+        // ---- 碰碰车 ----
         const string PPC = "GameManager/Windows/PpcGameUI(Clone)/";
         static string PpcStart(int round, long gold) => "{'act':'CH_PPC_StartBet','msg':{'UserCurrentMoney':'" + gold + "','ingot':20,'nowAllRound':" + round
             + ",'BankerMoney':'90000000','nowBankerUID':20001,'BankerName':'老王','nowBankerRound':1,'nowBankerAllWin':'0','roomType':0,'WinnerLog':'2,4','isRobot':0,'LeftTime':25}}";
@@ -197,7 +197,7 @@ namespace Program.Tests
             Assert.True(Game.Shows("所有人说：</color>加油"), Device.Screen());
         }
 
-        // ---- E4 贵州车行 ----
+        // ---- 贵州车行 ----
         const string GZ = "GameManager/Windows/GzchGameUI(Clone)/";
         static string GzStart(int round, long gold) => "{'act':'CH_GZ_StartBet','msg':{'UserCurrentMoney':'" + gold + "','ingot':20,'nowAllRound':" + round
             + ",'BankerMoney':'90000000000','nowBankerUID':20001,'BankerName':'老王','nowBankerRound':1,'roomType':0,'WinnerLog':'3,6','isRobot':0,'LeftTime':25}}";
@@ -275,7 +275,7 @@ namespace Program.Tests
             Assert.True(Game.Shows("金币不足"));
         }
 
-        // ---- E2 江湖 ----
+        // ---- 江湖 ----
         const string JH = "GameManager/Windows/JHGameUI(Clone)/";
         static string JHStart(int players) => "{'act':'JHStartBet','msg':{'nowPlayerCount':" + players
             + ",'leftTime':25,'prizeRecord':[{'roundIndex':7,'prizeIndex':0,'rate':10},{'roundIndex':8,'prizeIndex':12,'rate':3}]}}";
@@ -331,7 +331,7 @@ namespace Program.Tests
             Assert.True(Game.Shows("window GameManager/Windows/HallUI(Clone)"), Device.Screen());
         }
 
-        // ---- E5 红包雨 ----
+        // ---- 红包雨 ----
         const string RED = "GameManager/Windows/RedSnatchUI(Clone)/";
 
         static Game RedRoom(string script = "red.json")

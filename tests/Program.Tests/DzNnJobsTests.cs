@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Jobs D3 (Dou-Dizhu) and D4 (抢庄牛牛): a whole hand from joining the room to the total result.</summary>
+    /// <summary>Dou-Dizhu and 抢庄牛牛: a whole hand from joining the room to the total result.</summary>
     public class DzNnJobsTests
     {
         const string Dz = "GameManager/Windows/DZGameUI(Clone)/", Me = Dz + "Players/player0/";
@@ -49,7 +49,6 @@ namespace Program.Tests
             return my;
         }
 
-        // ---- D3 ----
         [Fact]
         public void DzTotalResultShowsAfterRejoiningAnEndedRound()
         {
@@ -138,7 +137,6 @@ namespace Program.Tests
             Device.Click(Dz + "selftuoguan");
             Assert.Equal(0, new JSONObject(game.Received(MsgEnum.DZPlayerIszidong)).GetInt("iszidong"));
         }
-            // ---- D4 ----
         const string Nn = "GameManager/Windows/NNGameUI(Clone)/";
         static string Q(string json) => json.Replace('\'', '"');
 

@@ -4,14 +4,14 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Jobs D5-D8: WZ, Fish, the Stock game and SHZ, from the hall or a JoinRoom reply to the result.</summary>
+    /// <summary>WZ, Fish, the Stock game and SHZ, from the hall or a JoinRoom reply to the result.</summary>
     public class GamesJobsTests
     {
         static JSONObject Json(string message) => new JSONObject(message);
         static int Count(Game game, MsgEnum act) => game.Server.Received.Count(m => Json(m).GetInt("act") == (int)act);
         static void Push(Game game, string json) => game.Server.Push(json.Replace('\'', '"'));
 
-        // ---- D8 SHZ ----
+        // ---- SHZ ----
         const string Shz = "GameManager/Windows/SHZGameUI(Clone)/";
         static string ShzRoll(double gold, double bet, double normal, double xml, string lines, string xmlprize) =>
             "{'act':'SHZRoll','msg':{'nowGold':" + gold + ",'nowIngot':20,'betLineCount':9,'betScore':" + bet + ",'normalScore':" + normal +
@@ -112,7 +112,7 @@ namespace Program.Tests
             Assert.True(Game.Shows("HallUI(Clone)/top/User/gold/Text \"4820\""), Device.Screen());
         }
 
-        // ---- D5 WZ ----
+        // ---- WZ ----
         const string Wz = "GameManager/Windows/WZGameUI(Clone)/";
         static Game WzRoom(string script = "wz.json")
         {
@@ -172,7 +172,7 @@ namespace Program.Tests
             Assert.Null(game.Received(MsgEnum.WZPlay, 0.5f));
         }
 
-        // ---- D6 Fish ----
+        // ---- Fish ----
         const string Fish = "GameManager/Windows/FishGameUI(Clone)/";
         static bool Active(string path) => Device.Find(path)?.activeInHierarchy == true;
 
@@ -232,7 +232,7 @@ namespace Program.Tests
             Assert.Null(game.Received(MsgEnum.FishShoot, 0.5f));
         }
 
-        // ---- D7 the Stock game: levels, records, rank, the hall's chat ----
+        // ---- the Stock game: levels, records, rank, the hall's chat ----
         const string Hall = "GameManager/Windows/HallUI(Clone)/", Customs = "GameManager/Windows/StockCustomsUI(Clone)/scroll/grid/page1/";
 
         [Fact]
@@ -288,7 +288,7 @@ namespace Program.Tests
             Assert.Contains("<color=#FFEB04FF>小明：</color>今天买什么", Device.Screen());
         }
 
-        // ---- D7 the Stock game: the drill room, its K-line from the stand-in's HTTP folder, buy, sell, result ----
+        // ---- the Stock game: the drill room, its K-line from the stand-in's HTTP folder, buy, sell, result ----
         const string Stock = "GameManager/Windows/StockGameUI(Clone)/";
         static string StockAction(int round, int type, long count, double price, double shizhi) =>
             "{'act':'StockAction','msg':{'uid':10001,'roomNum':700001,'nowRound':" + round + ",'type':" + type + ",'nowCount':" + count +

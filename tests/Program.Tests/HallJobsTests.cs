@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Jobs B1-B11 from the hall: own info, mail, sign-in, gifts, shop, withdraw, inviter.</summary>
+    /// <summary>From the hall: own info, mail, sign-in, gifts, shop, withdraw, inviter.</summary>
     public class HallJobsTests
     {
         const string Hall = "GameManager/Windows/HallUI(Clone)/", Shop = "GameManager/Windows/ShopUI(Clone)/",
@@ -33,7 +33,6 @@ namespace Program.Tests
             return out_.ToString();
         }
 
-        // ---- B1 ----
         [Fact]
         public void OwnInfoFromTheServerShowsInTheHallWhichAsksWhetherStillInARoom()
         {
@@ -47,7 +46,6 @@ namespace Program.Tests
             Assert.NotNull(game.Received(MsgEnum.JudgeInRoom));
         }
 
-        // ---- B3 ----
         [Fact]
         public void ReadingMailsClaimsTheAttachmentAndCountsDownTheNewMails()
         {
@@ -70,7 +68,6 @@ namespace Program.Tests
             Assert.True(Game.Until(() => !Device.Screen().Contains(Hall + "top/top/email/Text")), Device.Screen());
         }
 
-        // ---- B4 ----
         [Fact]
         public void SignInShowsTheSevenDaysAndItsRewardOnlyWhenTodayIsOpen()
         {
@@ -89,7 +86,6 @@ namespace Program.Tests
             Assert.DoesNotContain("SignUI(Clone)/sign/Text", Device.Screen());
         }
 
-        // ---- B6 ----
         [Fact]
         public void NewPlayerPackOpensOnceADayAndItsBuyOpensThePayment()
         {
@@ -107,7 +103,6 @@ namespace Program.Tests
             Assert.False(Device.Find(Pack + "czbt").activeInHierarchy);
         }
 
-        // ---- B2 ----
         [Fact]
         public void OwnInfoWindowChangesNicknameAndHeadOnlyWithThePassword()
         {
@@ -130,7 +125,6 @@ namespace Program.Tests
             Assert.True(Game.Shows(Hall + "top/User/name \"大明\""), Device.Screen());
         }
 
-        // ---- B5 ----
         [Fact]
         public void FirstLogInGiftIsClaimedOnce()
         {
@@ -144,7 +138,6 @@ namespace Program.Tests
             Assert.False(Device.Find("GameManager/Windows/GetFirstLogPrizeUI(Clone)/getbutton").GetComponent<UnityEngine.UI.Button>().interactable);
         }
 
-        // ---- B7 ----
         [Fact]
         public void ShopBuysAPropWithIngotsUntilTheyRunShort()
         {
@@ -209,7 +202,6 @@ namespace Program.Tests
             Assert.Contains(Shop + "caichan/gold/Text \"8000\"", Device.Screen());
         }
 
-        // ---- B8 ----
         [Fact]
         public void ShopPurchaseRecordsListTheServersRecharges()
         {
@@ -224,7 +216,6 @@ namespace Program.Tests
             Assert.Contains(Item + "Text2 \"30 元\"", Device.Screen());
         }
 
-        // ---- B9 ----
         [Fact]
         public void ShippingInfoIsSentAndShownAsTheServerKeptIt()
         {
@@ -245,7 +236,6 @@ namespace Program.Tests
             Assert.Contains(Ship + "id/InputField [input] \"王小明\"", Device.Screen());
         }
 
-        // ---- B10 ----
         [Fact]
         public void WithdrawingRedChipsTakesThemUntilTooFewAreLeft()
         {
@@ -265,7 +255,6 @@ namespace Program.Tests
             Assert.True(Game.Shows("您当前红包碎片不足3，请核对后再兑换！"));
         }
 
-        // ---- B11 ----
         [Fact]
         public void BindingAnInviterNeedsFiveDigitsAndGivesTheBindRewards()
         {

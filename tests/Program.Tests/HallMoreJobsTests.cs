@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Jobs B12-B22 from the hall: rebate centre, wheel, tasks, free-gold hub, ranks, share, customer service,
+    /// <summary>More from the hall: rebate centre, wheel, tasks, free-gold hub, ranks, share, customer service,
     /// settings, activities and help, broadcasts, bank (replies from hall2.json).</summary>
     public class HallMoreJobsTests
     {
@@ -18,7 +18,6 @@ namespace Program.Tests
         }
         static void Shows(string text) => Assert.True(Game.Shows(text), Device.Screen());
 
-        // ---- B12 ----
         [Fact]
         public void RebateCentreFromTheHallListsChildrenAndRebates()
         {
@@ -32,7 +31,6 @@ namespace Program.Tests
             Assert.NotNull(game.Received(MsgEnum.FLTixianRecord));
         }
 
-        // ---- B13 ----
         [Fact]
         public void WheelStopsOnTheRepliedPrizeAndRefusesWithTooLittleGold()
         {
@@ -54,7 +52,6 @@ namespace Program.Tests
             Shows("金币不足");
         }
 
-        // ---- B14 ----
         [Fact]
         public void TasksBoxesRedRainAndRedChipBox()
         {
@@ -102,7 +99,6 @@ namespace Program.Tests
             Shows("你当前没有红包");
         }
 
-        // ---- B15 ----
         [Fact]
         public void FreeGoldHubSignOpensSignWindowOnTheReply()
         {
@@ -120,7 +116,6 @@ namespace Program.Tests
             Assert.True(Game.Until(() => !Device.Screen().Contains("FreeGoldUI(Clone)")));
         }
 
-        // ---- B16 ----
         [Fact]
         public void WealthRankFromTheHallAndGameRankFromTheSlot()
         {
@@ -146,7 +141,6 @@ namespace Program.Tests
         static string RankReply(string sumType, string items) => ("{'act': 'GetRankInfo', 'msg': {'sumType': '" + sumType + "', 'rankPrizeInfo': '', 'items': [" + items
             + "], 'selfInfo': {'rank': 3, 'nickName': '小明', 'headUrl': '1', 'prize': -100}}}").Replace('\'', '"');
 
-        // ---- B17 ----
         [Fact]
         public void ShareShootsTheScreenSaysPhoneOnlyAndAsksForTheBinding()
         {
@@ -161,7 +155,6 @@ namespace Program.Tests
             Shows("您还没有绑定推荐人");
         }
 
-        // ---- B18 ----
         [Fact]
         public void CustomerServiceOpensItsAddressAndCopiesTheContact()
         {
@@ -178,7 +171,6 @@ namespace Program.Tests
             Assert.Equal("客服微信：kefu8888", GUIUtility.systemCopyBuffer);
         }
 
-        // ---- B19 ----
         const string Sys = W + "SetUI(Clone)/grid/system/system/";
         [Fact]
         public void SettingsKeepSoundMusicBackgroundAndResolutionAcrossTwoStarts()
@@ -223,7 +215,6 @@ namespace Program.Tests
                 Assert.Equal("dating2", PDKGameController.UI.Bgs.sprite.name); // GameUIBase.SetBG reads gameBG
             }
         }
-        // ---- B20 ----
         [Fact]
         public void ActivityFinishesOnceAndHelpShowsThePageOfTheGame()
         {
@@ -245,7 +236,6 @@ namespace Program.Tests
             Assert.DoesNotContain("pages/0/", Device.Screen());
         }
 
-        // ---- B21 ----
         [Fact]
         public void PushedBroadcastsNoticeMessagePopupAndRewardShowInCommonUI()
         {
@@ -267,7 +257,6 @@ namespace Program.Tests
             Assert.DoesNotContain("您的账号在别处登录", Device.Screen());
         }
 
-        // ---- B22 ----
         const string Bank = W + "BankUI(Clone)/bgs/";
         [Fact]
         public void BankFromTheCarGameDepositsWithdrawsAndRefusesEmptyOrNegativeAmounts()

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Library jobs U2-U9 (jobs.md section U): public calls that no screen uses, called as a caller would.</summary>
+    /// <summary>Library calls that no screen uses, called as a caller would.</summary>
     public class LibraryJobsTests
     {
         sealed class Host : MonoBehaviour { }
@@ -19,9 +19,9 @@ namespace Program.Tests
         static List<int> Ints(string s) => s.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
         static string Groups(List<List<int>> g) => string.Join("|", g.Select(l => string.Join(" ", l)));
 
-        // ---- U2 PokerCore ----
+        // ---- PokerCore ----
         [Fact]
-        public void U2_PokerCoreFindsWhatBeatsASingle()
+        public void PokerCoreFindsWhatBeatsASingle()
         {
             PlayerLoop.Reset();
             new GameObject("core").AddComponent<PokerCore>();
@@ -42,16 +42,16 @@ namespace Program.Tests
         [InlineData("15 20 23 54 59 62", "2 7 10", "15 20 23")]                // one-suit 5-10-K: a higher suit only
         [InlineData("106 3", "104", "106")]                                    // big joker over small
         [InlineData("106 107", "104 105", "106 107")]                          // big jokers over small jokers
-        public void U2_PokerCoreRules(string hand, string play, string expected)
+        public void PokerCoreRules(string hand, string play, string expected)
         {
             PlayerLoop.Reset();
             var core = new GameObject("core").AddComponent<PokerCore>();
             Assert.Equal(expected, Groups(core.Get(Ints(hand), Ints(play))));
         }
 
-        // ---- U3 Tool (was MyTool) ----
+        // ---- Tool (was MyTool) ----
         [Fact]
-        public void U3_ToolTimeTextFilesAndTween()
+        public void ToolTimeTextFilesAndTween()
         {
             PlayerLoop.Reset();
             Application.persistentDataPath = TempDir();
@@ -78,7 +78,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void U3_ToolTimePassedAndLeft()
+        public void ToolTimePassedAndLeft()
         {
             static string At(TimeSpan d) => DateTime.Now.Add(d).ToString("yyyy-MM-dd HH:mm:ss");
             Assert.Equal("2天前", Tool.GetTimePass(At(TimeSpan.FromHours(-50))));
@@ -90,7 +90,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void U3_ToolDownTextGivesTheTextOrNullAfterARetry()
+        public void ToolDownTextGivesTheTextOrNullAfterARetry()
         {
             using var game = Serve();
             string text = "", missing = "";
@@ -100,7 +100,7 @@ namespace Program.Tests
             Assert.Equal("hello", text);
         }
 
-        // ---- U4 Adler32 (internal to its zlib port: called through reflection) ----
+        // ---- Adler32 (internal to its zlib port: called through reflection) ----
         static long Adler(long adler, byte[] buf, int index = 0, int len = -1)
         {
             var t = typeof(Tool).Assembly.GetType("ComponentAce.Compression.Libs.zlib.Adler32");
@@ -109,14 +109,14 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void U4_Adler32Checksum()
+        public void Adler32Checksum()
         {
             Assert.Equal(1L, Adler(0, null));
             Assert.Equal(0x11E60398L, Adler(1, Encoding.ASCII.GetBytes("Wikipedia")));
         }
 
         [Fact]
-        public void U4_Adler32LongBuffersAndRunningUpdate()
+        public void Adler32LongBuffersAndRunningUpdate()
         {
             // all 0xFF: the worst case for the NMAX blocks; checked against the plain definition
             var buf = Enumerable.Repeat((byte)0xFF, 20000).ToArray();
@@ -126,9 +126,9 @@ namespace Program.Tests
             Assert.Equal(Adler(1, buf), Adler(Adler(1, buf, 0, 7001), buf, 7001, 12999));
         }
 
-        // ---- U5 MyRandom ----
+        // ---- MyRandom ----
         [Fact]
-        public void U5_MyRandomDraws()
+        public void MyRandomDraws()
         {
             Assert.Equal(Enumerable.Range(3, 10), MyRandom.GetRanList(3, 13).OrderBy(i => i));
             Assert.Equal(1, MyRandom.RangeListProb(new List<int> { 0, 7, 0 }));
@@ -140,7 +140,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void U5_MyRandomWeightedDrawsFavourLowValues()
+        public void MyRandomWeightedDrawsFavourLowValues()
         {
             foreach (Func<int> draw in new Func<int>[] { () => MyRandom.RangeFormat(1, 5), () => MyRandom.RangeFormatSupper(1, 5) })
             {
@@ -150,7 +150,7 @@ namespace Program.Tests
             }
         }
 
-        // ---- U6 downloaders, against the server stand-in's HTTP folder ----
+        // ---- downloaders, against the server stand-in's HTTP folder ----
         static readonly byte[] Apk = Enumerable.Range(0, 100000).Select(i => (byte)(i * 7 % 251)).ToArray();
 
         static Game Serve()
@@ -188,7 +188,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void U6_DownloadersFetchAFile()
+        public void DownloadersFetchAFile()
         {
             using var game = Serve();
             var d = new Downloads();
@@ -198,7 +198,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void U6_DownloadersResumeAPartialFile()
+        public void DownloadersResumeAPartialFile()
         {
             using var game = Serve();
             var d = new Downloads();
@@ -211,7 +211,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void U6_DownLoadStartsFreshOrKeepsAWholeFile()
+        public void DownLoadStartsFreshOrKeepsAWholeFile()
         {
             using var game = Serve();
             string path = Application.persistentDataPath + "/a.txt", url = Url(game, "a.txt");
@@ -229,7 +229,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void U6_DownloadersReportAMissingFile()
+        public void DownloadersReportAMissingFile()
         {
             using var game = Serve();
             string url = Url(game, "none.apk");
@@ -245,7 +245,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void U6_DownloadersReportAConnectionDroppedMidFile()
+        public void DownloadersReportAConnectionDroppedMidFile()
         {
             using var game = new Game();
             // a server that promises 100000 bytes, sends three and closes
@@ -278,9 +278,9 @@ namespace Program.Tests
             listener.Stop();
         }
 
-        // ---- U7 MyConfiger, AssetConfiger ----
+        // ---- MyConfiger, AssetConfiger ----
         [Fact]
-        public void U7_ConfigersWriteAndReadLines()
+        public void ConfigersWriteAndReadLines()
         {
             string dir = TempDir(), p = dir + "/my.txt", q = dir + "/asset.txt";
             MyConfiger.WriteText(p, "a");
@@ -294,7 +294,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void U7_MyConfigerReplacesOrMissesAFile()
+        public void MyConfigerReplacesOrMissesAFile()
         {
             string p = TempDir() + "/my.txt";
             Assert.Empty(MyConfiger.ReadTextWithLine(p));
@@ -304,9 +304,9 @@ namespace Program.Tests
             Assert.Equal(new[] { "c" }, MyConfiger.ReadTextWithLine(p));
         }
 
-        // ---- U8 MySceneManager ----
+        // ---- MySceneManager ----
         [Fact]
-        public void U8_MySceneManagerSwitchingSceneKeepsOnlyDontDestroyOnLoad()
+        public void MySceneManagerSwitchingSceneKeepsOnlyDontDestroyOnLoad()
         {
             PlayerLoop.Reset();
             var scene = new GameObject("scene");
@@ -317,9 +317,9 @@ namespace Program.Tests
             Assert.True(!scene && kept);
         }
 
-        // ---- U9 GameTypeGetName ----
+        // ---- GameTypeGetName ----
         [Fact]
-        public void U9_GameTypeNames()
+        public void GameTypeNames()
         {
             Assert.Equal("智赛场", GameTypeGetName.GetName(22));
             Assert.Equal("俱乐部", GameTypeGetName.GetName(GameType.club));

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Jobs A4-A9: log in (account, start argument, guest, phone), remembered accounts, agreement, log out.</summary>
+    /// <summary>Log in (account, start argument, guest, phone), remembered accounts, agreement, log out.</summary>
     public class LogInJobsTests
     {
         const string Log = "GameManager/Windows/LogUI(Clone)/", Phone = "GameManager/Windows/PhoneLogUI(Clone)/";
@@ -28,7 +28,6 @@ namespace Program.Tests
 
         static JSONObject Json(string message) => new JSONObject(message);
 
-        // ---- A4 ----
         [Fact]
         public void TypedAccountLogsInToHallWithRepliedUser()
         {
@@ -56,7 +55,6 @@ namespace Program.Tests
             Assert.True(Game.Shows("ID：10001"));
         }
 
-        // ---- A5 ----
         [Fact]
         public void GuestLogsInWithNicknameFromTheNameList()
         {
@@ -70,7 +68,6 @@ namespace Program.Tests
             Assert.Equal(("3", "清风徐来", 1), (sent.GetString("wxid"), sent.GetString("nickname"), sent.GetInt("lastLogType")));
         }
 
-        // ---- A6 ----
         [Fact]
         public void PhoneCodeRegistersThenPhoneLogInReachesHall()
         {
@@ -102,7 +99,6 @@ namespace Program.Tests
             Assert.DoesNotContain(game.Server.Received, m => Json(m).GetInt("act") != (int)MsgEnum.heart);
         }
 
-        // ---- A7 ----
         [Fact]
         public void RememberedAccountIsOfferedOnTheNextStart()
         {
@@ -125,7 +121,6 @@ namespace Program.Tests
             Assert.Contains("accountInputField [input] \"10001\"", Device.Screen());
         }
 
-        // ---- A8 ----
         [Fact]
         public void AgreeingInTheAgreementWindowLetsPhoneLogInOpen()
         {
@@ -142,7 +137,6 @@ namespace Program.Tests
             Assert.Contains("window " + Phone.TrimEnd('/'), Device.Screen());
         }
 
-        // ---- A9 ----
         [Fact]
         public void LogOutReturnsToLogInAndReconnects()
         {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>D1 四川麻将 and D2 跑得快: a hand from joining the room to the results, the other seats pushed by the server</summary>
+    /// <summary>四川麻将 and 跑得快: a hand from joining the room to the results, the other seats pushed by the server</summary>
     public class MahjongPdkJobsTests
     {
         const string Log = "GameManager/Windows/LogUI(Clone)/", Phone = "GameManager/Windows/PhoneLogUI(Clone)/";
@@ -59,7 +59,6 @@ namespace Program.Tests
         static string MJPlayer(long uid, string name, int temp, int all, string more = "") =>
             $"{{\"uid\":{uid},\"nickName\":\"{name}\",\"headUrl\":\"1\",\"tempScore\":{temp},\"allScore\":{all}{more}}}";
 
-        // ---- D1 ----
         [Fact]
         public void MahjongDealsAThreePlayerRoom()
         {
@@ -216,7 +215,6 @@ namespace Program.Tests
             Assert.Contains("\"choose\":1", game.Received(MsgEnum.SCMJFowardApplyStart));
         }
 
-        // ---- D2 ----
         // ours: pairs of 3, 5, 7, J, A, 2 and single 4, 8, 10, K (no straight of five); 小红 holds 4s, 小刚 the high cards
         const string PdkCards = "{\"0\":[0,13,27,2,15,4,5,7,8,21,10,11,24,12,30,38],\"1\":[1,40,14,3,16,6,19,9,22,23,25,26,28,29,31,32],\"2\":[33,34,35,36,37,39,41,42,43,44,45,46,47,48,49,50]}";
         static void JoinPdk(Game game, long self, int roomType)

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>A3 connect, heartbeat and reconnect over the socket and the websocket; the share window's QR code.</summary>
+    /// <summary>Connect, heartbeat and reconnect over the socket and the websocket; the share window's QR code.</summary>
     public class NetTests
     {
         const string Script = "{\"AccountLog\": {\"act\": \"AccountLog\", \"msg\": {\"uid\": 7, \"nickName\": \"tester\", \"gold\": 500, \"headUrl\": \"1\"}}, \"heart\": {\"act\": \"heart\", \"msg\": {\"now\": \"0\"}}}";
@@ -35,7 +35,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A3_SocketConnectsAndAnsweredHeartsKeepItInTheHall()
+        public void SocketConnectsAndAnsweredHeartsKeepItInTheHall()
         {
             using var game = Start(GameManager.NetType.socket);
             LogInToHall();
@@ -45,7 +45,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A3_WebsocketConnectsThroughBestWebsocketAndAMessageGoesEachWay()
+        public void WebsocketConnectsThroughBestWebsocketAndAMessageGoesEachWay()
         {
             using var game = Start(GameManager.NetType.websocket);
             Assert.True(Game.Shows("服务器连接成功"), Device.Screen()); // content came in over the websocket

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Jobs C1-C11: create and join rooms, gold/ingot rooms, leave/dissolve, in-room chat, player card, GPS, club, replay.</summary>
+    /// <summary>Create and join rooms, gold/ingot rooms, leave/dissolve, in-room chat, player card, GPS, club, replay.</summary>
     public class RoomJobsTests
     {
         const string Hall = "GameManager/Windows/HallUI(Clone)/", Join = "GameManager/Windows/JoinUI(Clone)/", Create = "GameManager/Windows/CreateUI(Clone)/";
@@ -23,7 +23,6 @@ namespace Program.Tests
             foreach (char c in digits) Device.Click(Join + "numgrid/" + (c == '<' ? "del" : c.ToString()));
         }
 
-        // ---- C1 ----
         [Fact]
         public void CreatedPdkRoomIsJoinedAndShowsItsNumberAndRounds()
         {
@@ -42,7 +41,6 @@ namespace Program.Tests
             Assert.Equal(123456, Json(game.Received(MsgEnum.JoinRoom)).GetInt("roomNum"));
         }
 
-        // ---- C2 ----
         [Fact]
         public void SixDigitsJoinTheRoomOfTheRepliedGame()
         {
@@ -74,7 +72,6 @@ namespace Program.Tests
             Assert.Contains("window GameManager/Windows/HallUI(Clone)", Device.Screen());
         }
 
-        // ---- C3 ----
         [Fact]
         public void GoldAndIngotRoomListsJoinTheChosenRoom()
         {
@@ -123,7 +120,6 @@ namespace Program.Tests
             Assert.True(Game.Shows("敬请期待"), Device.Screen());
         }
 
-        // ---- C4 ----
         const string Sure = "GameManager/CommonUI(Clone)/popUP/button/sure";
 
         [Fact]
@@ -182,7 +178,6 @@ namespace Program.Tests
             Assert.Contains("score \"-30\"", Device.Screen());
         }
 
-        // ---- C5 ----
         [Fact]
         public void ChatBubblesPlayerCardFacesAndGpsDistancesInADZRoom()
         {
@@ -235,7 +230,6 @@ namespace Program.Tests
             Assert.True(Game.Shows("players/player1/speak/text \"快点吧\""), Device.Screen());
         }
 
-        // ---- C6 ----
         const string ClubJoin = "GameManager/Windows/ClubCreateOrJoinUI(Clone)/";
 
         [Fact]
@@ -267,7 +261,6 @@ namespace Program.Tests
             Assert.Equal(888001, Json(game.Received(MsgEnum.ClubApplyJoin)).GetInt("clubid"));
         }
 
-        // ---- C7 ----
         const string Club = "GameManager/Windows/ClubUI(Clone)/";
 
         static void OpenClub()
@@ -302,7 +295,6 @@ namespace Program.Tests
             Assert.True(Game.Until(() => !Device.Screen().Contains("阿珍")), Device.Screen());
         }
 
-        // ---- C8 ----
         [Fact]
         public void ClubMembersArePromotedLimitedKickedAndIQuit()
         {
@@ -332,7 +324,6 @@ namespace Program.Tests
             Assert.Contains("周末牌局", Device.Screen());
         }
 
-        // ---- C9 ----
         [Fact]
         public void ClubRoomsAreJoinedAndClosed()
         {
@@ -357,7 +348,6 @@ namespace Program.Tests
             Assert.True(Game.Shows("window GameManager/Windows/PDKGameUI(Clone)"), Device.Screen());
         }
 
-        // ---- C10 ----
         [Fact]
         public void AutoRoomRuleSetsAreShownSavedAndKept()
         {
@@ -394,7 +384,6 @@ namespace Program.Tests
             Assert.Contains("fangan1/Text \"方案2（开启中）\"", Device.Screen());
         }
 
-        // ---- C11 ----
         [Fact]
         public void ReplayControlsPauseAndChangeTheSpeed()
         {

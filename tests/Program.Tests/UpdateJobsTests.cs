@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>A1/A2: the start given the update address (useLocal off) reads configer.txt from the stand-in's HTTP folder.</summary>
+    /// <summary>The start given the update address (useLocal off) reads configer.txt from the stand-in's HTTP folder.</summary>
     public class UpdateJobsTests
     {
         const string Configer = "IP:127.0.0.1\nPost:PORT\ndate:DATE\nVersionUpInfo:x\nAddress:127.0.0.1/AppDown/index.aspx?\nversion:VERSION\nContent:发现新版本|请更新\n";
@@ -33,7 +33,7 @@ namespace Program.Tests
         static bool Paced(Func<bool> done) => Game.Paced(done, 10000);
 
         [Fact]
-        public void A1_ConfigerNamesTheServerAndTheLogInWindowOpens()
+        public void ConfigerNamesTheServerAndTheLogInWindowOpens()
         {
             using var game = Start("1.0", out var log);
             Assert.True(Paced(() => Device.Screen().Contains("服务器连接成功")), Device.Screen());
@@ -43,7 +43,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A2_HigherVersionStopsTheStart()
+        public void HigherVersionStopsTheStart()
         {
             using var game = Start("9.0", out var log);
             Assert.True(Paced(() => Device.Screen().Contains("读取配置成功")), Device.Screen());
@@ -61,7 +61,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void A2_OnAndroidHigherVersionOpensTheUpdateWindowThatDownloadsTheApk() => OnAndroid(() =>
+        public void OnAndroidHigherVersionOpensTheUpdateWindowThatDownloadsTheApk() => OnAndroid(() =>
         {
             using var game = Start("9.0", out var log, "2", apk: "made-up apk");
             Assert.True(Paced(() => Device.Screen().Contains("下载完成")), Device.Screen());
@@ -74,7 +74,7 @@ namespace Program.Tests
         });
 
         [Fact]
-        public void A2_OnAndroidAMissingApkIsReported() => OnAndroid(() =>
+        public void OnAndroidAMissingApkIsReported() => OnAndroid(() =>
         {
             using var game = Start("9.0", out var log, "2");
             Assert.True(Paced(() => Device.Screen().Contains("下载失败，下载资源不存在")), Device.Screen());

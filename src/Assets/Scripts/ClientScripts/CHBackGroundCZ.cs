@@ -35,7 +35,7 @@ public class CHBackGroundCZ : MonoBehaviour {
     }
     private void OnEnable()
     {
-        info.text = "剩余代理卡：" + (GameManager.user.managerGold / 11000000d).ToString();
+        info.text = "剩余代理卡：" + (GameManager.user.managerGold / BackUI.oneKaGold).ToString();
         if (GameManager.user.isManager >= 6)
         {
             info.text = " ";
@@ -75,7 +75,7 @@ public class CHBackGroundCZ : MonoBehaviour {
         nowCount = long.Parse(count.text);
         if (!isCZGold)
         {
-            nowCount *= 11000000;
+            nowCount *= BackUI.oneKaGold;
         }
     }
     void OnSureCZGold()
@@ -131,7 +131,7 @@ public class CHBackGroundCZ : MonoBehaviour {
             else
             {
                 GameManager.user.managerGold -= data.GetInt64("goldCount");
-                info.text = "剩余代理卡：" + (GameManager.user.managerGold / 11000000D).ToString();
+                info.text = "剩余代理卡：" + (GameManager.user.managerGold / BackUI.oneKaGold).ToString();
             }
         }
     }

@@ -239,7 +239,7 @@ public class CHBackGroundCZRecord : MonoBehaviour
     public void ResSum(JSONObject data)
     {
         allCount = data.GetInt("count");
-        allInfo.text = "总充值：" + (data.GetInt64("czCount") / 11000000L).ToString() + "卡   总条数 " + allCount;
+        allInfo.text = "总充值：" + (data.GetInt64("czCount") / BackUI.oneKaGold).ToString() + "卡   总条数 " + allCount;
     }
 
 

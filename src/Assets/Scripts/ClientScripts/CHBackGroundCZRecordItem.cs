@@ -21,7 +21,7 @@ public class CHBackGroundCZRecordItem : MonoBehaviour
         remark.text = data.GetString("remark");
         user.text = data.GetString("managerid");
         touser.text = data.GetString("targetid");
-        count.text = (data.GetInt64("czCount") / 11000000L).ToString();
+        count.text = (data.GetInt64("czCount") / BackUI.oneKaGold).ToString();
         daili.gameObject.SetActive(data.GetInt("isManagerGold") == 1);
         time.text = data.GetString("time");
         type.text = data.GetInt("isManagerGold") == 0 ? "玩家币" : "代理币";

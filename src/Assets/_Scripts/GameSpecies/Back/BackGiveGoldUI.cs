@@ -136,7 +136,7 @@ public class BackGiveGoldUI : MonoBehaviour {
         {
             if (GameManager.user.isManager >= 6)
             {
-                count *= 11000000;
+                count *= BackUI.oneKaGold;
             }
             else
             {
@@ -329,7 +329,7 @@ public class BackGiveGoldUI : MonoBehaviour {
         long sumGet = data.GetInt64("sumGet");
         long giveCount = data.GetInt64("giveCount");
         long getCount = data.GetInt64("getCount");
-        sumText_t.text = "总转出条数：" + giveCount.ToString() + " 总计："+ (sumGive / 11000000).ToString() + "卡 " +
-            "总被转入条数：" + getCount.ToString() + " 总计：" + (sumGet / 11000000).ToString() + "卡";
+        sumText_t.text = "总转出条数：" + giveCount.ToString() + " 总计："+ (sumGive / BackUI.oneKaGold).ToString() + "卡 " +
+            "总被转入条数：" + getCount.ToString() + " 总计：" + (sumGet / BackUI.oneKaGold).ToString() + "卡";
     }
 }

@@ -36,7 +36,7 @@ public class BackGiveGoldItem : MonoBehaviour
         gameObject.SetActive(true);
         fromUID.text = data.GetString("fromUID");
         toUID.text = data.GetString("toUID");
-        count.text = (data.GetInt64("count") / 11000000).ToString();
+        count.text = (data.GetInt64("count") / BackUI.oneKaGold).ToString();
         remark.text = data.GetString("remark");
         time.text = data.GetString("time");
     }

@@ -152,27 +152,21 @@ public class CHBackGroundCZRecord : MonoBehaviour
         }
         CommonController.ShowLog(true);
         JSONObject json = new JSONObject();
-        long targetUid;
+        long targetUid = 0, managerId = 0;
+        if ((!string.IsNullOrEmpty(findInputField_t.text) && !long.TryParse(findInputField_t.text, out targetUid))
+            || (!string.IsNullOrEmpty(findInputFieldManagerID_t.text) && !long.TryParse(findInputFieldManagerID_t.text, out managerId)))
+        {
+            CommonController.ShowLog(false);
+            CommonController.ShowMessage("请输入要查询的ID", 2);
+            return;
+        }
         if (!string.IsNullOrEmpty(findInputField_t.text))
         {
-            if (!long.TryParse(findInputField_t.text, out targetUid))
-            {
-                CommonController.ShowLog(false);
-                CommonController.ShowMessage("请输入要查询的ID", 2);
-                return;
-            }
             json.AddField("targetUID", targetUid);
         }
 
-        long managerId;
         if (!string.IsNullOrEmpty(findInputFieldManagerID_t.text))
         {
-            if (!long.TryParse(findInputFieldManagerID_t.text, out managerId))
-            {
-                CommonController.ShowLog(false);
-                CommonController.ShowMessage("请输入要查询的ID", 2);
-                return;
-            }
             json.AddField("managerid", managerId);
         }
         if (self_t.isOn || GameManager.user.isManager == 0)

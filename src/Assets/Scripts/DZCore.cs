@@ -3085,8 +3085,8 @@ public class DZCore : MonoBehaviour
         }
 
 
-        List<int> lais = temp.FindAll(go => go % 13 == lai % 13 && go < 65);        int laicount = lais.Count;
-
+        List<int> lais = temp.FindAll(go => go % 13 == lai % 13 && go < 65);
+        int laicount = lais.Count;
         List<int> remain = new List<int>();
         CopyTo(temp, remain);
         foreach (int rr in lais)

@@ -60,10 +60,7 @@ public class GzchRecord : MonoBehaviour
 
     public void SetRecord(List<int> records)
     {
-        if (this.records != records)
-        {
-            this.records = records;
-        }
+        this.records = records;
 
         ShowRecord(records);
     }

@@ -64,10 +64,7 @@ public class PpcRecord : MonoBehaviour
 
 	public void SetRecord(List<int> records)
 	{
-        if (this.records != records)
-        {
-            this.records = records;
-        }
+        this.records = records;
         ShowRecord(records);
     }
 

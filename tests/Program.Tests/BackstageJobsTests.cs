@@ -158,10 +158,14 @@ namespace Program.Tests
             {
                 Device.Click(Back + "gameset/tabs/" + tab);
                 Assert.True(Game.Shows(panel + "/" + shown), Device.Screen());
-                if (tab == "ppc") { Device.Type(Back + "gameset/ppc/maxhold", "5"); Device.Type(Back + "gameset/ppc/revenue", "4"); }
+                if (tab == "ppc") Device.Type(Back + "gameset/ppc/shangzhuanggold", "65000");
                 Device.Click(Back + "gameset/" + panel + "/save");
                 Assert.NotNull(game.Received(save));
             }
+            // the ppc save carries what its panel shows: the read's max hold and pool share, the edited robot banker gold
+            var ppc = Json(game.Received(MsgEnum.PPC_ChangeSet));
+            Assert.Equal((4, 70, 65000L, 20000L, 40000L), (ppc.GetInt("maxHold"), ppc.GetInt("poolPercent"),
+                ppc.GetInt64("anticipatedRobotBankerGold"), ppc.GetInt64("leastRobotBankerGold"), ppc.GetInt64("systemGoldPool")));
             Device.Click(Back + "gameset/tabs/ch");
             Device.Type(Back + "gameset/chehang/xiazhu", "1,10,50,100,500");
             Device.Click(Back + "gameset/chehang/save");

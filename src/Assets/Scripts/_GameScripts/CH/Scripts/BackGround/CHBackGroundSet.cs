@@ -42,6 +42,9 @@ public class CHBackGroundSZPpc : MonoBehaviour {
         xiazhuanggold.text = dataSourcePpc.leastRobotBankerGold.ToString();
         shangzhuanggold.text = dataSourcePpc.anticipatedRobotBankerGold.ToString();
         systemGoldPool.text = dataSourcePpc.systemGoldPool.ToString();
+        maxhold.text = dataSourcePpc.maxHold.ToString();
+        revenue.text = dataSourcePpc.revenue.ToString();
+        poolpercent.text = dataSourcePpc.poolPercent.ToString();
         string str = "";
         for (int i = 0; i < dataSourcePpc.betListConfiger.Count - 1; i++) {
             str += dataSourcePpc.betListConfiger[i].ToString();
@@ -59,7 +62,7 @@ public class CHBackGroundSZPpc : MonoBehaviour {
     }
 
     public void SendSave() {
-        CHSetInfo info = new CHSetInfo();
+        PPC_SetInfo info = new PPC_SetInfo();
         if (string.IsNullOrEmpty(xiazhu.text)) {
             CommonController.ShowMessage("下注金额设置为空", 2f);
             return;
@@ -81,8 +84,12 @@ public class CHBackGroundSZPpc : MonoBehaviour {
         info.maxHold = int.Parse(maxhold.text);
         info.revenue = int.Parse(revenue.text);
         info.allMaxBet = long.Parse(allMaxBet.text);
+        info.systemGoldPool = long.Parse(systemGoldPool.text);
+        info.leastRobotBankerGold = long.Parse(xiazhuanggold.text);
+        info.anticipatedRobotBankerGold = long.Parse(shangzhuanggold.text);
+        info.poolPercent = int.Parse(poolpercent.text);
 
-        MyClient.ins.Send<CHSetInfo>(MsgEnum.PPC_ChangeSet, info);
+        MyClient.ins.Send<PPC_SetInfo>(MsgEnum.PPC_ChangeSet, info);
     }
 
     //解析下注位置

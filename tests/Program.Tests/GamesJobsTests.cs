@@ -177,6 +177,21 @@ namespace Program.Tests
         static bool Active(string path) => Device.Find(path)?.activeInHierarchy == true;
 
         [Fact]
+        public void FishShootsForASevenDigitUser()
+        {
+            using var game = new Game(Game.Scripts("login.json", "fish.json").Replace("10001", "1234567"));
+            Assert.True(Game.Shows("服务器连接成功"), Device.Screen());
+            Game.AccountLog("1234567", "123");
+            Assert.True(Game.Shows("ID：1234567"), Device.Screen());
+            Device.Click("GameManager/Windows/HallUI(Clone)/games/normal");
+            Device.Click("GameManager/Windows/HallUI(Clone)/normal/join");
+            foreach (char c in "900001") Device.Click("GameManager/Windows/JoinUI(Clone)/numgrid/" + c);
+            Assert.True(Game.Shows(Fish + "players/seat0/Image/gold/Text \"5000\""), Device.Screen());
+            Device.Hold(Fish + "bg", 1f);
+            Assert.NotNull(game.Received(MsgEnum.FishShoot));   // its bullet id (uid, then the time in ms) is past a long's digits
+        }
+
+        [Fact]
         public void FishShowsFishShotsCatchesAndWavesAndLeaves()
         {
             using var game = Game.InHall("fish.json");

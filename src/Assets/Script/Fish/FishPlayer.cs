@@ -146,7 +146,7 @@ public class FishPlayer : PlayerBase
                 if ((Time.time - atknow) > atkDelay&&fishplayerinfo.gold>= FishGameController.UI.roomInfo.shootScoreList[gunIndex])
                 {
                     atknow = Time.time;
-                    SID = long.Parse(fishplayerinfo.uid.ToString() + ConvertDateTimeInt(false));
+                    SID = fishplayerinfo.uid * 10000000000000 + ConvertDateTimeInt(false);
                     fishplayerinfo.gold -= FishGameController.UI.roomInfo.shootScoreList[gunIndex];
                     CreateFishShootInfo();
                     InsBullet(0);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -137,6 +138,16 @@ namespace Program.Tests
             Device.Click(Dz + "selftuoguan");
             Assert.Equal(0, new JSONObject(game.Received(MsgEnum.DZPlayerIszidong)).GetInt("iszidong"));
         }
+        [Fact]
+        public void DzHintInAHandWithoutWildsTakesNoCardAsWild()
+        {
+            var core = new GameObject("dzGame").AddComponent<DZCore>();
+            var hand = new List<int> { 3, 16, 9, 22, 30 };   // two pairs (ranks 3 and 9) and a single
+            core.Get(new List<int>(hand), new List<int> { 4, 17 }, 2, 3, 0);   // a hand whose wild is rank 3
+            var hints = core.Get(new List<int>(hand), new List<int> { 4, 17 }, 2, -1, 0);   // the next hand has none
+            Assert.Equal(new[] { "9,22" }, hints.Select(h => string.Join(",", h.cards)));
+        }
+
         const string Nn = "GameManager/Windows/NNGameUI(Clone)/";
         static string Q(string json) => json.Replace('\'', '"');
 

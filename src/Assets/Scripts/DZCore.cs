@@ -163,6 +163,8 @@ public class DZCore : MonoBehaviour
         this.nextPlayerCardsCount = nextPlayerCardsCount;
         if (lai >= 0) {
             this.lai = lai % 13;
+        } else {
+            this.lai = -2;
         }
 
         canplay.Clear();

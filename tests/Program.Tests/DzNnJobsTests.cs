@@ -214,6 +214,16 @@ namespace Program.Tests
             Device.Click(Nn + "playerGrid/playerItem(Clone)/handGrid/card3");
             Assert.True(Game.Shows("请选择三张可以凑成牛牛的牌"), Device.Screen());
             Assert.Contains("showNN/t3 \"20\"", Device.Screen());
+            // the next hand has no cow: the panel starts empty, so one card lifted shows alone
+            Device.Click(Nn + "needliangpai/liang");
+            Assert.NotNull(game.Received(MsgEnum.NNLiangpai));
+            Game.Until(() => false, 0.5f);   // the reply shows the hand
+            game.Server.Push(Q("{'act':'NNStart','msg':{'nowRound':2,'all':[{'uid':10003,'cards':[1,14,27,40,-1]},{'uid':10004,'cards':[-1,-1,-1,-1,-1]},{'uid':10005,'cards':[-1,-1,-1,-1,-1]}]}}"));
+            Assert.True(Game.Until(() => NNGameController.UI.nowFirstPlayer.handCards[0].cardId == 1));
+            game.Server.Push(Q("{'act':'NNGetCardS','msg':{'all':[{'uid':10003,'cards':[1,14,27,40,2]},{'uid':10004,'cards':[-1,-1,-1,-1,-1]},{'uid':10005,'cards':[-1,-1,-1,-1,-1]}]}}"));
+            Assert.True(Game.Until(() => Device.Find(Nn + "showNN")?.activeInHierarchy == true));
+            Device.Click(Nn + "playerGrid/playerItem(Clone)/handGrid/card0");
+            Assert.True(Game.Shows("showNN/t0 \"1\""), Device.Screen());
         }
     }
 }

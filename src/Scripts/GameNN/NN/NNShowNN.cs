@@ -109,10 +109,10 @@ public class NNShowNN : MonoBehaviour {
 	public void DefaultShow()
 	{
 		np.ReCardsPos();
+		recordCards.Clear();
 		NNCore core = NNCore.ins;
 		if (core.ClickNiu(np.GetHandCards()) > 0)
 		{
-			recordCards.Clear();
 
 			np.handCards.Find(
                     delegate (NNCard go) {

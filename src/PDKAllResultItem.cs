@@ -15,6 +15,7 @@ public class PDKAllResultItem : MonoBehaviour
         nametext.text = info.nickName;
         uidtext.text = info.uid.ToString();
         zhadantext.text = info.allBomb.ToString();
+        defen.Set(info.allScore >= 0 ? "+" : "-", info.allScore);
         win.gameObject.SetActive(info.allScore >= 0);
         fail.gameObject.SetActive(info.allScore < 0);
         Debug.Log("info.uid:" +

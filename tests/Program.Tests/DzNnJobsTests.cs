@@ -97,6 +97,8 @@ namespace Program.Tests
             Device.Click("GameManager/Windows/DZSingleResultUI(Clone)/button/allresult");
             Assert.True(Game.Shows("DZAllResultUI(Clone)/banker/banker \"我\""), Device.Screen());
             Assert.Contains("uid \"ID:10005\"", Device.Screen());
+            Assert.Equal(new[] { "-12", "+6", "+6" }, Device.Find("GameManager/Windows/DZAllResultUI(Clone)")
+                .GetComponentsInChildren<DZAllResultItem>().Select(item => item.defen.str));   // each one's total score
         }
 
         [Fact]

@@ -296,6 +296,8 @@ namespace Program.Tests
             string screen = Device.Screen();
             Assert.Contains("PDKAllResultUI(Clone)/fangzhutext \"我\"", screen);
             Assert.Contains("PDKAllResultUI(Clone)/zhadantext \"2\"", screen);
+            Assert.Equal(new[] { "-10", "+20", "-10" }, Device.Find("GameManager/Windows/PDKAllResultUI(Clone)")
+                .GetComponentsInChildren<PDKAllResultItem>().Select(item => item.defen.str));   // each one's total score
         }
 
         [Fact]

@@ -37,6 +37,7 @@ public class DZAllResultItem : MonoBehaviour
         nametext.text = info.nickName;
         uidtext.text = "ID:" + info.uid;
         zhadantext.text = info.allBomb.ToString();
+        defen.Set(info.allScore >= 0 ? "+" : "-", info.allScore);
         win.gameObject.SetActive(info.allScore >= 0);
         fail.gameObject.SetActive(info.allScore < 0);
 

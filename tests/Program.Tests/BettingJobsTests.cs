@@ -254,6 +254,8 @@ namespace Program.Tests
             Device.Click(GZ + "bankerButton");
             Assert.NotNull(game.Received(MsgEnum.CH_GZ_GetBankerList));   // was CH_PPC_GetBankerList
             Assert.True(Game.Shows("banker/grid/item(Clone)/user \"阿花\""), Device.Screen());
+            Assert.Equal("上庄金币至少<color=#FF6A00FF>5000000w</color>，最多连庄<color=#FF6A00FF>3</color>局",
+                GzchGameController.UI.banker.xianzhi.text);   // the limit line, shown to one who holds less
             Device.Click(GZ + "banker/applyIs");
             Assert.NotNull(game.Received(MsgEnum.CH_GZ_BeBanker));
             Assert.True(Game.Shows("{\"code\":1}"));

@@ -109,8 +109,9 @@ public class GzchBankerListUI : WindowBase
         GetRoomInfo(data.GetField("Bankers"));
         string maxShj = (le / 10000).ToString() + "w";
         string maxGold = maxHold.ToString();
-        MyText.SetColor("FF6A00FF", maxShj);
-        MyText.SetColor("FF6A00FF", maxGold);
+        maxShj = MyText.SetColor("FF6A00FF", maxShj);
+        maxGold = MyText.SetColor("FF6A00FF", maxGold);
+        xianzhi.text = "上庄金币至少" + maxShj + "，最多连庄" + maxGold + "局";
     }
     public void GetRoomInfo(JSONObject data)
     {

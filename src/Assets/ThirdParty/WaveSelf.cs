@@ -47,19 +47,19 @@ public class WaveSelf : MonoBehaviour {
         transform.localPosition += new Vector3(x * Time.deltaTime, y * Time.deltaTime);
         if(transform.localPosition.x < minXX)
         {
-            x = -MovespeedXX;
+            x = MovespeedXX;
         }
         if (transform.localPosition.x > maxXX)
         {
-            x = MovespeedXX;
+            x = -MovespeedXX;
         }
         if (transform.localPosition.y < minYY)
         {
-            y = -MovespeedYY;
+            y = MovespeedYY;
         }
         if (transform.localPosition.y > maxYY)
         {
-            y = MovespeedYY;
+            y = -MovespeedYY;
         }
     }
 }

@@ -113,7 +113,6 @@ public class NNShowNN : MonoBehaviour {
 		NNCore core = NNCore.ins;
 		if (core.ClickNiu(np.GetHandCards()) > 0)
 		{
-
 			np.handCards.Find(
                     delegate (NNCard go) {
                         return go.cardId == core.i;

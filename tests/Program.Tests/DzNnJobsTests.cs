@@ -140,6 +140,7 @@ namespace Program.Tests
             Device.Click(Dz + "selftuoguan");
             Assert.Equal(0, new JSONObject(game.Received(MsgEnum.DZPlayerIszidong)).GetInt("iszidong"));
         }
+
         [Fact]
         public void DzHintInAHandWithoutWildsTakesNoCardAsWild()
         {

@@ -175,6 +175,14 @@ namespace Program.Tests
         // ---- Fish ----
         const string Fish = "GameManager/Windows/FishGameUI(Clone)/";
         static bool Active(string path) => Device.Find(path)?.activeInHierarchy == true;
+        /// <summary>joins fish room 900001 from the hall by its number and waits for the own seat's gold</summary>
+        static void JoinFishRoom()
+        {
+            Device.Click("GameManager/Windows/HallUI(Clone)/games/normal");
+            Device.Click("GameManager/Windows/HallUI(Clone)/normal/join");
+            foreach (char c in "900001") Device.Click("GameManager/Windows/JoinUI(Clone)/numgrid/" + c);
+            Assert.True(Game.Shows(Fish + "players/seat0/Image/gold/Text \"5000\""), Device.Screen());
+        }
 
         [Fact]
         public void FishShootsForASevenDigitUser()
@@ -183,22 +191,16 @@ namespace Program.Tests
             Assert.True(Game.Shows("服务器连接成功"), Device.Screen());
             Game.AccountLog("1234567", "123");
             Assert.True(Game.Shows("ID：1234567"), Device.Screen());
-            Device.Click("GameManager/Windows/HallUI(Clone)/games/normal");
-            Device.Click("GameManager/Windows/HallUI(Clone)/normal/join");
-            foreach (char c in "900001") Device.Click("GameManager/Windows/JoinUI(Clone)/numgrid/" + c);
-            Assert.True(Game.Shows(Fish + "players/seat0/Image/gold/Text \"5000\""), Device.Screen());
+            JoinFishRoom();
             Device.Hold(Fish + "bg", 1f);
-            Assert.NotNull(game.Received(MsgEnum.FishShoot));   // its bullet id (uid, then the time in ms) is past a long's digits
+            Assert.NotNull(game.Received(MsgEnum.FishShoot));   // the uid and the time in ms together pass a long's digits
         }
 
         [Fact]
         public void FishShowsFishShotsCatchesAndWavesAndLeaves()
         {
             using var game = Game.InHall("fish.json");
-            Device.Click("GameManager/Windows/HallUI(Clone)/games/normal");
-            Device.Click("GameManager/Windows/HallUI(Clone)/normal/join");
-            foreach (char c in "900001") Device.Click("GameManager/Windows/JoinUI(Clone)/numgrid/" + c);
-            Assert.True(Game.Shows(Fish + "players/seat0/Image/gold/Text \"5000\""), Device.Screen());
+            JoinFishRoom();
             Device.Hold(Fish + "bg", 1f); // 按住开炮
             var shot = Json(game.Received(MsgEnum.FishShoot));
             Assert.Equal((900001, 0, 100), (shot.GetInt("roomNum"), shot.GetInt("nowBulletLV"), shot.GetInt("FID")));
